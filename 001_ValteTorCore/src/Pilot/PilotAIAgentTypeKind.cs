@@ -1,0 +1,9 @@
+namespace ValteTor.Core.Pilot;
+
+public enum PilotAIAgentTypeKind
+{
+    Meta,
+    Draft,
+    CritiqueAndEdit,
+    Nothing
+}

@@ -1,0 +1,9 @@
+namespace ValteTor.Core
+{
+    public enum PlanWorkerTypeKind
+    {
+        None,
+        Sequential,
+        Stepwise,
+    }
+}

@@ -1,0 +1,16 @@
+using ValteTor.Core;
+
+namespace ValteTor.Skill
+{
+    public class VariableSetSkill
+    {
+        [Function]
+        [System.ComponentModel.Description("Set a value to a variable.")]
+        public string Run(
+            [System.ComponentModel.Description("variable")] string key,
+            [System.ComponentModel.Description("value")] string value)
+        {
+            return string.Empty;
+        }
+    }
+}

@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using ValteTor.Core.Function;
+using ValteTor.Skill;
+using ValteTor.Skill.Loader;
+
+namespace ValteTor.Core.Worker;
+
+public static class NativeFunctionLoader
+{
+    public static void Load(InstructionWorker instructionWorker, ISkillStore skillStore)
+    {
+        var skills = NativeSkillLoader.Load(skillStore);
+        LoadSkill(instructionWorker, skills, skillStore);
+    }
+
+    private static void LoadSkill(InstructionWorker instructionWorker, List<Type> skills, ISkillStore skillStore)
+    {
+        foreach (var skillType in skills)
+        {
+            var instance = Activator.CreateInstance(skillType);
+            if (instance != null)
+            {
+                string typeName = instance.GetType().Name;
+                switch (typeName)
+                {
+                    case "DoctorK":
+                    case "ProfessorHa":
+                    case "ProfessorNa":
+                    case "ProfessorCha":
+                    case "BulletproofSkill":
+                    case "OgilvianSkill":
+                    case "PeterSkill":
+                        if (instance is CopilotAgent copilotAssistant)
+                        {
+                            copilotAssistant.SetInstructionWorker(instructionWorker);
+                        }
+                        break;
+                    case "StoryCasterSkill":
+                        if (instance is StoryCasterSkill storyCasterSkill)
+                        {
+                            storyCasterSkill.SetInstructionWorker(instructionWorker);
+                        }
+
+                        break;
+                }
+
+                var methods = skillType.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.Static);
+                foreach (var method in methods)
+                {
+                    var methodAttribute = method.GetCustomAttribute<FunctionAttribute>();
+                    if (methodAttribute!=null)
+                    {
+                        var function = NativeFunction.FromNativeMethod(method, instance, skillType.Name);
+                        skillStore.RegisterSkillFunction(function);
+                    }
+                }
+            }
+        }
+    }
+}

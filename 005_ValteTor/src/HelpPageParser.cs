@@ -1,0 +1,43 @@
+using System;
+using System.Threading.Tasks;
+using ValteTor.Service;
+using HtmlAgilityPack;
+
+public class HelpPageParser
+{
+	public async Task ParseAsync(HtmlDocument html)
+	{
+		var node = html.DocumentNode.SelectSingleNode("//main"); // 가장 중요한 부분 추출
+		if (node == null) return;
+
+		string mainContent = node.InnerText.Trim();
+		Console.WriteLine("메인 컨텐츠: " + mainContent);
+
+		// 하위 노드 순회
+		var childNodes = html.DocumentNode.SelectNodes("//nav//ul/li/a");
+
+		if (childNodes != null)
+		{
+			foreach (var childNode in childNodes)
+			{
+				if (!string.IsNullOrEmpty(childNode.GetAttributeValue("href", "")))
+				{
+					string linkBaseUrl = childNode.GetAttributeValue("href", "");
+
+					var response = await GetResponse(linkBaseUrl);
+					var childDoc = new HtmlDocument();
+					childDoc.LoadHtml(response.Content);
+					await ParseAsync(childDoc);
+				}
+			}
+		}
+	}
+
+	private async Task<HelpResponse> GetResponse(string linkBaseUrl)
+	{
+		var httpClient = new HttpClient();
+		var aiResponse = await httpClient.GetAsync(linkBaseUrl);
+		string content = aiResponse.Content.ReadAsStringAsync().Result;
+		return new HelpResponse(content);
+	}
+}

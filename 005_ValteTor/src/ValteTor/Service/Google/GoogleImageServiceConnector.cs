@@ -1,0 +1,34 @@
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using ValteTor.Core;
+using Mscc.GenerativeAI;
+using Mscc.GenerativeAI.Types;
+
+namespace ValteTor.Service.Google;
+
+public class GoogleImageServiceConnector : IImageServiceConnector
+{
+    #region Private Fields
+    private readonly string _apiKey;
+    private ImageGenerationModel Client { get; }
+    private readonly string _model = "imagen-3.0-generate-001";
+    #endregion
+
+    public GoogleImageServiceConnector(string apiKey)
+    {
+        _apiKey = apiKey;
+        var googleAi = new GoogleAI(apiKey);
+        Client = googleAi.ImageGenerationModel(model: _model);
+    }
+    public async Task<BinaryData?> GenerateImageAsync(ImageGenerationRequest request, CancellationToken cancellationToken = new CancellationToken())
+    {
+        var input = "Fuzzy bunnies in my kitchen";
+        var googleAi = new GoogleAI(_apiKey);
+        var model = googleAi.ImageGenerationModel(_model);
+
+        var response = await model.GenerateImages(new(prompt: input, numberOfImages: 4), cancellationToken);
+        return null;
+    }
+
+    public IAIServiceConnector? SupportServiceConnector { get; set; }
+}

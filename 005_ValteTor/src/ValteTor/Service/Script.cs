@@ -1,0 +1,6 @@
+namespace ValteTor.Service;
+
+public class Script
+{
+    public List<CharacterSection> Sections { get; init; }
+}

@@ -1,0 +1,10 @@
+namespace ValteTor.Service
+{
+    public enum VersionKind
+    {
+        RebootingLife,
+        OmniClaude,
+        GiantStep,
+        Titan
+    }
+}
