@@ -90,9 +90,9 @@ public class FolderFileProvider
 }
 public static class ModelSetting
 {
-    public static bool IsUseLightweightModel { get; set; }
-    public static bool IsUseInferenceModel { get; set; }
-    public static bool IsUsePreviewModel { get; set; }
+    public static bool IsUseLightweightModel { get => Setting.Instance.AIService.IsUseLightweightModel; set => Setting.Instance.AIService.IsUseLightweightModel = value; }
+    public static bool IsUseInferenceModel { get => Setting.Instance.AIService.IsUseInferenceModel; set => Setting.Instance.AIService.IsUseInferenceModel = value; }
+    public static bool IsUsePreviewModel { get => Setting.Instance.AIService.IsUsePreviewModel; set => Setting.Instance.AIService.IsUsePreviewModel = value; }
     public static bool IsUsePremiumModel { get; set; }
 }
 

@@ -1,6 +1,3 @@
-using ValteTor.Core.History;
-using ValteTor.Core.LlmFunctionCall.LlmFunctionSupportPrompts;
-
 namespace ValteTor.Core
 {
     public class GenerationForMemoirRequest:GenerationRequest

@@ -28,7 +28,7 @@ public class Setting
             WriteIndented = true,
             Encoder = JavaScriptEncoder.Create(encoderSettings)
         };
-        _settingFilePath = FolderFileProvider.SettingFilePath;
+        _settingFilePath = FolderFileProvider.Instance.SettingFilePath;
         if (File.Exists(_settingFilePath))
         {
             // 設定ファイルが存在する場合は読み込む

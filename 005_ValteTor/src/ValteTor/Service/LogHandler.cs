@@ -19,7 +19,7 @@ public static class LogHandler
 
         var fileTarget = new FileTarget("logfile")
         {
-            FileName = FolderFileProvider.Instance.LogFilePath,
+            FileName = ValteTor.Core.FolderFileProvider.Instance.LogFilePath,
             Encoding = Encoding.UTF8
         };
 
