@@ -403,7 +403,7 @@ public static class AIServiceProvider
         // consumed. A network failure throws out of PostAsync instead of returning false.
         using (HttpClient client = new HttpClient())
         {
-            var apiUrl = "https://api.upstage.ai/v1/solar/chat/completions";
+            var apiUrl = $"{UpstageEndpoint.ProvideClientOptions().Endpoint}/chat/completions";
             var requestBody = @"
         {
             ""model"": ""solar-1-mini-chat"",

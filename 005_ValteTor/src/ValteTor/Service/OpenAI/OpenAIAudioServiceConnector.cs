@@ -26,7 +26,7 @@ namespace ValteTor.Service.OpenAI
             var sttModel = OpenAIConfigProvider.ProvideModel(AIServiceTypeKind.Stt);
             var ttsModel = OpenAIConfigProvider.ProvideModel(AIServiceTypeKind.Tts);
             // One provider client hands out both audio clients, so both use the same API key.
-            var client = new OpenAIClient(apiKey);
+            var client = new OpenAIClient(new System.ClientModel.ApiKeyCredential(apiKey), OpenAIConfigProvider.ProvideClientOptions());
             _sttClient = client.GetAudioClient(sttModel);
             _ttsClient = client.GetAudioClient(ttsModel);
         }

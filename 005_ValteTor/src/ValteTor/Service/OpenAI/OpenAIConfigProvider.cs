@@ -5,6 +5,7 @@
  * the speech, image and embedding kinds ignore both.
  */
 using ValteTor.Core;
+using OpenAI;
 using OpenAI.Embeddings;
 using System;
 
@@ -22,6 +23,7 @@ namespace ValteTor.Service.OpenAI
             switch (serviceType)
             {
                 case AIServiceTypeKind.Chat:
+                case AIServiceTypeKind.Text:
                     if (isInferenceModel)
                     {
                         if (isLightweightMode)
@@ -48,6 +50,7 @@ namespace ValteTor.Service.OpenAI
                 // on.
                 case AIServiceTypeKind.VisionChat:
                 case AIServiceTypeKind.ToolChat:
+                case AIServiceTypeKind.OpenAI:
                     if (isLightweightMode)
                     {
                         return "gpt-4o-mini";
@@ -69,6 +72,17 @@ namespace ValteTor.Service.OpenAI
             // Reached only for kinds with no case above, so a new enum member throws here until a
             // case is added for it.
             throw new InvalidOperationException();
+        }
+
+        /// <summary>
+        /// Client options for an OpenAI-style API: the setting's ServiceEndpoint, when set, replaces
+        /// the vendor's host, and the vendor's path follows it.
+        /// </summary>
+        public static OpenAIClientOptions ProvideClientOptions(string path = "/v1", string? vendorHost = null)
+        {
+            var serviceEndpoint = Setting.Instance.AIService.ServiceEndpoint;
+            var host = string.IsNullOrWhiteSpace(serviceEndpoint) ? vendorHost : serviceEndpoint.TrimEnd('/');
+            return host is null ? new OpenAIClientOptions() : new OpenAIClientOptions { Endpoint = new Uri(host + path) };
         }
     }
 }

@@ -21,7 +21,16 @@ namespace ValteTor.Service.OpenAI
         {
             this.ModelId = OpenAIConfigProvider.ProvideModel(AIServiceTypeKind.Embedding);
 
-            Client = new global::OpenAI.Embeddings.EmbeddingClient(ModelId, apiKey);
+            Client = new global::OpenAI.Embeddings.EmbeddingClient(ModelId, new System.ClientModel.ApiKeyCredential(apiKey), OpenAIConfigProvider.ProvideClientOptions());
+        }
+
+        /// <summary>
+        /// For vendors with an OpenAI-style embeddings API of their own.
+        /// </summary>
+        protected OpenAIEmbeddingServiceConnector(string modelId, string apiKey, OpenAIClientOptions options)
+        {
+            ModelId = modelId;
+            Client = new global::OpenAI.Embeddings.EmbeddingClient(modelId, new System.ClientModel.ApiKeyCredential(apiKey), options);
         }
 
         public async Task<Embedding> RunAsync(string text, CancellationToken cancellationToken = default)

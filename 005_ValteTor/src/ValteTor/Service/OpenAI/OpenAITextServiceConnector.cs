@@ -5,6 +5,7 @@
  * change how messages are built without touching the request logic.
  */
 using ValteTor.Core;
+using OpenAI;
 using OpenAI.Chat;
 using System.ClientModel;
 using System.Runtime.CompilerServices;
@@ -21,7 +22,16 @@ public class OpenAITextServiceConnector : TextServiceConnector
     public OpenAITextServiceConnector(string apiKey, AIServiceTypeKind aiServiceType = AIServiceTypeKind.OpenAI)
     {
         DeploymentNameOrModelId = OpenAIConfigProvider.ProvideModel(aiServiceType);
-        Client = new ChatClient(DeploymentNameOrModelId, apiKey);
+        Client = new ChatClient(DeploymentNameOrModelId, new ApiKeyCredential(apiKey), OpenAIConfigProvider.ProvideClientOptions());
+    }
+
+    /// <summary>
+    /// For vendors with an OpenAI-style API of their own.
+    /// </summary>
+    protected OpenAITextServiceConnector(string modelId, string apiKey, OpenAIClientOptions options)
+    {
+        DeploymentNameOrModelId = modelId;
+        Client = new ChatClient(modelId, new ApiKeyCredential(apiKey), options);
     }
 
 

@@ -5,6 +5,7 @@
  * handling happens only while messages are converted.
  */
 using ValteTor.Core;
+using OpenAI;
 using OpenAI.Chat;
 
 namespace ValteTor.Service.OpenAI
@@ -17,6 +18,10 @@ namespace ValteTor.Service.OpenAI
     public class OpenAIVisionServiceConnector : OpenAITextServiceConnector, IVisionServiceConnector
     {
         public OpenAIVisionServiceConnector(string apiKey) : base(apiKey, AIServiceTypeKind.OpenAI)
+        {
+        }
+
+        protected OpenAIVisionServiceConnector(string modelId, string apiKey, OpenAIClientOptions options) : base(modelId, apiKey, options)
         {
         }
 
