@@ -19,6 +19,6 @@ public class GitbookScraper
         var doc = new HtmlDocument();
         doc.LoadHtml(html);
 
-        await _parser.ParseAsync(doc);
+        await _parser.ParseAsync(doc, baseUrl);
     }
 }

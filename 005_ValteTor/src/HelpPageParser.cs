@@ -5,8 +5,11 @@ using HtmlAgilityPack;
 
 public class HelpPageParser
 {
-	public async Task ParseAsync(HtmlDocument html)
+	private readonly HashSet<string> _seenPages = new(); // 이미 읽은 페이지
+
+	public async Task ParseAsync(HtmlDocument html, string? pageUrl = null)
 	{
+		if (pageUrl != null) _seenPages.Add(new Uri(pageUrl).AbsoluteUri);
 		var node = html.DocumentNode.SelectSingleNode("//main"); // 가장 중요한 부분 추출
 		if (node == null) return;
 
@@ -23,11 +26,13 @@ public class HelpPageParser
 				if (!string.IsNullOrEmpty(childNode.GetAttributeValue("href", "")))
 				{
 					string linkBaseUrl = childNode.GetAttributeValue("href", "");
+					if (pageUrl != null) linkBaseUrl = new Uri(new Uri(pageUrl), linkBaseUrl).AbsoluteUri;
+					if (_seenPages.Contains(linkBaseUrl)) continue;
 
 					var response = await GetResponse(linkBaseUrl);
 					var childDoc = new HtmlDocument();
 					childDoc.LoadHtml(response.Content);
-					await ParseAsync(childDoc);
+					await ParseAsync(childDoc, linkBaseUrl);
 				}
 			}
 		}

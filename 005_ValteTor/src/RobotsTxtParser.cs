@@ -26,7 +26,7 @@ public class RobotsTxtParser
     public async Task<bool> IsAllowedAsync(string url)
     {
         Uri uri = new(url);
-        string domain = uri.Scheme + "://" + uri.Host + "/robots.txt";
+        string domain = uri.Scheme + "://" + uri.Authority + "/robots.txt";
 
         if (!_disallowedPaths.TryGetValue(uri.Host, out var disallowedPaths))
         {
