@@ -18,7 +18,7 @@ public sealed class MarketDataSkill
         _client = new BybitRestClient(options =>
         {
             // Set test environment
-            options.Environment = Bybit.Net.BybitEnvironment.Testnet;
+            options.Environment = Setting.Instance.AIService.ServiceEndpoint is { Length: > 0 } endpoint ? Bybit.Net.BybitEnvironment.CreateCustom("ServiceEndpoint", endpoint) : Bybit.Net.BybitEnvironment.Testnet;
         });
     }
 
@@ -330,7 +330,7 @@ public sealed class MarketDataSkill
             if (result.Success)
             {
                 // Process API response without cancellation checks
-                var klines = result.Data.List.ToList();
+                var klines = result.Data.List.OrderBy(k => k.StartTime).ToList();
                 
                 // Check if we have enough data for calculation
                 if (klines.Count() < 2)
@@ -408,7 +408,7 @@ public sealed class MarketDataSkill
             if (result.Success)
             {
                 // Process API response without cancellation checks
-                var klines = result.Data.List.ToList();
+                var klines = result.Data.List.OrderBy(k => k.StartTime).ToList();
                 var priceChangesPercent = new List<decimal>();
                 var priceRanges = new List<decimal>();
 
@@ -487,7 +487,7 @@ public sealed class MarketDataSkill
             if (result.Success)
             {
                 // Process API response without cancellation checks
-                var klines = result.Data.List.ToList();
+                var klines = result.Data.List.OrderBy(k => k.StartTime).ToList();
                 var volumeChanges = new List<decimal>();
                 var priceChanges = new List<decimal>();
                 
@@ -698,7 +698,7 @@ public sealed class MarketDataSkill
 
             if (result.Success)
             {
-                var klines = result.Data.List.ToList();
+                var klines = result.Data.List.OrderBy(k => k.StartTime).ToList();
                 var prices = klines.Select(k => k.ClosePrice).ToList();
                 var highs = klines.Select(k => k.HighPrice).ToList();
                 var lows = klines.Select(k => k.LowPrice).ToList();

@@ -42,7 +42,7 @@ public sealed class TradeSkill
         _client = new BybitRestClient(options =>
         {
             options.ApiCredentials = new ApiCredentials(API_KEY, SECRET_KEY);
-            options.Environment = BybitEnvironment.Testnet; // 테스트넷 설정
+            options.Environment = Setting.Instance.AIService.ServiceEndpoint is { Length: > 0 } endpoint ? BybitEnvironment.CreateCustom("ServiceEndpoint", endpoint) : BybitEnvironment.Testnet; // 테스트넷 설정
         });
     }
 
