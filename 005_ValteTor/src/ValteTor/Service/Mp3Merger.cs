@@ -16,7 +16,7 @@ public static class Mp3Merger
             return;
         }
 
-        string tempWavFile = Path.GetTempFileName();
+        string tempWavFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".wav");
 
         try
         {
@@ -26,7 +26,7 @@ public static class Mp3Merger
             {
                 foreach (var file in inputFiles)
                 {
-                    using var reader = new Mp3FileReader(file);
+                    using var reader = new Mp3FileReaderBase(file, format => new NLayerFrameDecompressor(format));
                     reader.CopyTo(outputStream);
                 }
             }

@@ -17,13 +17,13 @@ public class GoogleImageServiceConnector : IImageServiceConnector
     public GoogleImageServiceConnector(string apiKey)
     {
         _apiKey = apiKey;
-        var googleAi = new GoogleAI(apiKey);
+        var googleAi = new GoogleAI(apiKey, Setting.Instance.AIService.ServiceEndpoint);
         Client = googleAi.ImageGenerationModel(model: _model);
     }
     public async Task<BinaryData?> GenerateImageAsync(ImageGenerationRequest request, CancellationToken cancellationToken = new CancellationToken())
     {
         var input = "Fuzzy bunnies in my kitchen";
-        var googleAi = new GoogleAI(_apiKey);
+        var googleAi = new GoogleAI(_apiKey, Setting.Instance.AIService.ServiceEndpoint);
         var model = googleAi.ImageGenerationModel(_model);
 
         var response = await model.GenerateImages(new(prompt: input, numberOfImages: 4), cancellationToken);

@@ -12,7 +12,7 @@ namespace ValteTor.Service.Google;
 
 public class GoogleTextServiceConnector(string apiKey) : TextServiceConnector
 {
-    private GenerativeModel Client { get; } = GoogleConfigProvider.ProvideModel(apiKey);
+    private GenerativeModel Client { get; } = GoogleConfigProvider.ProvideModel(apiKey, AIServiceTypeKind.Text);
 
     public override async Task<ChatHistory> RunInternelAsync(ChatHistory chatHistory, LlmServiceSetting requestSetting, CancellationToken cancellationToken)
     {

@@ -24,7 +24,7 @@ public class GroqAudioServiceConnector(string apiKey) : IAudioServiceConnector, 
     {
         try
         {
-            var client = new GroqApiClient(_apiKey);
+            var client = new GroqApiClient(_apiKey, Setting.Instance.AIService.ServiceEndpoint);
             await using var audioStream = File.OpenRead(request.AudioFilePath);
             // The stream is always sent under the name audio.mp3, whatever the file on disk is
             // called.

@@ -22,7 +22,7 @@ public class GroqTexServiceConnector(string apiKey) : TextServiceConnector
     /// The model is fixed at construction, so later settings changes do not reach an existing
     /// connector.
     /// </summary>
-    private GroqClient Client { get; } = new GroqClient(apiKey, new GroqModel(GroqConfigProvider.ProvideModel(AIServiceTypeKind.LlmText)));
+    private GroqClient Client { get; } = new GroqClient(apiKey, new GroqModel(GroqConfigProvider.ProvideModel(AIServiceTypeKind.LlmText)), Setting.Instance.AIService.ServiceEndpoint);
 
     public override async Task<ChatHistory> RunInternelAsync(ChatHistory chatHistory, LlmServiceSetting serviceSetting, CancellationToken cancellationToken)
     {

@@ -7,10 +7,10 @@ using ValteTor.Core;
 
 namespace ValteTor.Service.Groq;
 
-public class GroqVisionServiceConnector : GroqTexServiceConnector, IVisionServiceConnector
+public class GroqVisionServiceConnector(string apiKey) : GroqTexServiceConnector(apiKey), IVisionServiceConnector
 {
     #region Private Fields
-    private string _apiKey = GroqConfigProvider.ApiKey;
+    private string _apiKey = apiKey;
     #endregion
 
 
@@ -44,7 +44,7 @@ public class GroqVisionServiceConnector : GroqTexServiceConnector, IVisionServic
         )
     {
         var requestSystemMessage = chatHistory.SystemMessage?.Content;
-        var modelName = GroqConfigProvider.ProvideModel(AIServiceTypeKind.Ocr);
+        var modelName = GroqConfigProvider.ProvideModel(AIServiceTypeKind.LlmVision);
 
         if (chatHistory.LastContent?.Items is not null)
         {
@@ -98,7 +98,7 @@ public class GroqVisionServiceConnector : GroqTexServiceConnector, IVisionServic
                 ;
 
             var response = await httpClient.PostAsync(
-                "https://api.groq.com/openai/v1/chat/completions",
+                string.IsNullOrEmpty(Setting.Instance.AIService.ServiceEndpoint) ? "https://api.groq.com/openai/v1/chat/completions" : Setting.Instance.AIService.ServiceEndpoint + "/openai/v1/chat/completions",
                 content,
                 cancellationToken
                 );
