@@ -1,6 +1,5 @@
 // Stands in for the unserved GenerativeAI (Gemini SDK) package: the models the Google connectors
 // create, calling the Gemini REST API (v1beta generateContent and streamGenerateContent).
-using System.Net.Http.Json;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using GenerativeAI.Classes;
@@ -50,7 +49,7 @@ public class GenerativeModel(string apiKey, string model, string? baseUrl = null
         var model = Model.StartsWith("models/") ? Model : "models/" + Model;
         var request = new HttpRequestMessage(HttpMethod.Post, $"{_baseUrl}/v1beta/{model}:{method}")
         {
-            Content = JsonContent.Create(body, body.GetType(), options: Json),
+            Content = new StringContent(JsonSerializer.Serialize(body, body.GetType(), Json), System.Text.Encoding.UTF8, "application/json"),
         };
         request.Headers.Add("x-goog-api-key", apiKey);
         var response = await Http.SendAsync(request, completion, cancellationToken);

@@ -1,6 +1,5 @@
 // Stands in for the unserved Mscc.GenerativeAI package: Imagen image generation through the Gemini
 // REST API (v1beta models/{model}:predict).
-using System.Net.Http.Json;
 using System.Text.Json;
 using Mscc.GenerativeAI.Types;
 
@@ -25,11 +24,11 @@ public class ImageGenerationModel
     {
         var message = new HttpRequestMessage(HttpMethod.Post, $"{_baseUrl}/v1beta/models/{_model}:predict")
         {
-            Content = JsonContent.Create(new
+            Content = new StringContent(JsonSerializer.Serialize(new
             {
                 instances = new[] { new { prompt = request.Prompt } },
                 parameters = new { sampleCount = request.NumberOfImages },
-            }),
+            }), System.Text.Encoding.UTF8, "application/json"),
         };
         message.Headers.Add("x-goog-api-key", _apiKey);
         using var response = await Http.SendAsync(message, cancellationToken);
