@@ -23,9 +23,9 @@ namespace ValteTor.Skill
             }
 
             //get llm setting
-            LlmServiceSetting settingCopilot = ServiceSettingProvider.ProvideServiceSetting(ValteTor.Service.Setting.Instance.AIService.Vendor,
-                ValteTor.Service.Setting.Instance.AIService.IsUsePreviewModel,
-                ValteTor.Service.Setting.Instance.AIService.IsUseLightweightModel,
+            LlmServiceSetting settingCopilot = ServiceSettingProvider.ProvideServiceSetting(Setting.Instance.AIService.Vendor,
+                Setting.Instance.AIService.IsUsePreviewModel,
+                Setting.Instance.AIService.IsUseLightweightModel,
                 false);
 
             // create chat history

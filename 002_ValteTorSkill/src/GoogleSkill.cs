@@ -8,7 +8,7 @@ using ValteTor.Service.Google;
 
 namespace ValteTor.Skill
 {
-    public sealed class GoogleSkill : SearchEngineSkill
+    public sealed class GoogleSkill : ValteTor.Core.SearchEngineSkill
     {
         public GoogleSkill()
         {

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using ValteTor.Core;
-using GenRpa.Configuration;
 
 namespace ValteTor.Skill
 {

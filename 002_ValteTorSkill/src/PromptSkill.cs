@@ -70,6 +70,8 @@ namespace ValteTor.Skill
             return history.LastContent.Content;
         }
 
+        protected override string GetSkillPrompt() => string.Empty;
+
         private static LlmServiceSetting ProvideServiceSetting()
         {
             var vendor = Setting.Instance.AIService.Vendor;
@@ -82,8 +84,8 @@ namespace ValteTor.Skill
             return ServiceSettingProvider.ProvideServiceSetting(
                 vendor,
                 isUsePreviewModel,
-                isUseInferenceModel,
                 isUseLightweightModel,
+                isUseInferenceModel,
                 isUseSearchGrounding: false,
                 isUsePremiumModel,
                 0,

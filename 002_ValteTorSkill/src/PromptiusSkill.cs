@@ -1,5 +1,4 @@
 using ValteTor.Core;
-using GenRpa.Configuration;
 
 using System.ComponentModel;
 

@@ -2,7 +2,6 @@ using System.ComponentModel;
 using ValteTor.Core;
 using ValteTor.Service;
 using ValteTor.Memory;
-using GenRpa.Configuration;
 
 namespace ValteTor.Skill
 {

@@ -21,4 +21,21 @@ public class UserInputRequestEventArgs : EventArgs
         Request = request;
         CompletionSource = completionSource;
     }
+
+    public UserInputRequestEventArgs(string request, UserSupportTypeKind userSupportType, TaskCompletionSource<string> completionSource)
+        : this(request, completionSource)
+    {
+        UserSupportType = userSupportType;
+    }
+
+    /// <summary>
+    /// Which skill asks: a general task or research.
+    /// </summary>
+    public UserSupportTypeKind UserSupportType { get; }
+}
+
+public enum UserSupportTypeKind
+{
+    Message,
+    Research
 }

@@ -7,7 +7,6 @@
  */
 using ValteTor.Core.Function;
 using ValteTor.Core.Prompt;
-using ValteTor.Util;
 using System.Diagnostics.CodeAnalysis;
 
 namespace ValteTor.Core.Worker;
@@ -17,8 +16,9 @@ public abstract class AIAgent : LlmWorker
     // -------------------------------------------------------------------------------------------
     // construction
     protected AIAgent(AIWorkEnv workEnv, IAIServiceConnector serviceConnector)
-        : base(workEnv, serviceConnector)
+        : base(workEnv)
     {
+        ServiceConnector = serviceConnector;
     }
 
     // -------------------------------------------------------------------------------------------

@@ -36,6 +36,8 @@ public class AgentTone(ToneTypeKind toneType)
             "Optimistic (highlighting positive findings and potential benefits)",
         ToneTypeKind.Pessimistic =>
             "Pessimistic (focusing on limitations, challenges, or negative outcomes)",
+        ToneTypeKind.Normal =>
+            "Normal (plain, natural and balanced language for a general reader)",
         _ =>
             "Objective (impartial and unbiased presentation of facts and findings)"
     };

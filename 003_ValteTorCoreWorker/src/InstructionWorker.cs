@@ -87,7 +87,7 @@ public class InstructionWorker(AIWorkEnv workEnv) : LlmWorker(workEnv), IInstruc
         return await RunAsync(function, request, cancellationToken);
     }
 
-    public async Task<ChatHistory> GenerateForMemoryAsync(GenerationForMemoryRequest request,
+    public async Task<ChatHistory> GenerateForMemoryAsync(GenerationForMemoirRequest request,
         CancellationToken cancellationToken = default)
     {
         Verifier.NotNull(LLMServiceConnector, nameof(LLMServiceConnector));
@@ -165,7 +165,7 @@ public class InstructionWorker(AIWorkEnv workEnv) : LlmWorker(workEnv), IInstruc
             AIWorkEnv.WorkerContext.Variables.UpdateInput(request.Input);
         }
         var connector = AIServiceProvider.ProvideTextServiceConnector(request.Vendor);
-        if (request.Vendor == AIServiceVendorKind.Unknown)
+        if (request.Vendor == AIServiceVendorKind.None)
         {
             connector =LLMServiceConnector;
         }
@@ -180,7 +180,7 @@ public class InstructionWorker(AIWorkEnv workEnv) : LlmWorker(workEnv), IInstruc
             AIWorkEnv.WorkerContext.Variables.UpdateInput(request.Input);
         }
         var connector = AIServiceProvider.ProvideTextServiceConnector(request.Vendor);
-        if (request.Vendor == AIServiceVendorKind.Unknown)
+        if (request.Vendor == AIServiceVendorKind.None)
         {
             connector =LLMServiceConnector;
         }

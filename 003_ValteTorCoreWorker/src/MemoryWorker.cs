@@ -59,6 +59,8 @@ public class MemoryWorker : LlmWorker
         _memory.SetEmbeddingServiceConnector(embeddingServiceConnector);
     }
 
+    public bool IsExistDifferentSize => _memory.IsExistDifferentSize;
+
     IAIServiceConnector IMemoryWorker.ServiceConnector
     {
         get => base.ServiceConnector;

@@ -25,10 +25,10 @@ public static class NativeFunctionLoader
                 string typeName = instance.GetType().Name;
                 switch (typeName)
                 {
-                    case "DoctorK":
-                    case "ProfessorHa":
-                    case "ProfessorNa":
-                    case "ProfessorCha":
+                    case "DoctorKSkill":
+                    case "ProfessorHaSkill":
+                    case "ProfessorNaSkill":
+                    case "ProfessorChaSkill":
                     case "BulletproofSkill":
                     case "OgilvianSkill":
                     case "PeterSkill":
@@ -41,6 +41,22 @@ public static class NativeFunctionLoader
                         if (instance is StoryCasterSkill storyCasterSkill)
                         {
                             storyCasterSkill.SetInstructionWorker(instructionWorker);
+                            storyCasterSkill.SetAudioWorker(AIWorkerBuilder.BuildAudioWorker(new AIWorkEnv { ServiceType = AIServiceTypeKind.Tts }));
+                            storyCasterSkill.SetOutputFolderPath(instructionWorker.WorkEnv.OutputFolderPath);
+                        }
+
+                        break;
+                    case "PromptSkill":
+                        if (instance is PromptSkill promptSkill)
+                        {
+                            promptSkill.SetInstructionWorker(instructionWorker);
+                        }
+
+                        break;
+                    case "MemorySkill":
+                        if (instance is MemorySkill memorySkill)
+                        {
+                            memorySkill.SetMemoryWorker(AIWorkerBuilder.BuildMemoryWorker(instructionWorker.WorkEnv));
                         }
 
                         break;

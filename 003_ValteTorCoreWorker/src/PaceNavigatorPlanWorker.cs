@@ -7,11 +7,9 @@
  * text up to the next [ACTION] tag or the end.
  */
 using ValteTor.Core.Function;
-using ValteTor.Core.Parse;
 using ValteTor.Memory;
 using System.Text.RegularExpressions;
 using ValteTor.Core.Exception;
-using ValteTor.Skill.SemanticFunctions;
 
 namespace ValteTor.Core.Worker
 {
@@ -44,7 +42,7 @@ namespace ValteTor.Core.Worker
         public override async Task<Plan> RunAsync(PlanBuildRequest request)
         {
             //设置skill名称、函数名称、函数参数
-            SemanticFunction semanticFunction = FindFunction(this.SKILL_NAME, FUNCTION_NAME);
+            SemanticFunction semanticFunction = FindFunction(SKILL_NAME, FUNCTION_NAME);
 
             //创建plan对象
             Plan plan = new Plan(semanticFunction.SkillName, semanticFunction.Name, semanticFunction.Description, semanticFunction.PromptTemplate, new PlanChatHistory());

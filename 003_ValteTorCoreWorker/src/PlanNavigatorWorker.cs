@@ -5,8 +5,6 @@
  */
 using ValteTor.Core.Function;
 using ValteTor.Core.Exception;
-using ValteTor.Skill.SemanticFunctions;
-using ValteTor.Skill.ExtensionSkills.PlannerSkills;
 
 namespace ValteTor.Core.Worker
 {
@@ -26,7 +24,7 @@ namespace ValteTor.Core.Worker
         {
 
             //设置skill名称、函数名称、函数参数
-            SemanticFunction semanticFunction = FindFunction(this.SKILL_NAME, FUNCTION_NAME);
+            SemanticFunction semanticFunction = FindFunction(SKILL_NAME, FUNCTION_NAME);
 
             //创建plan对象
             Plan plan = new Plan(semanticFunction.SkillName, semanticFunction.Name, semanticFunction.Description, semanticFunction.PromptTemplate, new PlanChatHistory());

@@ -28,6 +28,7 @@ namespace ValteTor.Core.Worker
         Narrative, 
         Humorous, 
         Optimistic, 
-        Pessimistic
+        Pessimistic,
+        Normal
     }
 }

@@ -2,7 +2,7 @@ namespace ValteTor.Core.Meta;
 
 public enum ToneTypeKind
 {
-    Objective, Formal, Analytical, Persuasive, Informative, Explanatory, Descriptive, Critical, Comparative, Speculative, Reflective, Narrative, Humorous, Optimistic, Pessimistic
+    Objective, Formal, Analytical, Persuasive, Informative, Explanatory, Descriptive, Critical, Comparative, Speculative, Reflective, Narrative, Humorous, Optimistic, Pessimistic, Professional
 }
 
 public class AgentTone
@@ -48,6 +48,8 @@ public class AgentTone
                     return "Optimistic (highlighting positive findings and potential benefits)";
                 case ToneTypeKind.Pessimistic:
                     return "Pessimistic (focusing on limitations, challenges, or negative outcomes)";
+                case ToneTypeKind.Professional:
+                    return "Professional (clear, precise and businesslike, as in a report for practitioners)";
                 default:
                     return "Objective (impartial and unbiased presentation of facts and findings)";
             }

@@ -6,7 +6,6 @@
  * call appending its answer there. Tone, format, research method and word count only shape prompt
  * text.
  */
-using ValteTor.Core.Skill;
 using ValteTor.Core.Worker;
 
 namespace ValteTor.Core.Worker.GPTResearcher

@@ -5,9 +5,6 @@
  * state, with ExpandFromVariables filling in $name placeholders. Each answer is stored under the
  * step's output names, so later steps can refer to it. The last answer becomes the plan's answer.
  */
-using ValteTor.Core.AIFunction;
-using ValteTor.Core.AIService;
-using ValteTor.Core.Skills;
 using ValteTor.Core.Worker;
 using System.Text.Encodings.Web;
 using System.Text.Json;

@@ -1,10 +1,10 @@
 namespace ValteTor.Service;
 
 /// <summary>
-/// A line of a script: what a character says, or a direction (action or visual description).
+/// A line of a script: what a character says, or what the narrator reads (any other line).
 /// </summary>
 public enum CharacterSectionTypeKind
 {
     Dialogue,
-    Direction
+    Narration
 }

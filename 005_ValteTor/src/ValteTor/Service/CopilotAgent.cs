@@ -23,7 +23,7 @@ public abstract class CopilotAgent
         var imageToText = ModelSetting.IsUsePreviewModel;
         var inferenceLanguage = ModelSetting.IsUseInferenceModel;
         var lightweight = ModelSetting.IsUseLightweightModel;
-        var serviceSetting = ServiceSettingProvider.ProvideServiceSetting(vendor, imageToText, inferenceLanguage, lightweight);
+        var serviceSetting = ServiceSettingProvider.ProvideServiceSetting(vendor, imageToText, lightweight, inferenceLanguage);
 
         var chatHistory = new ChatHistory();
         chatHistory.AddAgentMessage(GetSkillPrompt());

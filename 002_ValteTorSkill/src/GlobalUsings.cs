@@ -1,0 +1,4 @@
+global using System.ComponentModel;
+global using ValteTor.Core;
+global using ValteTor.Core.Meta;
+global using ValteTor.Memory;
