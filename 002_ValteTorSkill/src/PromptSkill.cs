@@ -41,6 +41,7 @@ namespace ValteTor.Skill
             };
 
             AIWorkEnv.WorkerContext.Variables.UpdateContext(input);
+            request.Pipeline!.Initialize();
 
             if (_instructionWorker is not null)
             {
@@ -64,6 +65,7 @@ namespace ValteTor.Skill
                 Vendor = Setting.Instance.AIService.Vendor
             };
 
+            request.Pipeline!.Initialize();
             if (_instructionWorker is not null)
                 await _instructionWorker.GenerateAsync(request);
 

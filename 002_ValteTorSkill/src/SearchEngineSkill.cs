@@ -32,7 +32,7 @@ public sealed class SearchEngineSkill
         {
             var searchEngine = new global::ValteTor.Service.SearchEngine(vendor, apiKey);
             int searchResultNumber = Setting.Instance.AIService.SearchResultNumber;
-            return await searchEngine.SearchAsync(query, searchResultNumber, 0, false);
+            return await searchEngine.SearchAsync(query, searchResultNumber, offset, false);
         }
 
         return string.Empty;

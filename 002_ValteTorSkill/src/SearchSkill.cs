@@ -38,7 +38,7 @@ public sealed class SearchSkill
         {
             var searchEngine = new SearchEngine(engineVendor, key);
             int resultNumber = Setting.Instance.AIService.SearchResultNumber;
-            return await searchEngine.SearchAsync(query, resultNumber, 0, false);
+            return await searchEngine.SearchAsync(query, resultNumber, offset, false);
         }
 
         return string.Empty;

@@ -1,50 +1,18 @@
+using System.Text.Json;
 using ValteTor.Core;
+using ValteTor.Core.Worker;
 using ValteTor.Memory;
-using ValteTor.Memory.Pipeline;
 using Xunit;
 
 namespace ValteTor.Tests;
 
 public class MemoryTests
 {
-    /// <summary>
-    /// Deterministic bag-of-words embedding (one dimension per hashed word), until the tests use the real connector.
-    /// </summary>
-    private sealed class WordEmbeddingConnector(int size = 256) : IEmbeddingServiceConnector
-    {
-        public IAIServiceConnector? SupportServiceConnector { get; set; }
-
-        public int CountTokens(string text) => Words(text).Length;
-
-        public Task<Embedding> RunAsync(string text, CancellationToken cancellationToken = default)
-        {
-            var vector = new float[size];
-            foreach (var word in Words(text))
-            {
-                vector[(word.Aggregate(7, (hash, c) => hash * 31 + c) & int.MaxValue) % size]++;
-            }
-            return Task.FromResult(new Embedding(vector));
-        }
-
-        private static string[] Words(string text) => text.ToLowerInvariant().Split([' ', '\n', '.', ','], StringSplitOptions.RemoveEmptyEntries);
-    }
-
-    // As AIWorkerBuilder builds the memory.
-    private static SemanticMemory BuildMemory(IEmbeddingServiceConnector connector, string? folderPath = null)
-    {
-        var fileStorageConfig = folderPath is null ? SimpleFileStorageConfig.Volatile : SimpleFileStorageConfig.Persistent;
-        fileStorageConfig.OutputFolderPath = folderPath ?? "";
-        var vectorDbConfig = folderPath is null ? SimpleVectorDbConfig.Volatile : SimpleVectorDbConfig.Persistent;
-        vectorDbConfig.OutputFolderPath = folderPath ?? "";
-        var vectorDb = new SimpleVectorDb(vectorDbConfig, connector);
-        var orchestrator = new InProcessPipelineOrchestrator(new SimpleFileStorage(fileStorageConfig), vectorDb, connector, "");
-        return new SemanticMemory(orchestrator, new SearchClient(vectorDb));
-    }
-
     [Fact]
     public async Task Search_RanksByRelevance_DropsBelowMinimum_AndFiltersByTag()
     {
-        var memory = BuildMemory(new WordEmbeddingConnector());
+        SkillTests.UseVendor();
+        var memory = AIWorkerBuilder.BuildVolatileMemoryWorker(new AIWorkEnv());
         var cat = new StoreTextRequest { Text = "The cat sleeps on the warm mat.", Tags = MemoryFileDocument.BuildTag("topic:animal") };
         var shares = new StoreTextRequest { Text = "Share prices rose sharply today.", Tags = MemoryFileDocument.BuildTag("topic:finance") };
         await memory.StoreTextAsync(cat);
@@ -62,20 +30,38 @@ public class MemoryTests
     }
 
     [Fact]
-    public async Task PersistentMemory_FindsWhatWasStored_AfterRebuild_AndTellsOfAnotherVectorSize()
+    public async Task PersistentMemory_FindsWhatWasStored_AfterRebuild_AndTellsOfVectorsOfAnotherSize()
     {
-        var folderPath = Path.Combine(TestSetup.DataFolder, "memory");
+        SkillTests.UseVendor();
+        var workEnv = new AIWorkEnv { OutputFolderPath = Path.Combine(TestSetup.DataFolder, "memory") };
         var request = new StoreTextRequest { Index = "notes", Text = "Remember the blue umbrella." };
-        await BuildMemory(new WordEmbeddingConnector(), folderPath).StoreTextAsync(request);
+        var first = AIWorkerBuilder.BuildMemoryWorker(workEnv);
+        await first.StoreTextAsync(request);
+        Assert.False(first.IsExistDifferentSize);
+        // Left by an embedding vendor used before.
+        File.WriteAllText(Path.Combine(workEnv.OutputFolderPath, "vectors", "old.json"), """[{"Vector":[1,0]}]""");
 
-        var memory = BuildMemory(new WordEmbeddingConnector(), folderPath);
+        var memory = AIWorkerBuilder.BuildMemoryWorker(workEnv);
         var result = await memory.SearchAsync("notes", "blue umbrella", 0.5, [], 1);
         Assert.Equal(request.DocumentId, Assert.Single(result.Results).DocumentId);
-        Assert.False(memory.IsExistDifferentSize);
-
-        memory.SetEmbeddingServiceConnector(new WordEmbeddingConnector(32));
-        await memory.SearchAsync("notes", "blue umbrella", 0, [], 1);
         Assert.True(memory.IsExistDifferentSize);
+    }
+
+    [Fact]
+    public async Task MemorySkill_AsLoaded_ReturnsCitationsFromTheWorkMemory()
+    {
+        var folderPath = Path.Combine(TestSetup.DataFolder, "skill-memory");
+        SkillTests.UseVendor();
+        var request = new StoreTextRequest { Text = "The lighthouse keeper feeds two cats.", Tags = MemoryFileDocument.BuildTag("place:coast") };
+        await AIWorkerBuilder.BuildMemoryWorker(new AIWorkEnv { OutputFolderPath = folderPath }).StoreTextAsync(request);
+        SkillTests.BuildWorker(folderPath);
+
+        var answer = await SkillTests.Run("MemorySkill", "SearchAsync",
+            ("query", "lighthouse cats"), ("minRelevance", "0.3"), ("filtersText", "place:coast"), ("limit", "5"));
+
+        var citation = Assert.Single(JsonSerializer.Deserialize<List<Citation>>(answer)!);
+        Assert.Equal(request.DocumentId, citation.DocumentId);
+        Assert.Equal(request.Text, citation.Text);
     }
 
     [Fact]

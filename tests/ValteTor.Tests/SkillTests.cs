@@ -1,0 +1,247 @@
+using System.Globalization;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.Json;
+using NLayer;
+using ValteTor.Core;
+using ValteTor.Core.Worker;
+using ValteTor.Service;
+using ValteTor.Skill;
+using ValteTor.Skill.Automation;
+using Xunit;
+
+namespace ValteTor.Tests;
+
+public class SkillTests
+{
+    private static readonly string OutputFolder = Path.Combine(TestSetup.DataFolder, "work");
+
+    /// <summary>Points every vendor at the stand-in, as the app's settings would.</summary>
+    internal static void UseVendor()
+    {
+        StandInFixture.UseStandIn();
+        var ai = Setting.Instance.AIService;
+        ai.Vendor = AIServiceVendorKind.OpenAI;
+        ai.ApiKey = "test-key";
+        ai.SearchEngineVendor = SearchEngineVendorKind.Google;
+        ai.SearchEngineApiKey = "test-search-key";
+        ai.SearchResultNumber = 3;
+        AIServiceProvider.UpdateTextCompletionConnector();
+    }
+
+    /// <summary>Builds the instruction worker as the app does, which loads the skill store.</summary>
+    internal static InstructionWorker BuildWorker(string? outputFolderPath = null)
+    {
+        UseVendor();
+        return (InstructionWorker)AIWorkerBuilder.Build(new AIWorkEnv { WorkType = AIWorkTypeKind.Assist, OutputFolderPath = outputFolderPath ?? OutputFolder });
+    }
+
+    /// <summary>Runs a function of the store with the given worker context variables and returns its answer.</summary>
+    internal static async Task<string> Run(string skill, string function, params (string Name, string Value)[] variables)
+    {
+        var context = new VariableDictionary();
+        foreach (var (name, value) in variables)
+            context.Set(name, value);
+        AIWorkEnv.WorkerContext = new WorkerContext(context);
+        var history = await AIWorkEnv.SkillStore!.FindFunction(skill, function)!.RunAsync(null!, new(), new());
+        return history.LastContent!.Content;
+    }
+
+    [Fact]
+    public async Task TextSkills_RunFromTheStore()
+    {
+        BuildWorker();
+
+        Assert.Equal("abcd", await Run("TextSkill", "Concat", ("input", "ab"), ("input2", "cd")));
+        Assert.Equal("SUNDAY", await Run("StaticTextSkill", "Uppercase", ("input", "sunday")));
+    }
+
+    [Fact]
+    public async Task FileSystemSkill_WritesListsAndReadsInTheOutputFolder_AndKeepsOutOfIt()
+    {
+        BuildWorker();
+
+        var written = await Run("FileSystemSkill", "WriteTextFile", ("relativeFileName", "notes/plan.txt"), ("content", "Buy milk."), ("fileDescription", "todo"));
+        var listed = await Run("FileSystemSkill", "ListDirectoryContents", ("relativePath", "notes"), ("type", "Output"));
+        var read = await Run("FileSystemSkill", "ReadTextFileFromOutput", ("relativePath", "notes/plan.txt"));
+        var outside = await Run("FileSystemSkill", "ReadTextFileFromOutput", ("relativePath", "../data/setting.json"));
+
+        Assert.Contains("\"IsSuccess\":true", written);
+        Assert.Contains("\"RelativePath\":\"notes/plan.txt\"", listed);
+        Assert.Equal("Buy milk.", JsonDocument.Parse(read).RootElement.GetProperty("Data").GetString());
+        Assert.Contains("SecurityError", outside);
+    }
+
+    [Fact]
+    public async Task CodingSkill_GathersTheSourcesOfOneExtension()
+    {
+        BuildWorker();
+        var folder = Path.Combine(ValteTor.Core.FolderFileProvider.Instance.InputFolderPath, "app");
+        Directory.CreateDirectory(Path.Combine(folder, "sub"));
+        File.WriteAllText(Path.Combine(folder, "Main.cs"), "class Main {}");
+        File.WriteAllText(Path.Combine(folder, "sub", "Util.cs"), "class Util {}");
+        File.WriteAllText(Path.Combine(folder, "notes.txt"), "not code");
+
+        var sources = await Run("CodingSkill", "ReadAllFilesByLanguage", ("folderName", "app"), ("languageExtension", "cs"));
+
+        Assert.Contains("Found 2 files", sources);
+        Assert.Contains("class Main {}", sources);
+        Assert.Contains("class Util {}", sources);
+        Assert.DoesNotContain("not code", sources);
+    }
+
+    [Fact]
+    public async Task ClipboardSkill_WritesThenReadsTheClipboard()
+    {
+        BuildWorker();
+
+        await Run("ClipboardSkill", "Write", ("content", "copied text"));
+
+        Assert.Equal("copied text", ClipboardHelper.GetText());
+        Assert.StartsWith("Successfully read", await Run("ClipboardSkill", "Read"));
+    }
+
+    [Fact]
+    public async Task SearchSkills_ReturnResultsForAQuery_AndPageWithTheOffset()
+    {
+        BuildWorker();
+
+        var first = await Run("SearchSkill", "Search", ("query", "blue whale"));
+        var next = await Run("SearchSkill", "Search", ("query", "blue whale"), ("offset", "3"));
+        var google = await Run("GoogleSkill", "Search", ("query", "red fox"), ("count", "2"));
+
+        Assert.Contains("[1] blue whale - result 1", first);
+        Assert.DoesNotContain("result 4", first);
+        Assert.Contains("[4] blue whale - result 4", next);
+        Assert.Contains("[2] red fox - result 2", google);
+        Assert.DoesNotContain("result 3", google);
+    }
+
+    [Fact]
+    public async Task WebpageSkill_ReadsTheTitleAndTextOfAPage()
+    {
+        BuildWorker();
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        var url = $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}/";
+        probe.Stop();
+        using var listener = new HttpListener();
+        listener.Prefixes.Add(url);
+        listener.Start();
+        _ = Task.Run(async () =>
+        {
+            var context = await listener.GetContextAsync();
+            await context.Response.OutputStream.WriteAsync(Encoding.UTF8.GetBytes("<title>Tides</title><body><script>x()</script><p>The moon pulls the sea.</p></body>"));
+            context.Response.Close();
+        });
+
+        Assert.Equal($"Tides{Environment.NewLine}The moon pulls the sea.", await Run("WebpageSkill", "Read", ("url", url)));
+    }
+
+    [Fact]
+    public async Task AskTheUserSkills_ReturnTheAnswerTheSubscriberGives()
+    {
+        BuildWorker();
+        EventHandler<UserSkill.UserInputRequestEventArgs> user = (_, e) => e.CompletionSource.SetResult($"yes to {e.Request}");
+        EventHandler<UserInputRequestEventArgs> support = (_, e) => e.CompletionSource.SetResult($"{e.UserSupportType}: {e.Request}");
+        UserSkill.InputRequested += user;
+        UserSupportSkill.InputRequested += support;
+        ResearchUserSupportSkill.InputRequested += support;
+        try
+        {
+            Assert.Equal("yes to Proceed?", await Run("UserSkill", "OnInputRequested", ("input", "Proceed?")));
+            Assert.Equal("Message: Review?", await Run("UserSupportSkill", "OnInputRequested", ("request", "Review?")));
+            Assert.Equal("Research: Scope?", await Run("ResearchUserSupportSkill", "OnInputRequested", ("request", "Scope?")));
+        }
+        finally
+        {
+            UserSkill.InputRequested -= user;
+            UserSupportSkill.InputRequested -= support;
+            ResearchUserSupportSkill.InputRequested -= support;
+        }
+    }
+
+    [Fact]
+    public async Task MarketDataSkill_GivesThePrice_AndIndicatorsOnTheNewestCandle()
+    {
+        BuildWorker();
+
+        var price = decimal.Parse(await Run("MarketDataSkill", "GetCurrentPriceAsync"), CultureInfo.InvariantCulture);
+        var indicators = JsonDocument.Parse(await Run("MarketDataSkill", "CalculateTechnicalIndicators", ("interval", "FiveMinutes"))).RootElement;
+
+        Assert.InRange(indicators.GetProperty("CurrentPrice").GetDecimal(), price * 0.999m, price * 1.001m);
+        Assert.InRange(indicators.GetProperty("RSI").GetDecimal(), 0, 100);
+    }
+
+    [Fact]
+    public async Task TradeSkill_PlacesAnOrder()
+    {
+        BuildWorker();
+
+        var order = JsonDocument.Parse(await Run("TradeSkill", "CreateOrder", ("side", "Buy"), ("quantity", "0.01"))).RootElement;
+
+        Assert.True(Guid.TryParse(order.GetProperty("OrderId").GetString(), out _));
+    }
+
+    private sealed class HistoryRecorder(IInstructionWorker worker) : IInstructionWorker
+    {
+        public ChatHistory? History { get; private set; }
+
+        public Task<ChatHistory> GenerateAsync(GenerationRequest request, CancellationToken cancellationToken = default)
+        {
+            History = request.ChatHistory;
+            return worker.GenerateAsync(request, cancellationToken);
+        }
+    }
+
+    [Fact]
+    public async Task PersonaCopilot_And_PromptSkill_AnswerThroughTheInstructionWorker()
+    {
+        var worker = BuildWorker();
+
+        Assert.EndsWith("Explain tides.", await Run("DoctorKSkill", "RunAsync", ("input", "Explain tides.")));
+        Assert.EndsWith("Write a haiku.", await Run("PromptSkill", "Run", ("prompt", "Write a haiku.")));
+
+        var recorder = new HistoryRecorder(worker);
+        new DoctorKSkill().SetInstructionWorker(recorder);
+        await Run("DoctorKSkill", "RunAsync", ("input", "Explain tides."));
+        new DoctorKSkill().SetInstructionWorker(worker);
+        Assert.Contains("Act as **Doctor K**", recorder.History!.Messages[0].Content);
+    }
+
+    [Fact]
+    public async Task StoryCasterSkill_WritesAScript_AndCastGivesEachCharacterAVoice()
+    {
+        BuildWorker();
+
+        var script = await Run("StoryCasterSkill", "GenerateScriptAsync", ("contentBrief", "A greeting"), ("content", "\n제니: 안녕하세요\n탐: 반가워요\nMia: Hello!"));
+        var caster = new StoryCasterSkill();
+        caster.Cast(script);
+
+        Assert.Contains("제니: 안녕하세요", script);
+        Assert.Equal(caster.Characters!.Order(), caster.CastVoices!.Keys.Order());
+        Assert.Equal(TtsVoiceKind.Nara, caster.CastVoices["제니"]);
+        Assert.Equal(TtsVoiceKind.Alex, caster.CastVoices["탐"]);
+        Assert.InRange(caster.CastVoices["Mia"], TtsVoiceKind.Alloy, TtsVoiceKind.Shimmer);
+    }
+
+    [Fact]
+    public async Task Mp3Merger_JoinsTwoSpeechClipsIntoOneMp3()
+    {
+        UseVendor();
+        var audioWorker = AIWorkerBuilder.BuildAudioWorker(new AIWorkEnv { ServiceType = AIServiceTypeKind.Tts });
+        var folder = Directory.CreateDirectory(Path.Combine(OutputFolder, "speech")).FullName;
+        var clips = new List<string>();
+        foreach (var text in new[] { new string('a', 80), new string('b', 160) })
+        {
+            clips.Add(Path.Combine(folder, $"{text[0]}.mp3"));
+            await audioWorker.RunTtsAsync(new TtsRequest(clips[^1], TtsVoiceKind.Nova, text));
+        }
+        var merged = Path.Combine(folder, "script.mp3");
+
+        Mp3Merger.MergeMp3Files(clips, merged);
+
+        Assert.Equal(clips.Sum(clip => new MpegFile(clip).Duration.TotalSeconds), new MpegFile(merged).Duration.TotalSeconds, 0.1);
+    }
+}
