@@ -8,7 +8,8 @@ namespace ValteTor.Core.Function;
 
 /// <summary>
 /// A [Function] method of a skill class. Each parameter takes the worker context variable of its
-/// name; the first string parameter takes the input when no variable has its name.
+/// name; the first string parameter takes the input when no variable has its name. A parameter
+/// left blank takes its default.
 /// </summary>
 public sealed class NativeFunction : SkillFunction
 {
@@ -58,12 +59,12 @@ public sealed class NativeFunction : SkillFunction
         return parameters.Select(p =>
         {
             string? text = variables.TryGetValue(p.Name!, out var value) ? value : p == firstString ? variables.Input : null;
-            if (text is null || (p.ParameterType != typeof(string) && string.IsNullOrWhiteSpace(text)))
+            if (string.IsNullOrWhiteSpace(text) && (p.HasDefaultValue || p.ParameterType != typeof(string)))
             {
                 return p.HasDefaultValue ? p.DefaultValue : null;
             }
 
-            return ConvertTo(text, p.ParameterType);
+            return text is null ? null : ConvertTo(text, p.ParameterType);
         }).ToArray();
     }
 
