@@ -88,7 +88,7 @@ public class LibraryTests
     }
 
     /// <summary>Serves the given pages on 127.0.0.1 at a free port; other paths answer 404.</summary>
-    private static HttpListener Serve(out string url, Dictionary<string, string> pages)
+    internal static HttpListener Serve(out string url, Dictionary<string, string> pages)
     {
         var probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();

@@ -1,0 +1,93 @@
+using System.Text.RegularExpressions;
+using ValteTor.Core;
+using ValteTor.Core.Exception;
+using ValteTor.Core.Worker;
+using ValteTor.Core.Worker.GPTResearcher;
+using ValteTor.Service;
+using Xunit;
+
+namespace ValteTor.Tests;
+
+public class AgentTests
+{
+    /// <summary>Joins the program as the app does: OpenAI on the stand-in, the Assist worker loading the skill store.</summary>
+    internal static InstructionWorker Join()
+    {
+        StandInFixture.UseStandIn();
+        var ai = Setting.Instance.AIService;
+        ai.Vendor = AIServiceVendorKind.OpenAI;
+        ai.ApiKey = "test-key";
+        AIServiceProvider.UpdateTextCompletionConnector();
+        AIWorkEnv.WorkerContext = new WorkerContext(new VariableDictionary());
+        return (InstructionWorker)AIWorkerBuilder.Build(new AIWorkEnv { WorkType = AIWorkTypeKind.Assist, OutputFolderPath = TestSetup.DataFolder });
+    }
+
+    private static T Navigator<T>(PilotWorkerTypeKind type) where T : AIWorker =>
+        (T)AIWorkerBuilder.Build(new AIWorkEnv { WorkType = AIWorkTypeKind.Navigation, PilotWorkerType = type });
+
+    private static AgentRunRequest Request(string goal) =>
+        new(goal, [], ServiceSettingProvider.ProvideServiceSetting(AIServiceVendorKind.OpenAI, false, false));
+
+    [Fact]
+    public async Task PlanNavigator_RunsThePlannedStepsInOrder_CarryingOutputs_AndRejectsAnUnknownFunction()
+    {
+        Join();
+        var navigator = Navigator<PlanNavigator>(PilotWorkerTypeKind.Plan);
+        var notes = new List<string>();
+        navigator.Notified += (_, message) => notes.Add(message);
+        var request = Request("<plan><function.MathSkill.Evaluate input=\"6*7\" setContextVariable=\"X\"/>" +
+                              "<function.MathSkill.Evaluate input=\"$X+1\"/></plan>");
+
+        var plan = await navigator.PlanAsync(request);
+        await navigator.RunAsync(request, plan);
+
+        Assert.Equal("43", plan.Answer);
+        Assert.Equal("42", plan.State["X"]);
+        Assert.Contains(notes, note => note.EndsWith("Evaluate(input = 42+1)"));
+
+        var error = await Assert.ThrowsAsync<CoreException>(() => navigator.PlanAsync(Request("<plan><function.NoSkill.Nothing input=\"1\"/></plan>")));
+        Assert.StartsWith("Unable to create plan", error.Message);
+        Assert.Contains("NoSkill.Nothing", error.InnerException!.Message);
+    }
+
+    [Fact]
+    public async Task PacePilot_EndsWithTheFinalAnswer_OrRunsTheActionAndFeedsItsObservationBack()
+    {
+        Join();
+        var pilot = Navigator<PacePilot>(PilotWorkerTypeKind.Pace);
+        var notes = new List<string>();
+        pilot.Notified += (_, message) => notes.Add(message);
+
+        await pilot.FirstPlanAndRun(Request("[THOUGHT] Known. [FINAL ANSWER] 42"));
+        Assert.Equal("[FINAL ANSWER] 42", notes.Last());
+
+        var request = Request("[THOUGHT] Multiply. [ACTION] {\"action\": \"MathSkill.Evaluate\", \"action_variables\": {\"input\": \"6*7\"}}");
+        var plan = await pilot.PlanAsync(request);
+        await pilot.RunAsync(request, plan);
+
+        var observation = plan.ChatHistory.Messages.First(message => message.Role == AuthorRole.User && message.Content.StartsWith("[OBSERVATION]"));
+        Assert.Equal("[OBSERVATION] 42", observation.Content);
+        Assert.Contains("[OBSERVATION] 42", notes);
+        Assert.Equal("1", plan.State["functionCount"]);
+    }
+
+    [Fact]
+    public async Task ResearchAgent_Conduct_SearchesEverySubQuery_AndReportsTheQueryAndEveryStep()
+    {
+        var worker = Join();
+        var ai = Setting.Instance.AIService;
+        ai.SearchEngineVendor = SearchEngineVendorKind.Google;
+        ai.SearchEngineApiKey = "search-key";
+        ai.SearchResultNumber = 2;
+
+        var (_, result) = await new ResearchAgent(worker).Conduct("solar power", "", new AgentTone(ToneTypeKind.Normal), "APA", 100, "2", false);
+
+        var steps = Regex.Matches(result.StepResults, @"Information: \[1\] (.+) - result 1");
+        Assert.True(steps.Count > 1);
+        Assert.Equal(steps.Count, Regex.Matches(result.StepResults, @"\[2\] .+ - result 2").Count);
+        Assert.DoesNotContain("result 3", result.StepResults);
+        Assert.Equal("solar power", result.Query);
+        Assert.Contains("query or task: solar power", result.Summary);
+        Assert.All(result.StepResults.Split('\n'), line => Assert.Contains(line, result.Summary));
+    }
+}
