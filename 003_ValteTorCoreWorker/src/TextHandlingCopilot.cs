@@ -20,6 +20,7 @@ public class TextHandlingCopilot
         var serviceSetting = ProvideServiceSetting();
         var request = new GenerationRequest(new Pipeline(), serviceSetting, new ChatHistory(), text)
             { Vendor = vendor };
+        request.Pipeline!.Initialize();
         var chatHistory = new ChatHistory();
 
         switch (textHandlingType)
