@@ -107,7 +107,7 @@ namespace ValteTor.App
                     }
                 }
 
-                e.Handled = true;
+                e.Handled = (Keyboard.Modifiers & ModifierKeys.Control) == ModifierKeys.Control;
             }
             catch (Exception ex)
             {

@@ -11,10 +11,10 @@ namespace ValteTor.App
     /// </summary>
     public partial class StepwiseAgentForm : Window
     {
-        private readonly StepwiseAgent _agent;
+        private readonly PacePilot _agent;
 
 
-        public StepwiseAgentForm(StepwiseAgent agent)
+        public StepwiseAgentForm(PacePilot agent)
         {
             _agent = agent;
             InitializeComponent();

@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using ValteTor.App.Properties;
 using ValteTor.Core;
-using ValteTor.Core.AIWorkEnv;
 using ValteTor.Core.Worker;
 using ValteTor.Service;
 
@@ -75,7 +74,7 @@ namespace ValteTor.App
 
             this.SyncButtons(false);
 
-            WorkerContext.Variables.Set("words", this.WordsTextBox.Text);
+            AIWorkEnv.WorkerContext.Variables.Set("words", this.WordsTextBox.Text);
             var title = "[ " + StringResources.KnowledgeBaseForm_SentenceSegmentation + " ]";
             this.ContentTextBox.Text += Environment.NewLine + Environment.NewLine + title;
 
@@ -141,7 +140,7 @@ namespace ValteTor.App
 
         private async Task GenerateAsync(string prompt)
         {
-            WorkerContext.Variables.ClearContext();
+            AIWorkEnv.WorkerContext.Variables.ClearContext();
 
             if (_isUseChat)
             {
@@ -172,7 +171,7 @@ namespace ValteTor.App
 
             foreach (var sentence in handlingSentences)
             {
-                WorkerContext.Variables.UpdateContext(sentence);
+                AIWorkEnv.WorkerContext.Variables.UpdateContext(sentence);
                 await this.GenerateAsync(aiServiceSetting.Vendor, aiServiceSetting.ApiKey, request, true);
 
                 if (_isUseMultipleVendor)
@@ -293,7 +292,7 @@ namespace ValteTor.App
 
             this.SyncButtons(false);
 
-            WorkerContext.Variables.Set("$sentences", count.ToString());
+            AIWorkEnv.WorkerContext.Variables.Set("sentences", count.ToString());
 
             if (isConvert)
             {
@@ -324,7 +323,7 @@ namespace ValteTor.App
 
             var content = $"{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}[ {StringResources.Note} ]";
             this.ContentTextBox.Text += content;
-            await this.RunAsync(TextHandlingTypeKind.Note);
+            await this.RunAsync(TextHandlingTypeKind.Notegen);
 
             this.HandlingStateTextBlock.Visibility = Visibility.Hidden;
 

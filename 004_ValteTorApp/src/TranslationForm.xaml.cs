@@ -24,7 +24,7 @@ public partial class TranslationForm : Window
         _instructionWorker = instructionWorker;
         InitializeComponent();
 
-        _rootFolderPath = FolderFileProvider.OutputFolderPath;
+        _rootFolderPath = ValteTor.Core.FolderFileProvider.Instance.OutputFolderPath;
         Synch();
         Localize();
     }
