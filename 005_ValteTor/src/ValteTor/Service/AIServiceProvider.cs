@@ -141,12 +141,12 @@ public static class AIServiceProvider
     public static IAudioServiceConnector ProvideTtsServiceConnector()
     {
         IAudioServiceConnector connector = new NullAudioServiceConnector();
-        // Text-to-speech always follows the main vendor. Only OpenAI gets a real connector, and
-        // its key is passed on without a blank check.
+        // Text-to-speech always follows the main vendor. Only OpenAI with a non-blank key gets a
+        // real connector.
         var vendor = Setting.Instance.AIService.Vendor;
         var apiKey = Setting.Instance.AIService.ApiKey;
 
-        if (vendor == AIServiceVendorKind.OpenAI)
+        if (vendor == AIServiceVendorKind.OpenAI && !string.IsNullOrWhiteSpace(apiKey))
         {
             connector = new OpenAIAudioServiceConnector(apiKey);
         }
@@ -191,11 +191,11 @@ public static class AIServiceProvider
 
     public static IImageServiceConnector ProvideImageServiceConnector()
     {
-        // Uses the main vendor and key, with no blank-key check before the connector is built.
+        // Uses the main vendor and key; a blank key keeps the Null connector.
         var serviceKind = Setting.Instance.AIService.Vendor;
         var apiKey = Setting.Instance.AIService.ApiKey;
         IImageServiceConnector provider = new NullImageServiceConnector();
-        switch (serviceKind)
+        switch (string.IsNullOrWhiteSpace(apiKey) ? AIServiceVendorKind.None : serviceKind)
         {
             case AIServiceVendorKind.OpenAI:
                     provider = new OpenAIImageServiceConnector(apiKey);
@@ -213,10 +213,10 @@ public static class AIServiceProvider
         var serviceKind = Setting.Instance.AIService.Vendor;
         var apiKey = Setting.Instance.AIService.ApiKey;
 
-        // Each of the five vendors has its own vision connector; None or any other value keeps the
-        // Null connector.
+        // Each of the five vendors has its own vision connector; None, any other value or a blank
+        // key keeps the Null connector.
         IVisionServiceConnector connector = new NullVisionServiceConnector();
-        switch (serviceKind)
+        switch (string.IsNullOrWhiteSpace(apiKey) ? AIServiceVendorKind.None : serviceKind)
         {
             case AIServiceVendorKind.OpenAI:
                 connector = new OpenAIVisionServiceConnector(apiKey);
