@@ -10,18 +10,6 @@ namespace ValteTor.Tests;
 
 public class AgentTests
 {
-    /// <summary>Joins the program as the app does: OpenAI on the stand-in, the Assist worker loading the skill store.</summary>
-    internal static InstructionWorker Join()
-    {
-        StandInFixture.UseStandIn();
-        var ai = Setting.Instance.AIService;
-        ai.Vendor = AIServiceVendorKind.OpenAI;
-        ai.ApiKey = "test-key";
-        AIServiceProvider.UpdateTextCompletionConnector();
-        AIWorkEnv.WorkerContext = new WorkerContext(new VariableDictionary());
-        return (InstructionWorker)AIWorkerBuilder.Build(new AIWorkEnv { WorkType = AIWorkTypeKind.Assist, OutputFolderPath = TestSetup.DataFolder });
-    }
-
     private static T Navigator<T>(PilotWorkerTypeKind type) where T : AIWorker =>
         (T)AIWorkerBuilder.Build(new AIWorkEnv { WorkType = AIWorkTypeKind.Navigation, PilotWorkerType = type });
 
@@ -31,7 +19,7 @@ public class AgentTests
     [Fact]
     public async Task PlanNavigator_RunsThePlannedStepsInOrder_CarryingOutputs_AndRejectsAnUnknownFunction()
     {
-        Join();
+        StandInFixture.BuildAssist();
         var navigator = Navigator<PlanNavigator>(PilotWorkerTypeKind.Plan);
         var notes = new List<string>();
         navigator.Notified += (_, message) => notes.Add(message);
@@ -53,7 +41,7 @@ public class AgentTests
     [Fact]
     public async Task PacePilot_EndsWithTheFinalAnswer_OrRunsTheActionAndFeedsItsObservationBack()
     {
-        Join();
+        StandInFixture.BuildAssist();
         var pilot = Navigator<PacePilot>(PilotWorkerTypeKind.Pace);
         var notes = new List<string>();
         pilot.Notified += (_, message) => notes.Add(message);
@@ -74,7 +62,7 @@ public class AgentTests
     [Fact]
     public async Task ResearchAgent_Conduct_SearchesEverySubQuery_AndReportsTheQueryAndEveryStep()
     {
-        var worker = Join();
+        var worker = StandInFixture.BuildAssist();
         var ai = Setting.Instance.AIService;
         ai.SearchEngineVendor = SearchEngineVendorKind.Google;
         ai.SearchEngineApiKey = "search-key";

@@ -9,25 +9,10 @@ namespace ValteTor.Tests;
 
 public class FunctionTests
 {
-    internal static InstructionWorker BuildAssist(string apiKey)
-    {
-        StandInFixture.UseStandIn();
-        var ai = Setting.Instance.AIService;
-        ai.Vendor = AIServiceVendorKind.OpenAI;
-        ai.ApiKey = apiKey;
-        ai.SttVendor = ai.EmbeddingVendor = AIServiceVendorKind.None;
-        AIServiceProvider.UpdateTextCompletionConnector();
-        return (InstructionWorker)AIWorkerBuilder.Build(new AIWorkEnv
-        {
-            WorkType = AIWorkTypeKind.Assist,
-            OutputFolderPath = Directory.CreateDirectory(Path.Combine(TestSetup.DataFolder, "work")).FullName
-        });
-    }
-
     [Fact]
     public async Task AssistWorker_LoadsSkillStore_RunsNativeFunction_AndLeavesExcludedSkillsOutOfViews()
     {
-        BuildAssist("test-key");
+        StandInFixture.BuildAssist();
         var store = AIWorkEnv.SkillStore!;
 
         Assert.NotNull(store.FindFunction("Pipeline", "Translate"));
@@ -50,7 +35,7 @@ public class FunctionTests
     [Fact]
     public void PlanParser_BindsStepsToStoreFunctions_AndRejectsUnknownFunction()
     {
-        BuildAssist("test-key");
+        StandInFixture.BuildAssist();
         var plan = new Plan("Planner", "Plan", "goal", new PromptTemplate("", ""), new PlanChatHistory());
 
         PlanParser.ToPlanFromXml("""
@@ -75,7 +60,7 @@ public class FunctionTests
     [Fact]
     public async Task TranslateAsync_WithoutVendorKey_AnswersTheNullConnectorsNotice()
     {
-        var worker = BuildAssist("");
+        var worker = StandInFixture.BuildAssist("");
         var history = new ChatHistory();
 
         var answer = await worker.TranslateAsync(new GenerationRequest(null, new LlmServiceSetting(), history, "안녕하세요"));

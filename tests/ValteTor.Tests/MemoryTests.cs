@@ -11,7 +11,7 @@ public class MemoryTests
     [Fact]
     public async Task Search_RanksByRelevance_DropsBelowMinimum_AndFiltersByTag()
     {
-        SkillTests.UseVendor();
+        StandInFixture.UseVendor();
         var memory = AIWorkerBuilder.BuildVolatileMemoryWorker(new AIWorkEnv());
         var cat = new StoreTextRequest { Text = "The cat sleeps on the warm mat.", Tags = MemoryFileDocument.BuildTag("topic:animal") };
         var shares = new StoreTextRequest { Text = "Share prices rose sharply today.", Tags = MemoryFileDocument.BuildTag("topic:finance") };
@@ -32,7 +32,7 @@ public class MemoryTests
     [Fact]
     public async Task PersistentMemory_FindsWhatWasStored_AfterRebuild_AndTellsOfVectorsOfAnotherSize()
     {
-        SkillTests.UseVendor();
+        StandInFixture.UseVendor();
         var workEnv = new AIWorkEnv { OutputFolderPath = Path.Combine(TestSetup.DataFolder, "memory") };
         var request = new StoreTextRequest { Index = "notes", Text = "Remember the blue umbrella." };
         var first = AIWorkerBuilder.BuildMemoryWorker(workEnv);
@@ -51,10 +51,10 @@ public class MemoryTests
     public async Task MemorySkill_AsLoaded_ReturnsCitationsFromTheWorkMemory()
     {
         var folderPath = Path.Combine(TestSetup.DataFolder, "skill-memory");
-        SkillTests.UseVendor();
+        StandInFixture.UseVendor();
         var request = new StoreTextRequest { Text = "The lighthouse keeper feeds two cats.", Tags = MemoryFileDocument.BuildTag("place:coast") };
         await AIWorkerBuilder.BuildMemoryWorker(new AIWorkEnv { OutputFolderPath = folderPath }).StoreTextAsync(request);
-        SkillTests.BuildWorker(folderPath);
+        StandInFixture.BuildAssist(outputFolderPath: folderPath);
 
         var answer = await SkillTests.Run("MemorySkill", "SearchAsync",
             ("query", "lighthouse cats"), ("minRelevance", "0.3"), ("filtersText", "place:coast"), ("limit", "5"));

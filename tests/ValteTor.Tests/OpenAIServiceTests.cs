@@ -20,7 +20,7 @@ public class OpenAIServiceTests
     [Fact]
     public async Task GenerateAsync_AppendsTheAnswerToTheSameHistory()
     {
-        var worker = FunctionTests.BuildAssist("test-key");
+        var worker = StandInFixture.BuildAssist();
 
         var answer = await worker.GenerateAsync(Ask("Name three rivers of Korea.", out var history));
 
@@ -32,7 +32,7 @@ public class OpenAIServiceTests
     [Fact]
     public async Task GenerateStreamingAsync_YieldsTheAnswerInPieces()
     {
-        var worker = FunctionTests.BuildAssist("test-key");
+        var worker = StandInFixture.BuildAssist();
         var request = Ask("Name three rivers of Korea.", out var history);
         var pieces = new List<string>();
 
@@ -47,7 +47,7 @@ public class OpenAIServiceTests
     [Fact]
     public async Task AudioWorker_TtsWritesMp3_AndSttTranscribesIt()
     {
-        FunctionTests.BuildAssist("test-key");
+        StandInFixture.BuildAssist();
         var path = Path.Combine(TestSetup.DataFolder, "speech.mp3");
 
         await AIWorkerBuilder.BuildAudioWorker(new AIWorkEnv { ServiceType = AIServiceTypeKind.Tts })
@@ -62,7 +62,7 @@ public class OpenAIServiceTests
     [Fact]
     public async Task ImageWorker_ReturnsPngBytes()
     {
-        FunctionTests.BuildAssist("test-key");
+        StandInFixture.BuildAssist();
 
         var image = await AIWorkerBuilder.BuildImageWorker(new AIWorkEnv())
             .GenerateImageAsync(new ImageGenerationRequest { ImagePrompt = "a red lighthouse" });
@@ -73,7 +73,7 @@ public class OpenAIServiceTests
     [Fact]
     public async Task VisionWorker_OcrOfAnImageFile_AppendsTheAnswer()
     {
-        FunctionTests.BuildAssist("test-key");
+        StandInFixture.BuildAssist();
         var path = Path.Combine(TestSetup.DataFolder, "page.png");
         File.WriteAllBytes(path, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4z8AAAAMBAQDJ/pLvAAAAAElFTkSuQmCC"));
         var history = new ChatHistory();
@@ -90,7 +90,7 @@ public class OpenAIServiceTests
     [Fact]
     public async Task EmbeddingConnector_GivesEqualLengthVectors_NearerForSharedWords()
     {
-        FunctionTests.BuildAssist("test-key");
+        StandInFixture.BuildAssist();
         var connector = AIServiceProvider.ProvideEmbeddingServiceConnector();
 
         var river = (await connector.RunAsync("the river runs to the sea")).Vector.ToArray();
@@ -105,7 +105,7 @@ public class OpenAIServiceTests
     [Fact]
     public void BlankVendorKey_GivesNullConnectors()
     {
-        FunctionTests.BuildAssist("");
+        StandInFixture.BuildAssist("");
 
         Assert.IsType<NullTextServiceConnector>(AIServiceProvider.ProvideTextServiceConnector(AIServiceVendorKind.OpenAI));
         Assert.IsType<NullAudioServiceConnector>(AIServiceProvider.ProvideSttServiceConnector());

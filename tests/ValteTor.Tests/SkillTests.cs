@@ -1,6 +1,4 @@
 using System.Globalization;
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Text.Json;
 using NLayer;
@@ -15,28 +13,6 @@ namespace ValteTor.Tests;
 
 public class SkillTests
 {
-    private static readonly string OutputFolder = Path.Combine(TestSetup.DataFolder, "work");
-
-    /// <summary>Points every vendor at the stand-in, as the app's settings would.</summary>
-    internal static void UseVendor()
-    {
-        StandInFixture.UseStandIn();
-        var ai = Setting.Instance.AIService;
-        ai.Vendor = AIServiceVendorKind.OpenAI;
-        ai.ApiKey = "test-key";
-        ai.SearchEngineVendor = SearchEngineVendorKind.Google;
-        ai.SearchEngineApiKey = "test-search-key";
-        ai.SearchResultNumber = 3;
-        AIServiceProvider.UpdateTextCompletionConnector();
-    }
-
-    /// <summary>Builds the instruction worker as the app does, which loads the skill store.</summary>
-    internal static InstructionWorker BuildWorker(string? outputFolderPath = null)
-    {
-        UseVendor();
-        return (InstructionWorker)AIWorkerBuilder.Build(new AIWorkEnv { WorkType = AIWorkTypeKind.Assist, OutputFolderPath = outputFolderPath ?? OutputFolder });
-    }
-
     /// <summary>Runs a function of the store with the given worker context variables and returns its answer.</summary>
     internal static async Task<string> Run(string skill, string function, params (string Name, string Value)[] variables)
     {
@@ -51,7 +27,7 @@ public class SkillTests
     [Fact]
     public async Task TextSkills_RunFromTheStore()
     {
-        BuildWorker();
+        StandInFixture.BuildAssist();
 
         Assert.Equal("abcd", await Run("TextSkill", "Concat", ("input", "ab"), ("input2", "cd")));
         Assert.Equal("SUNDAY", await Run("StaticTextSkill", "Uppercase", ("input", "sunday")));
@@ -60,7 +36,7 @@ public class SkillTests
     [Fact]
     public async Task FileSystemSkill_WritesListsAndReadsInTheOutputFolder_AndKeepsOutOfIt()
     {
-        BuildWorker();
+        StandInFixture.BuildAssist();
 
         var written = await Run("FileSystemSkill", "WriteTextFile", ("relativeFileName", "notes/plan.txt"), ("content", "Buy milk."), ("fileDescription", "todo"));
         var listed = await Run("FileSystemSkill", "ListDirectoryContents", ("relativePath", "notes"), ("type", "Output"));
@@ -76,7 +52,7 @@ public class SkillTests
     [Fact]
     public async Task CodingSkill_GathersTheSourcesOfOneExtension()
     {
-        BuildWorker();
+        StandInFixture.BuildAssist();
         var folder = Path.Combine(ValteTor.Core.FolderFileProvider.Instance.InputFolderPath, "app");
         Directory.CreateDirectory(Path.Combine(folder, "sub"));
         File.WriteAllText(Path.Combine(folder, "Main.cs"), "class Main {}");
@@ -94,7 +70,7 @@ public class SkillTests
     [Fact]
     public async Task ClipboardSkill_WritesThenReadsTheClipboard()
     {
-        BuildWorker();
+        StandInFixture.BuildAssist();
 
         await Run("ClipboardSkill", "Write", ("content", "copied text"));
 
@@ -105,7 +81,7 @@ public class SkillTests
     [Fact]
     public async Task SearchSkills_ReturnResultsForAQuery_AndPageWithTheOffset()
     {
-        BuildWorker();
+        StandInFixture.BuildAssist();
 
         var first = await Run("SearchSkill", "Search", ("query", "blue whale"));
         var next = await Run("SearchSkill", "Search", ("query", "blue whale"), ("offset", "3"));
@@ -121,20 +97,8 @@ public class SkillTests
     [Fact]
     public async Task WebpageSkill_ReadsTheTitleAndTextOfAPage()
     {
-        BuildWorker();
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        var url = $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}/";
-        probe.Stop();
-        using var listener = new HttpListener();
-        listener.Prefixes.Add(url);
-        listener.Start();
-        _ = Task.Run(async () =>
-        {
-            var context = await listener.GetContextAsync();
-            await context.Response.OutputStream.WriteAsync(Encoding.UTF8.GetBytes("<title>Tides</title><body><script>x()</script><p>The moon pulls the sea.</p></body>"));
-            context.Response.Close();
-        });
+        StandInFixture.BuildAssist();
+        using var site = LibraryTests.Serve(out var url, new() { ["/"] = "<title>Tides</title><body><script>x()</script><p>The moon pulls the sea.</p></body>" });
 
         Assert.Equal($"Tides{Environment.NewLine}The moon pulls the sea.", await Run("WebpageSkill", "Read", ("url", url)));
     }
@@ -142,7 +106,7 @@ public class SkillTests
     [Fact]
     public async Task AskTheUserSkills_ReturnTheAnswerTheSubscriberGives()
     {
-        BuildWorker();
+        StandInFixture.BuildAssist();
         EventHandler<UserSkill.UserInputRequestEventArgs> user = (_, e) => e.CompletionSource.SetResult($"yes to {e.Request}");
         EventHandler<UserInputRequestEventArgs> support = (_, e) => e.CompletionSource.SetResult($"{e.UserSupportType}: {e.Request}");
         UserSkill.InputRequested += user;
@@ -165,7 +129,7 @@ public class SkillTests
     [Fact]
     public async Task MarketDataSkill_GivesThePrice_AndIndicatorsOnTheNewestCandle()
     {
-        BuildWorker();
+        StandInFixture.BuildAssist();
 
         var price = decimal.Parse(await Run("MarketDataSkill", "GetCurrentPriceAsync"), CultureInfo.InvariantCulture);
         var indicators = JsonDocument.Parse(await Run("MarketDataSkill", "CalculateTechnicalIndicators", ("interval", "FiveMinutes"))).RootElement;
@@ -177,7 +141,7 @@ public class SkillTests
     [Fact]
     public async Task TradeSkill_PlacesAnOrder()
     {
-        BuildWorker();
+        StandInFixture.BuildAssist();
 
         var order = JsonDocument.Parse(await Run("TradeSkill", "CreateOrder", ("side", "Buy"), ("quantity", "0.01"))).RootElement;
 
@@ -198,7 +162,7 @@ public class SkillTests
     [Fact]
     public async Task PersonaCopilot_And_PromptSkill_AnswerThroughTheInstructionWorker()
     {
-        var worker = BuildWorker();
+        var worker = StandInFixture.BuildAssist();
 
         Assert.EndsWith("Explain tides.", await Run("DoctorKSkill", "RunAsync", ("input", "Explain tides.")));
         Assert.EndsWith("Write a haiku.", await Run("PromptSkill", "Run", ("prompt", "Write a haiku.")));
@@ -213,7 +177,7 @@ public class SkillTests
     [Fact]
     public async Task StoryCasterSkill_WritesAScript_AndCastGivesEachCharacterAVoice()
     {
-        BuildWorker();
+        StandInFixture.BuildAssist();
 
         var script = await Run("StoryCasterSkill", "GenerateScriptAsync", ("contentBrief", "A greeting"), ("content", "\n제니: 안녕하세요\n탐: 반가워요\nMia: Hello!"));
         var caster = new StoryCasterSkill();
@@ -229,9 +193,9 @@ public class SkillTests
     [Fact]
     public async Task Mp3Merger_JoinsTwoSpeechClipsIntoOneMp3()
     {
-        UseVendor();
+        StandInFixture.UseVendor();
         var audioWorker = AIWorkerBuilder.BuildAudioWorker(new AIWorkEnv { ServiceType = AIServiceTypeKind.Tts });
-        var folder = Directory.CreateDirectory(Path.Combine(OutputFolder, "speech")).FullName;
+        var folder = Directory.CreateDirectory(Path.Combine(StandInFixture.WorkFolder, "speech")).FullName;
         var clips = new List<string>();
         foreach (var text in new[] { new string('a', 80), new string('b', 160) })
         {

@@ -19,7 +19,7 @@ public class TextJobTests
     [Fact]
     public async Task SentenceCopilot_SegmentsALongTranscriptPartByPart_KeepingEverySentenceWhole()
     {
-        var copilot = new SentenceCopilot(AgentTests.Join());
+        var copilot = new SentenceCopilot(StandInFixture.BuildAssist());
 
         await copilot.SegmentSentenceAsync(string.Join(" ", Sentences));
 
@@ -30,7 +30,7 @@ public class TextJobTests
     [Fact]
     public async Task TextHandlingCopilot_TranslatesSummarizesAndNotesEachChunkOfALongText()
     {
-        var copilot = new TextHandlingCopilot(AgentTests.Join());
+        var copilot = new TextHandlingCopilot(StandInFixture.BuildAssist());
         var text = string.Join(" ", Sentences);
         var chunks = LongTextHandler.ToHandlingSentence(text);
         Assert.True(chunks.Count > 1 && chunks.All(chunk => chunk.Length <= LongTextHandler.MAX_HANDLING_LENGTH));

@@ -11,15 +11,6 @@ namespace ValteTor.Tests;
 /// </summary>
 public class VendorTests
 {
-    private static void Select(AIServiceVendorKind vendor)
-    {
-        StandInFixture.UseStandIn();
-        var ai = Setting.Instance.AIService;
-        (ai.Vendor, ai.ApiKey, ai.SupportVendor, ai.ThirdVendor, ai.FourthVendor, ai.FifthVendor) = (vendor, "test-key", default, default, default, default);
-        (ai.SttVendor, ai.EmbeddingVendor, ai.IsUseInferenceModel, ai.IsUsePreviewModel, ai.IsUseLightweightModel) = (default, default, false, false, false);
-        AIServiceProvider.UpdateTextCompletionConnector();
-    }
-
     [Theory]
     [InlineData(AIServiceVendorKind.Google)]
     [InlineData(AIServiceVendorKind.Groq)]
@@ -27,7 +18,7 @@ public class VendorTests
     [InlineData(AIServiceVendorKind.Upstage)]
     public async Task Text_AnswersWholeAndStreamed(AIServiceVendorKind vendor)
     {
-        Select(vendor);
+        StandInFixture.UseVendor(vendor);
         var worker = (InstructionWorker)AIWorkerBuilder.Build(new AIWorkEnv { WorkType = AIWorkTypeKind.Assist, OutputFolderPath = TestSetup.DataFolder });
         var pipeline = new Pipeline();
         pipeline.Initialize();
@@ -46,7 +37,7 @@ public class VendorTests
     [InlineData(AIServiceVendorKind.Anthropic)]
     public async Task Vision_AnswersOnTheImage(AIServiceVendorKind vendor)
     {
-        Select(vendor);
+        StandInFixture.UseVendor(vendor);
         var image = Path.Combine(TestSetup.DataFolder, "picture.png");
         File.WriteAllBytes(image, new byte[123]);
         var history = new ChatHistory();
@@ -62,7 +53,7 @@ public class VendorTests
     [Fact]
     public async Task Groq_TranscribesSpeech()
     {
-        Select(AIServiceVendorKind.OpenAI);
+        StandInFixture.UseVendor(AIServiceVendorKind.OpenAI);
         var ai = Setting.Instance.AIService;
         (ai.SttVendor, ai.SttApiKey) = (AIServiceVendorKind.Groq, "stt-key");
         var audio = Path.Combine(TestSetup.DataFolder, "speech.mp3");
@@ -77,7 +68,7 @@ public class VendorTests
     [Fact]
     public async Task Upstage_EmbedsForMemorySearch()
     {
-        Select(AIServiceVendorKind.OpenAI);
+        StandInFixture.UseVendor(AIServiceVendorKind.OpenAI);
         var ai = Setting.Instance.AIService;
         (ai.EmbeddingVendor, ai.EmbeddingApiKey) = (AIServiceVendorKind.Upstage, "embedding-key");
         var memory = AIWorkerBuilder.BuildVolatileMemoryWorker(new AIWorkEnv());
