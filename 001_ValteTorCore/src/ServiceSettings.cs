@@ -37,6 +37,11 @@ public class AIServiceSetting
     /// Base URL every vendor client sends to; empty means each vendor's own endpoint.
     /// </summary>
     public string ServiceEndpoint { get; set; } = string.Empty;
+
+    /// <summary>
+    /// The host a vendor's client sends to: ServiceEndpoint when set, else the vendor's own.
+    /// </summary>
+    public string? ProvideHost(string? vendorHost) => string.IsNullOrWhiteSpace(ServiceEndpoint) ? vendorHost : ServiceEndpoint.TrimEnd('/');
 }
 
 public class AppSetting

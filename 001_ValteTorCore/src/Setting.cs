@@ -58,8 +58,7 @@ public class Setting
     {
         using (var httpClient = new HttpClient())
         {
-            string host = string.IsNullOrWhiteSpace(AIService.ServiceEndpoint) ? "https://api.upstage.ai" : AIService.ServiceEndpoint.TrimEnd('/');
-            string url = host + "/v1/solar/chat/completions";
+            string url = AIService.ProvideHost("https://api.upstage.ai") + "/v1/solar/chat/completions";
             string requestJson = """
         {
             "model": "solar-1-mini-chat",

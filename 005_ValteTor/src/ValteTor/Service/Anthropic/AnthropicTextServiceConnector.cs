@@ -18,9 +18,7 @@ public class AnthropicTextServiceConnector(string apiKey) : TextServiceConnector
     private AnthropicClient Client { get; } = new(new ClientOptions
     {
         ApiKey = apiKey,
-        BaseUrl = string.IsNullOrWhiteSpace(Setting.Instance.AIService.ServiceEndpoint)
-            ? ANTHROPIC_HOST
-            : Setting.Instance.AIService.ServiceEndpoint.TrimEnd('/')
+        BaseUrl = Setting.Instance.AIService.ProvideHost(ANTHROPIC_HOST)
     });
 
     public override async Task<ChatHistory> RunInternelAsync(ChatHistory chatHistory, LlmServiceSetting serviceSetting, CancellationToken cancellationToken)

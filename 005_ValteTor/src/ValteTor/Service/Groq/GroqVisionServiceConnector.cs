@@ -98,7 +98,7 @@ public class GroqVisionServiceConnector(string apiKey) : GroqTexServiceConnector
                 ;
 
             var response = await httpClient.PostAsync(
-                string.IsNullOrEmpty(Setting.Instance.AIService.ServiceEndpoint) ? "https://api.groq.com/openai/v1/chat/completions" : Setting.Instance.AIService.ServiceEndpoint + "/openai/v1/chat/completions",
+                Setting.Instance.AIService.ProvideHost("https://api.groq.com") + "/openai/v1/chat/completions",
                 content,
                 cancellationToken
                 );

@@ -80,8 +80,7 @@ namespace ValteTor.Service.OpenAI
         /// </summary>
         public static OpenAIClientOptions ProvideClientOptions(string path = "/v1", string? vendorHost = null)
         {
-            var serviceEndpoint = Setting.Instance.AIService.ServiceEndpoint;
-            var host = string.IsNullOrWhiteSpace(serviceEndpoint) ? vendorHost : serviceEndpoint.TrimEnd('/');
+            var host = Setting.Instance.AIService.ProvideHost(vendorHost);
             return host is null ? new OpenAIClientOptions() : new OpenAIClientOptions { Endpoint = new Uri(host + path) };
         }
     }

@@ -26,8 +26,7 @@ public class SerpApiSearch(Hashtable parameters, string apiKey)
 
     public string CreatePrompt()
     {
-        var endpoint = Setting.Instance.AIService.ServiceEndpoint;
-        var host = string.IsNullOrWhiteSpace(endpoint) ? SERPAPI_HOST : endpoint.TrimEnd('/');
+        var host = Setting.Instance.AIService.ProvideHost(SERPAPI_HOST);
         var query = string.Join("&", parameters.Cast<DictionaryEntry>()
             .Append(new DictionaryEntry("api_key", apiKey))
             .Select(entry => $"{entry.Key}={Uri.EscapeDataString(entry.Value?.ToString() ?? string.Empty)}"));
