@@ -49,6 +49,7 @@ public class InstructionWorker(AIWorkEnv workEnv) : LlmWorker(workEnv), IInstruc
         CancellationToken cancellationToken = default)
     {
         var function = Pipeline.Generate;
+        AIWorkEnv.WorkerContext.Variables.ClearContext();
         return await RunAsync(function, request, cancellationToken);
     }
     

@@ -71,6 +71,7 @@ namespace ValteTor.App
             }
 
             SubmitButton.IsEnabled = false;
+            ResetWorkerContext();
             try
             {
                 await GenerateWithAgentAsync(prompt);
@@ -98,6 +99,11 @@ namespace ValteTor.App
             }
             _chatComponents.AddAnswer(answer.ToString());
         }
+
+        /// <summary>
+        /// Drops the variables (input, context, instruction) another screen left in the worker context.
+        /// </summary>
+        private static void ResetWorkerContext() => AIWorkEnv.WorkerContext = new WorkerContext(new VariableDictionary());
 
         private string AskUser(string request)
             => Dispatcher.Invoke(() => Interaction.InputBox(request, Title));
@@ -133,7 +139,10 @@ namespace ValteTor.App
             => new GPTResearcherForm(_instructionWorker) { Owner = this }.ShowDialog();
 
         private void OnTranslationRequested(object sender, RoutedEventArgs e)
-            => new TranslationForm(_instructionWorker) { Owner = this }.ShowDialog();
+        {
+            new TranslationForm(_instructionWorker) { Owner = this }.ShowDialog();
+            ResetWorkerContext();
+        }
 
         private void OnTextHandlingRequested(object sender, RoutedEventArgs e)
         {

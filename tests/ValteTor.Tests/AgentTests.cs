@@ -60,22 +60,25 @@ public class AgentTests
     }
 
     [Fact]
-    public async Task ResearchAgent_Conduct_SearchesEverySubQuery_AndReportsTheQueryAndEveryStep()
+    public async Task ResearchAgent_Conduct_AfterAFollowUp_SearchesItsOwnQuery_AndReportsTheQueryAndEveryStep()
     {
         var worker = StandInFixture.BuildAssist();
         var ai = Setting.Instance.AIService;
         ai.SearchEngineVendor = SearchEngineVendorKind.Google;
         ai.SearchEngineApiKey = "search-key";
         ai.SearchResultNumber = 2;
+        // GPTResearcherForm's follow-up question on an earlier research.
+        await worker.AnswerToText(new GenerationRequest(new Pipeline(), new LlmServiceSetting(), new ChatHistory(), "Which of the two is cheaper?"));
 
-        var (_, result) = await new ResearchAgent(worker).Conduct("solar power", "", new AgentTone(ToneTypeKind.Normal), "APA", 100, "2", false);
+        var (_, result) = await new ResearchAgent(worker).Conduct("coral reef bleaching", "", new AgentTone(ToneTypeKind.Normal), "APA", 100, "2", false);
 
         var steps = Regex.Matches(result.StepResults, @"Information: \[1\] (.+) - result 1");
-        Assert.True(steps.Count > 1);
-        Assert.Equal(steps.Count, Regex.Matches(result.StepResults, @"\[2\] .+ - result 2").Count);
+        Assert.Equal("coral reef bleaching", Assert.Single(steps).Groups[1].Value);
+        Assert.Single(Regex.Matches(result.StepResults, @"\[2\] .+ - result 2"));
         Assert.DoesNotContain("result 3", result.StepResults);
-        Assert.Equal("solar power", result.Query);
-        Assert.Contains("query or task: solar power", result.Summary);
+        Assert.DoesNotContain("cheaper", result.Summary);
+        Assert.Equal("coral reef bleaching", result.Query);
+        Assert.Contains("query or task: coral reef bleaching", result.Summary);
         Assert.All(result.StepResults.Split('\n'), line => Assert.Contains(line, result.Summary));
     }
 }

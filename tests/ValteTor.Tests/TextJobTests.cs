@@ -45,6 +45,46 @@ public class TextJobTests
     }
 
     [Fact]
+    public async Task ImproveTranslation_AfterTheTextHandlingAsk_CarriesNoContextOfIt()
+    {
+        var worker = StandInFixture.BuildAssist();
+        // TextHandlingForm's Ask: the text as context, the question as input.
+        AIWorkEnv.WorkerContext.Variables.ClearContext();
+        var pipeline = new Pipeline();
+        pipeline.Initialize();
+        var ask = new GenerationRequest(pipeline, new LlmServiceSetting(), new ChatHistory(), "What is it about?");
+        AIWorkEnv.WorkerContext.Variables.UpdateContext("The asked text.");
+        ask.Vendor = AIServiceVendorKind.OpenAI;
+        Assert.Contains("The asked text.", (await worker.GenerateAsync(ask)).LastContent!.Content);
+
+        // TranslationForm's improve pass.
+        AIWorkEnv.WorkerContext.Variables.Set("instruction", "Make it formal.");
+        var setting = ServiceSettingProvider.ProvideServiceSetting(AIServiceVendorKind.OpenAI, false, false);
+        var improved = await worker.ImproveTranslation(new SegmentSentenceRequest(new Pipeline(), setting, new ChatHistory(), "A translated page."));
+
+        Assert.Equal("<context></context>\nA translated page.", improved.LastContent!.Content);
+    }
+
+    [Fact]
+    public async Task ChatWithoutStreaming_AnswersThroughTheVendorChosenInTheWindow()
+    {
+        var worker = StandInFixture.BuildAssist();
+        var ai = Setting.Instance.AIService;
+        // Only the chosen vendor, Groq, has a key: the main vendor's connector answers nothing.
+        (ai.ApiKey, ai.SupportVendor, ai.SupportApiKey) = ("", AIServiceVendorKind.Groq, "groq-key");
+        AIServiceProvider.UpdateTextCompletionConnector();
+        var pipeline = new Pipeline();
+        pipeline.Initialize();
+
+        // MainWindow.GenerateWithAgentAsync's whole path with Groq chosen in the vendor list.
+        var serviceSetting = ServiceSettingProvider.ProvideServiceSetting(AIServiceVendorKind.Groq, false, false, false);
+        var chat = await worker.GenerateAsync(new GenerationRequest(pipeline, serviceSetting, new ChatHistory(), "Hello there"));
+
+        Assert.Equal(AuthorRole.Assistant, chat.LastContent!.Role);
+        Assert.EndsWith("Hello there", chat.LastContent.Content);
+    }
+
+    [Fact]
     public void PdfPages_TidiedUpAndWrittenByWorkOutputHandler_ReadBackByTextReader()
     {
         var pdfPath = Path.Combine(TestSetup.DataFolder, "book.pdf");

@@ -8,9 +8,9 @@ public class GenerationRequest(Pipeline? pipeline, LlmServiceSetting serviceSett
     public string? Input { get; set; } = input;
 
     /// <summary>
-    /// None runs the request on the main vendor's connector.
+    /// The vendor of the service setting unless set; None runs the request on the main vendor's connector.
     /// </summary>
-    public AIServiceVendorKind Vendor { get; set; } = AIServiceVendorKind.None;
+    public AIServiceVendorKind Vendor { get; set; } = serviceSetting.Vendor;
 }
 
 public class SegmentSentenceRequest(Pipeline? pipeline, LlmServiceSetting serviceSetting, ChatHistory chatHistory, string? input = null)

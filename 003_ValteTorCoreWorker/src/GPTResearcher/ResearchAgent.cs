@@ -87,11 +87,11 @@ namespace ValteTor.Core.Worker.GPTResearcher
                                      $"2.Be more specific and focused than the main query{Environment.NewLine}" +
                                      $"3.Help in gathering diverse and relevant information";
             
-            // The whole planning prompt is the only message the history is created with. No
-            // separate user message is added.
+            // The whole planning prompt is the system message the history is created with; the
+            // query is the request's input, so the user's message is the query itself.
             ChatHistory chatHistory = new ChatHistory(prompt);
             // The returned value is not used. The reply is read back from chatHistory below.
-            await instructionWorker.AnswerToText(new GenerationRequest(new Pipeline(), new LlmServiceSetting(), chatHistory));
+            await instructionWorker.AnswerToText(new GenerationRequest(new Pipeline(), new LlmServiceSetting(), chatHistory, query));
 
             return new List<string>(((MessageContent)chatHistory.LastContent).Content.Split('\n', StringSplitOptions.RemoveEmptyEntries));
         }
