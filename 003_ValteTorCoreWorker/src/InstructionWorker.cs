@@ -9,6 +9,11 @@ namespace ValteTor.Core.Worker;
 
 public class InstructionWorker(AIWorkEnv workEnv) : LlmWorker(workEnv), IInstructionWorker
 {
+    /// <summary>
+    /// The memory MemorySkill searches, handed to it when the skills load.
+    /// </summary>
+    public MemoryWorker? MemoryWorker { get; internal set; }
+
     public void LoadSkillStore()
     {
         var skillStore = 

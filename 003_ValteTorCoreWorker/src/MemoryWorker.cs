@@ -34,6 +34,28 @@ public class MemoryWorker : LlmWorker
         return await _memory.StoreFileAsync(request, cancellationToken);
     }
 
+    /// <summary>
+    /// Stores each document's files with its tags under the document's id; its Status tells how that went.
+    /// </summary>
+    public async Task StoreDocumentsAsync(IEnumerable<MemoryFileDocument> documents, CancellationToken cancellationToken = default)
+    {
+        foreach (var document in documents)
+        {
+            document.Status = MemoryFileDocumentStateKind.Processing;
+            var request = new StoreFileRequest { DocumentId = document.Id, Files = document.Files };
+            request.Tags.AddRange(document.Tags);
+            try
+            {
+                await StoreFileAsync(request, cancellationToken);
+                document.Status = MemoryFileDocumentStateKind.Complete;
+            }
+            catch (System.Exception)
+            {
+                document.Status = MemoryFileDocumentStateKind.Exception;
+            }
+        }
+    }
+
     public async Task<string> StoreWebPageAsync(StoreWebpageRequest request, CancellationToken cancellationToken = default)
     {
         return await _memory.StoreWebPageAsync(request, cancellationToken);

@@ -56,7 +56,7 @@ public static class NativeFunctionLoader
                     case "MemorySkill":
                         if (instance is MemorySkill memorySkill)
                         {
-                            memorySkill.SetMemoryWorker(AIWorkerBuilder.BuildMemoryWorker(instructionWorker.WorkEnv));
+                            memorySkill.SetMemoryWorker(instructionWorker.MemoryWorker = AIWorkerBuilder.BuildMemoryWorker(instructionWorker.WorkEnv));
                         }
 
                         break;

@@ -22,6 +22,7 @@ namespace ValteTor.App
     {
         private readonly ChatComponents _chatComponents = new();
         private readonly Pipeline _pipeline = new();
+        private readonly ObservableCollection<MemoryFileDocument> _memoryDocuments = [];
         private InstructionWorker _instructionWorker;
         private PlanNavigator _planNavigator;
         private PacePilot _pacePilot;
@@ -157,14 +158,18 @@ namespace ValteTor.App
             => new StepwiseAgentForm(_pacePilot) { Owner = this }.ShowDialog();
 
         /// <summary>
-        /// The documents are the files of the memory's document folder (AIWorkEnv.DocumentFolderPath).
+        /// The documents are the files of the memory's document folder (AIWorkEnv.DocumentFolderPath), kept with
+        /// their tags for the next opening; when the screen closes they are stored into the memory MemorySkill searches.
         /// </summary>
-        private void OnMemoryDocumentRequested(object sender, RoutedEventArgs e)
+        private async void OnMemoryDocumentRequested(object sender, RoutedEventArgs e)
         {
             var folderPath = FolderFileProvider.Instance.DocumentsFolderPath;
-            var documents = new ObservableCollection<MemoryFileDocument>(Directory.GetFiles(folderPath).Select(path =>
-                new MemoryFileDocument(Path.GetFileNameWithoutExtension(path), null, [Path.GetFileName(path)]) { FileName = Path.GetFileName(path) }));
-            new MemoryDocumentForm(folderPath, documents) { Owner = this }.ShowDialog();
+            foreach (var path in Directory.GetFiles(folderPath).Where(path => _memoryDocuments.All(document => document.FileName != Path.GetFileName(path))))
+            {
+                _memoryDocuments.Add(new MemoryFileDocument(Path.GetFileNameWithoutExtension(path), null, [Path.GetFileName(path)]) { FileName = Path.GetFileName(path) });
+            }
+            new MemoryDocumentForm(folderPath, _memoryDocuments) { Owner = this }.ShowDialog();
+            await _instructionWorker.MemoryWorker!.StoreDocumentsAsync(_memoryDocuments);
         }
 
         /// <summary>

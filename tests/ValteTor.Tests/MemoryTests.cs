@@ -65,6 +65,28 @@ public class MemoryTests
     }
 
     [Fact]
+    public async Task MemoryDocuments_StoredThroughTheAssistWorker_AreFoundByMemorySkill_TaggedOneByItsTag()
+    {
+        var worker = StandInFixture.BuildAssist(outputFolderPath: Path.Combine(TestSetup.DataFolder, "document-memory"));
+        var folderPath = Directory.CreateDirectory(FolderFileProvider.Instance.DocumentsFolderPath).FullName;
+        File.WriteAllText(Path.Combine(folderPath, "garden.txt"), "Tomatoes need full sun and deep watering.");
+        File.WriteAllText(Path.Combine(folderPath, "engine.txt"), "Change the engine oil every ten thousand kilometres.");
+        File.WriteAllBytes(Path.Combine(folderPath, "photo.bin"), new byte[8]);
+        // As the memory document screen lists them, with a tag set on one.
+        var documents = Directory.GetFiles(folderPath).Select(path => new MemoryFileDocument(Path.GetFileNameWithoutExtension(path), null, [Path.GetFileName(path)])).ToList();
+        documents.Single(document => document.Id == "engine").AddTag("topic:car");
+
+        await worker.MemoryWorker!.StoreDocumentsAsync(documents);
+
+        Assert.Equal(["Complete", "Complete", "Exception"], documents.OrderBy(document => document.Id).Select(document => document.Status.ToString()));
+        async Task<Citation> Search(string query, string minRelevance, string filtersText) => Assert.Single(JsonSerializer.Deserialize<List<Citation>>(
+            await SkillTests.Run("MemorySkill", "SearchAsync", ("query", query), ("minRelevance", minRelevance), ("filtersText", filtersText), ("limit", "5")))!);
+        Assert.Equal("Tomatoes need full sun and deep watering.", (await Search("tomatoes sun watering", "0.3", "")).Text);
+        Assert.Equal("Change the engine oil every ten thousand kilometres.", (await Search("engine oil", "0.3", "")).Text);
+        Assert.Equal("engine", (await Search("tomatoes sun watering", "0", "topic:car")).DocumentId);
+    }
+
+    [Fact]
     public void MemoryFileDocument_AddTag_ReadsKeyValuePairs()
     {
         var document = new MemoryFileDocument("doc");

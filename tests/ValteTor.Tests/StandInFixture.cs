@@ -46,7 +46,8 @@ internal static class StandInFixture
         return (InstructionWorker)AIWorkerBuilder.Build(new AIWorkEnv
         {
             WorkType = AIWorkTypeKind.Assist,
-            OutputFolderPath = outputFolderPath ?? Directory.CreateDirectory(WorkFolder).FullName
+            OutputFolderPath = outputFolderPath ?? Directory.CreateDirectory(WorkFolder).FullName,
+            DocumentFolderPath = Core.FolderFileProvider.Instance.DocumentsFolderPath
         });
     }
 
