@@ -206,7 +206,7 @@ namespace ValteTor.App
             => new MarkDownForm { Owner = this }.ShowDialog();
 
         private void OnTaskManagingRequested(object sender, RoutedEventArgs e)
-            => new TaskManagingForm { Owner = this }.ShowDialog();
+            => new TaskManagingForm(_instructionWorker) { Owner = this }.ShowDialog();
 
         private void OnLicenseRequested(object sender, RoutedEventArgs e)
             => new LicenseForm(_licenseStatus) { Owner = this }.ShowDialog();

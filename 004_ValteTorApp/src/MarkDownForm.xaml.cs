@@ -22,7 +22,7 @@ namespace ValteTor.App
             ListTypeComboBox.ItemsSource = new List<string> { "Ordered", "Unordered" };
 
             // 키 다운 이벤트 핸들러 등록
-            MarkdownInput.KeyDown += MarkdownInput_KeyDown;
+            MarkdownInput.PreviewKeyDown += MarkdownInput_KeyDown;
 
             // 버튼 클릭 이벤트 핸들러 등록
             BoldButton.Click += BoldButton_Click;

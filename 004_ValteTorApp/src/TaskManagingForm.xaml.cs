@@ -3,6 +3,8 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using ValteTor.Core;
+using ValteTor.Core.Worker;
 
 namespace ValteTor.App
 {
@@ -10,8 +12,11 @@ namespace ValteTor.App
     {
         public ObservableCollection<TaskItem> Tasks { get; set; }
 
-        public TaskManagingForm()
+        private readonly InstructionWorker _instructionWorker;
+
+        public TaskManagingForm(InstructionWorker instructionWorker)
         {
+            _instructionWorker = instructionWorker;
             InitializeComponent();
             Tasks = new ObservableCollection<TaskItem>();
             TaskTreeView.ItemsSource = Tasks;
@@ -46,10 +51,10 @@ namespace ValteTor.App
                                $"Completed: {(task.IsCompleted ? "Yes" : "No")}";
         }
 
-        private void BreakdownActivity_Click(object sender, RoutedEventArgs e)
+        private async void BreakdownActivity_Click(object sender, RoutedEventArgs e)
         {
             string activity = TaskInput.Text;
-            string[] subtaskNames = AIService.BreakdownActivity(activity);
+            string[] subtaskNames = await AIService.BreakdownActivity(_instructionWorker, activity);
             var parentTask = new TaskItem { Name = activity };
 
             foreach (var subtaskName in subtaskNames)
@@ -61,11 +66,11 @@ namespace ValteTor.App
             TaskInput.Clear();
         }
 
-        private void GenerateAdvice_Click(object sender, RoutedEventArgs e)
+        private async void GenerateAdvice_Click(object sender, RoutedEventArgs e)
         {
             if (TaskTreeView.SelectedItem is TaskItem selectedTask)
             {
-                string advice = AIService.GetAdvice(selectedTask.Name);
+                string advice = await AIService.GetAdvice(_instructionWorker, selectedTask.Name);
                 AIAdvice.Text = advice;
             }
         }
@@ -131,16 +136,23 @@ namespace ValteTor.App
         public ObservableCollection<TaskItem> Subtasks { get; set; } = new ObservableCollection<TaskItem>();
     }
 
+    /// <summary>
+    /// The worker's tips for a task (Pipeline.GenerateTaskTip), one step to a line: the advice, and the
+    /// breakdown's sub-tasks.
+    /// </summary>
     public static class AIService
     {
-        public static string[] BreakdownActivity(string activity)
+        public static async Task<string[]> BreakdownActivity(InstructionWorker instructionWorker, string activity)
         {
-            return new[] { "Subtask 1", "Subtask 2", "Subtask 3" };
+            return (await GetAdvice(instructionWorker, activity)).Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
         }
 
-        public static string GetAdvice(string taskName)
+        public static async Task<string> GetAdvice(InstructionWorker instructionWorker, string taskName)
         {
-            return $"Here's some advice for {taskName}...";
+            var aiService = Setting.Instance.AIService;
+            var setting = ServiceSettingProvider.ProvideServiceSetting(aiService.Vendor, aiService.IsUsePreviewModel, aiService.IsUseLightweightModel);
+            var answer = await instructionWorker.GenerateTaskTipAsync(new GenerationRequest(new Pipeline(), setting, new ChatHistory(), taskName));
+            return answer.LastContent.Content;
         }
     }
 }

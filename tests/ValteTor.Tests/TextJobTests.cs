@@ -85,6 +85,18 @@ public class TextJobTests
     }
 
     [Fact]
+    public async Task GenerateTaskTipAsync_AnswersForTheTaskGiven()
+    {
+        var worker = StandInFixture.BuildAssist();
+        var setting = ServiceSettingProvider.ProvideServiceSetting(AIServiceVendorKind.OpenAI, false, false);
+
+        // What TaskManagingForm's Breakdown and Advice buttons call.
+        var answer = await worker.GenerateTaskTipAsync(new GenerationRequest(new Pipeline(), setting, new ChatHistory(), "Paint the garden fence"));
+
+        Assert.Equal("Paint the garden fence", answer.LastContent!.Content);
+    }
+
+    [Fact]
     public void PdfPages_TidiedUpAndWrittenByWorkOutputHandler_ReadBackByTextReader()
     {
         var pdfPath = Path.Combine(TestSetup.DataFolder, "book.pdf");
