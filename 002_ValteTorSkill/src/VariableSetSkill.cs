@@ -10,6 +10,7 @@ namespace ValteTor.Skill
             [System.ComponentModel.Description("variable")] string key,
             [System.ComponentModel.Description("value")] string value)
         {
+            AIWorkEnv.WorkerContext.Variables.Set(key, value);
             return string.Empty;
         }
     }

@@ -2,8 +2,11 @@
  * Reaches a goal by reasoning and acting. The plan worker's first answer starts the loop; on each
  * answer a [FINAL ANSWER] ends the run, otherwise the [ACTION]'s skill function runs with its
  * variables and its result goes back to the model as an [OBSERVATION], for at most
- * StepwisePlannerConfig.MAX_ITERATIONS answers. Every thought, action and observation is notified.
+ * StepwisePlannerConfig.MAX_ITERATIONS answers, each iteration taking at least MIN_ITERATION_TIME_MS.
+ * Once the history passes the config's MaxPromptTokens, its oldest steps give way to a TRIM_MESSAGE_FORMAT
+ * note. Every thought, action and observation is notified.
  */
+using System.Diagnostics;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
@@ -16,6 +19,8 @@ public class PacePilot : AIAgent
 {
     private static readonly Regex ActionRegex = new(@"\[ACTION\](?<action>.+?)(?=\[OBSERVATION\]|\[FINAL[_\s\-]?ANSWER\]|$)",
         RegexOptions.IgnoreCase | RegexOptions.Singleline);
+
+    private static readonly StepwisePlannerConfig Config = new();
 
     public PacePilot(AIWorkEnv workEnv)
         : this(workEnv, AIServiceProvider.ProvideTextServiceConnector(Setting.Instance.AIService.Vendor))
@@ -31,8 +36,10 @@ public class PacePilot : AIAgent
     {
         var steps = new List<string>();
         var functionCount = 0;
+        var trimmedSteps = 0;
         for (var iteration = 1; iteration <= StepwisePlannerConfig.MAX_ITERATIONS; iteration++)
         {
+            var iterationTime = Stopwatch.StartNew();
             var answer = plan.ChatHistory.LastContent?.Content ?? string.Empty;
             var finalAnswer = FinalAnswerRegex.Match(answer);
             if (finalAnswer.Success)
@@ -50,7 +57,9 @@ public class PacePilot : AIAgent
             OnNotified($"{OBSERVATION} {observation.Text}");
 
             plan.ChatHistory.AddUserMessage($"{OBSERVATION} {observation.Text}");
+            trimmedSteps = TrimSteps(plan.ChatHistory, trimmedSteps);
             await ((ITextServiceConnector)ServiceConnector!).RunAsync(plan.ChatHistory, request.ServiceSetting);
+            await Task.Delay(Math.Max(0, StepwisePlannerConfig.MIN_ITERATION_TIME_MS - (int)iterationTime.ElapsedMilliseconds));
         }
 
         return Finish(plan, NO_FINAL_ANSWER_FOUND_MESSAGE, steps, functionCount, StepwisePlannerConfig.MAX_ITERATIONS);
@@ -97,6 +106,38 @@ public class PacePilot : AIAgent
         {
             return ($"Error: {e.Message}", true);
         }
+    }
+
+    /// <summary>
+    /// Takes the oldest steps (an answer and its observation) out of a history past MaxPromptTokens, keeping
+    /// the newest, with the TRIM_MESSAGE_FORMAT note after the goal; gives how many steps are out in all.
+    /// </summary>
+    private static int TrimSteps(ChatHistory chatHistory, int trimmedSteps)
+    {
+        var messages = chatHistory.Messages;
+        var first = messages.FindIndex(message => message.Role == AuthorRole.User) + 1;
+        var start = first + (trimmedSteps > 0 ? 1 : 0);
+        var trimmed = trimmedSteps;
+        while (messages.Count - start > 2 && Gpt3Tokenizer.Encode(string.Concat(messages.Select(message => message.Content))).Count > Config.MaxPromptTokens)
+        {
+            messages.RemoveRange(start, 2);
+            trimmed++;
+        }
+
+        if (trimmed > trimmedSteps)
+        {
+            var note = new MessageContent(AuthorRole.Assistant, string.Format(TRIM_MESSAGE_FORMAT, trimmed));
+            if (trimmedSteps > 0)
+            {
+                messages[first] = note;
+            }
+            else
+            {
+                messages.Insert(first, note);
+            }
+        }
+
+        return trimmed;
     }
 
     private ChatHistory Finish(Plan plan, string answer, List<string> steps, int functionCount, int iterations)

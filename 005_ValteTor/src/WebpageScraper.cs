@@ -316,7 +316,7 @@ public class WebpageScraper
     /// </summary>
     private async Task<string> SaveToFileAsync(string content)
     {
-        string fileName = Path.Combine(FolderFileProvider.OutputFolderPath, $"ScrapedText_{DateTime.Now:yyyyMMddHHmmss}.txt");
+        string fileName = Path.Combine(ValteTor.Core.FolderFileProvider.Instance.OutputFolderPath, $"ScrapedText_{DateTime.Now:yyyyMMddHHmmss}.txt");
         await File.WriteAllTextAsync(fileName, content); // 비동기적으로 파일 쓰기
         return fileName; // 파일 경로 반환
     }

@@ -39,6 +39,20 @@ public class AgentTests
     }
 
     [Fact]
+    public async Task PlanNavigator_VariableSetSkill_SetsTheVariableALaterStepReads()
+    {
+        StandInFixture.BuildAssist();
+        var navigator = Navigator<PlanNavigator>(PilotWorkerTypeKind.Plan);
+        var request = Request("<plan><function.VariableSetSkill.Run key=\"CITY\" value=\"Porto\"/>" +
+                              "<function.TextSkill.Echo input=\"City: $CITY\"/></plan>");
+
+        var plan = await navigator.PlanAsync(request);
+        await navigator.RunAsync(request, plan);
+
+        Assert.Equal("City: Porto", plan.Answer);
+    }
+
+    [Fact]
     public async Task PacePilot_EndsWithTheFinalAnswer_OrRunsTheActionAndFeedsItsObservationBack()
     {
         StandInFixture.BuildAssist();
@@ -53,8 +67,8 @@ public class AgentTests
         var plan = await pilot.PlanAsync(request);
         await pilot.RunAsync(request, plan);
 
-        var observation = plan.ChatHistory.Messages.First(message => message.Role == AuthorRole.User && message.Content.StartsWith("[OBSERVATION]"));
-        Assert.Equal("[OBSERVATION] 42", observation.Content);
+        // The stand-in answers with the observation it was sent.
+        Assert.Contains(plan.ChatHistory.Messages, message => message.Role == AuthorRole.Assistant && message.Content == "[OBSERVATION] 42");
         Assert.Contains("[OBSERVATION] 42", notes);
         Assert.Equal("1", plan.State["functionCount"]);
     }

@@ -37,6 +37,22 @@ public class LibraryTests
     }
 
     [Fact]
+    public async Task WebpageScraper_SavesALongTextInTheProgramsOutputFolder()
+    {
+        // The app's start creates the output folder.
+        var outputFolderPath = Directory.CreateDirectory(Core.FolderFileProvider.Instance.OutputFolderPath).FullName;
+        using var site = Serve(out var url, new() { ["/"] = $"<p>{string.Join(" ", Enumerable.Repeat("A long page.", 1000))}</p>" });
+        var scraper = new WebpageScraper(new ScraperConfig { MaxDepth = 1, RequestDelayMs = 0, MaxRetryAttempts = 0 });
+
+        await scraper.ScrapeAsync(url, 0, new ConcurrentDictionary<string, bool>());
+        var (display, text) = await scraper.GetScrapedTextAsync();
+
+        var filePath = Regex.Match(display, "File: (.+)").Groups[1].Value.TrimEnd();
+        Assert.Equal(outputFolderPath, Path.GetDirectoryName(filePath));
+        Assert.Equal(text, File.ReadAllText(filePath));
+    }
+
+    [Fact]
     public async Task GitbookScraper_ReadsEachPageOfASharedNavOnce()
     {
         const string nav = "<nav><ul><li><a href=\"/\">Home</a></li><li><a href=\"guide\">Guide</a></li><li><a href=\"/api\">API</a></li></ul></nav>";

@@ -51,6 +51,19 @@ public class VendorTests
     }
 
     [Fact]
+    public async Task Google_ImageIsMadeFromTheRequestsPrompt()
+    {
+        StandInFixture.UseVendor(AIServiceVendorKind.Google);
+        var worker = AIWorkerBuilder.BuildImageWorker(new AIWorkEnv());
+
+        var lighthouse = await worker.GenerateImageAsync(new ImageGenerationRequest { ImagePrompt = "a red lighthouse" });
+        var harbour = await worker.GenerateImageAsync(new ImageGenerationRequest { ImagePrompt = "a quiet harbour" });
+
+        Assert.Equal(new byte[] { 0x89, 0x50, 0x4E, 0x47 }, lighthouse.ToArray()[..4]);
+        Assert.NotEqual(lighthouse.ToArray(), harbour.ToArray());
+    }
+
+    [Fact]
     public async Task Groq_TranscribesSpeech()
     {
         StandInFixture.UseVendor(AIServiceVendorKind.OpenAI);

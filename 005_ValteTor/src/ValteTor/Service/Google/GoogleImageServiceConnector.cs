@@ -22,12 +22,12 @@ public class GoogleImageServiceConnector : IImageServiceConnector
     }
     public async Task<BinaryData?> GenerateImageAsync(ImageGenerationRequest request, CancellationToken cancellationToken = new CancellationToken())
     {
-        var input = "Fuzzy bunnies in my kitchen";
+        var input = request.ImagePrompt;
         var googleAi = new GoogleAI(_apiKey, Setting.Instance.AIService.ServiceEndpoint);
         var model = googleAi.ImageGenerationModel(_model);
 
         var response = await model.GenerateImages(new(prompt: input, numberOfImages: 4), cancellationToken);
-        return null;
+        return BinaryData.FromBytes(Convert.FromBase64String(response.Predictions[0].BytesBase64Encoded!));
     }
 
     public IAIServiceConnector? SupportServiceConnector { get; set; }
