@@ -91,7 +91,7 @@ namespace ValteTor.App
 
             var serviceSetting = ServiceSettingProvider.ProvideServiceSetting(_selectedVendor,
                 Setting.Instance.AIService.IsUsePreviewModel, Setting.Instance.AIService.IsUseLightweightModel);
-            var request = new GenerationRequest(_pipeline, serviceSetting, ChatHistoryProvider.Provide(), prompt) { Vendor = _selectedVendor };
+            var request = new GenerationRequest(_pipeline, serviceSetting, ChatHistoryProvider.Provide(), prompt);
             var answer = new StringBuilder();
             await foreach (var piece in _instructionWorker.GenerateStreamingAsync(request))
             {
