@@ -22,5 +22,5 @@ public class ExpertWorkState(ChatHistory chatHistory)
     }
 
     public string UserLastInput => _userInputs.Last();
-    public string LastPrompt => _prompts.Last();
+    public string? LastPrompt => _prompts.LastOrDefault();
 }

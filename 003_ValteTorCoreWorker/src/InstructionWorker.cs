@@ -117,6 +117,7 @@ public class InstructionWorker(AIWorkEnv workEnv) : LlmWorker(workEnv), IInstruc
         {
             chatHistory = await RunAsync(function, request, cancellationToken);
             AIWorkEnv.WorkerContext.Variables.UpdateInput(((MessageContent)chatHistory.LastContent).Content);
+            request = new GenerationRequest(request.Pipeline, request.ServiceSetting, chatHistory) { Vendor = request.Vendor };
         }
 
         return chatHistory;

@@ -19,8 +19,9 @@ public class PlanPlanWorker : PlanWorker
     private const string FUNCTION_NAME = "PlanNavigator";
 
     public PlanPlanWorker(AIWorkEnv workEnv, IAIServiceConnector serviceConnector)
-        : base(workEnv, serviceConnector)
+        : base(workEnv)
     {
+        ServiceConnector = serviceConnector;
     }
 
     // -------------------------------------------------------------------------------------------
@@ -34,7 +35,7 @@ public class PlanPlanWorker : PlanWorker
         // which is passed as the history for the function call below.
         Plan plan = new Plan(
             skillName: function.SkillName,
-            name: function.Name,
+            functionName: function.Name,
             description: function.Description,
             promptTemplate: function.PromptTemplate,
             new PlanChatHistory());

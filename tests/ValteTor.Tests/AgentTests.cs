@@ -27,9 +27,10 @@ public class AgentTests
                               "<function.MathSkill.Evaluate input=\"$X+1\"/></plan>");
 
         var plan = await navigator.PlanAsync(request);
-        await navigator.RunAsync(request, plan);
+        var history = await navigator.RunAsync(request, plan);
 
         Assert.Equal("43", plan.Answer);
+        Assert.Equal("43", history.LastContent!.Content);
         Assert.Equal("42", plan.State["X"]);
         Assert.Contains(notes, note => note.EndsWith("Evaluate(input = 42+1)"));
 

@@ -82,6 +82,11 @@ public class TextJobTests
 
         Assert.Equal(AuthorRole.Assistant, chat.LastContent!.Role);
         Assert.EndsWith("Hello there", chat.LastContent.Content);
+
+        // A two-step pipeline: the chat step answers the first step's output.
+        pipeline.SkillFunctions.Insert(0, AIWorkEnv.SkillStore!.FindFunction("TextSkill", "Uppercase")!);
+        chat = await worker.GenerateAsync(new GenerationRequest(pipeline, serviceSetting, new ChatHistory(), "Hello there"));
+        Assert.EndsWith("HELLO THERE", chat.LastContent!.Content);
     }
 
     [Fact]

@@ -75,9 +75,9 @@ namespace ValteTor.Core.Worker.GPTResearcher
         }
 
         /// <summary>
-        /// Each non-empty line of the model's reply becomes one sub-query. A reply "1. X\n2. Y\n\n"
+        /// Each non-blank line of the model's reply becomes one sub-query. A reply "1. X\n2. Y\n\n"
         /// gives ["1. X", "2. Y"]: numbering is kept and blank lines are dropped. A reply "X\r\nY"
-        /// gives "X\r" and "Y", because only '\n' is a separator.
+        /// gives "X" and "Y", because each line is trimmed.
         /// </summary>
         private async Task<List<string>> GenerateResearchPlan(string query, string stepRange)
         {
@@ -93,7 +93,7 @@ namespace ValteTor.Core.Worker.GPTResearcher
             // The returned value is not used. The reply is read back from chatHistory below.
             await instructionWorker.AnswerToText(new GenerationRequest(new Pipeline(), new LlmServiceSetting(), chatHistory, query));
 
-            return new List<string>(((MessageContent)chatHistory.LastContent).Content.Split('\n', StringSplitOptions.RemoveEmptyEntries));
+            return new List<string>(((MessageContent)chatHistory.LastContent).Content.Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries));
         }
 
         private async Task<string> ExecuteStep(GenerationRequest request, string researchMethod, string searchResults, AgentTone tone, string format)

@@ -34,7 +34,7 @@ namespace ValteTor.Core.Worker.Meta
             int totalWords,
             string stepRange)
         {
-            // Each non-empty line of the model's answer becomes one step; if the answer yields no
+            // Each non-blank line of the model's answer becomes one step; if the answer yields no
             // lines, the loop is skipped and the report is written from empty Information.
             List<string> researchPlan =
                 await GenerateResearchPlan(query: research, stepRange: stepRange);
@@ -120,11 +120,11 @@ $"{Environment.NewLine}3.Help in gathering diverse and relevant information";
             // relies on the call appending the answer to the history it was given.
             await AnswerToText(request);
 
-            // The split is on line feeds only and drops only zero-length entries: "a\n\nb" gives
-            // two steps, while numbering, a trailing carriage return or an introductory line stays
-            // part of a step.
+            // The split is on line feeds, trims each line and drops blank ones: "a\r\n\r\nb" gives
+            // two steps, while numbering stays part of a step and an introductory line is a step
+            // of its own.
             return new List<string>(
-                chatHistory.LastContent.Content.Split('\n', StringSplitOptions.RemoveEmptyEntries));
+                chatHistory.LastContent.Content.Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries));
         }
 
         /// <summary>

@@ -89,7 +89,7 @@ public class PlanPilot : AIAgent
             plan.NextStepIndex += 1;
         }
 
-        return default;
+        return info;
     }
 
     private VariableDictionary GetNextStepVariables(VariableDictionary variables, IPlanStep step)

@@ -60,8 +60,10 @@ Report
         {
             await FirstPlanAndRun(runRequest);
         }
-        catch (Exception)
+        catch (System.Exception e)
         {
+            LogHandler.Error(e, e.Message);
+            throw;
         }
     }
 
@@ -106,7 +108,7 @@ You excel at transforming detailed research summaries into clear, comprehensive,
 
         var report = chatHistory.LastContent.Content;
         
-        return (chatHistory, new ResearchResult(researchMethod.Research, report, string.Join("", stepResults)));
+        return (chatHistory, new ResearchResult(researchMethod.Research, report, string.Join("\n", stepResults)));
     }
 
     private async Task<List<string>> GenerateResearchPlan(ResearchMethodInfo researchMethod)
@@ -163,7 +165,7 @@ This structured approach will:
         var request = new GenerationRequest(new Pipeline(), serviceSetting, chatHistory);
         await AnswerToText(request);
 
-        return [.. chatHistory.LastContent.Content.Split('\n', StringSplitOptions.RemoveEmptyEntries)];
+        return [.. chatHistory.LastContent.Content.Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries)];
     }
 
     private async Task<string> ExecuteStep(GenerationRequest request, ResearchMethodInfo researchMethod, string searchResults)
