@@ -89,7 +89,7 @@ namespace ValteTor.App
                 {
                     bool bValid1 = int.TryParse(researchStepsArray[0], out int step1Int);
                     bool bValid2 = int.TryParse(researchStepsArray[1], out int step2Int);
-                    if (bValid1 || bValid2)
+                    if (bValid1 && bValid2)
                     {
                         formattedResearchSteps = researchSteps;
                     }
@@ -138,7 +138,6 @@ namespace ValteTor.App
                 string title = StringResources.GeneralException_Title;
                 string errorMsg = StringResources.GeneralException_Message + " " + Setting.Instance.AIService.Vendor.ToString() + ": " + ex.Message;
                 System.Windows.MessageBox.Show(this, errorMsg, title, MessageBoxButton.OK, MessageBoxImage.Warning);
-                throw;
             }
 
             this.SyncButtons(true);

@@ -192,7 +192,9 @@ namespace ValteTor.App
                 {
                     if (inline is Run run)
                     {
-                        blockMarkdown += run.Text;
+                        // 툴바의 굵게/기울임은 런의 글꼴 속성으로 적용되므로 마크다운 표시로 옮김
+                        string runText = run.FontStyle == FontStyles.Italic ? "*" + run.Text + "*" : run.Text;
+                        blockMarkdown += run.FontWeight == FontWeights.Bold ? "**" + runText + "**" : runText;
                     }
                     else if (inline is Bold bold)
                     {
@@ -203,6 +205,9 @@ namespace ValteTor.App
                         blockMarkdown += "*" + new TextRange(italic.ContentStart, italic.ContentEnd).Text + "*";
                     }
                 }
+
+                // 문단마다 한 줄: 줄 단위 규칙(헤딩, 목록, 인용문)이 각 줄에 적용되도록
+                blockMarkdown += "\n";
             }
             else if (block is List list)
             {
@@ -267,33 +272,33 @@ namespace ValteTor.App
             markdownText = Regex.Replace(markdownText, @"\[(.*?)\]\((.*?)\)", "<a href=\"$2\">$1</a>", RegexOptions.Multiline);
 
             // 블록 코드
-            markdownText = Regex.Replace(markdownText, "```(.*?)```", "<pre><code class=\"language-csharp\">$1</code></pre>", RegexOptions.Multiline);
+            markdownText = Regex.Replace(markdownText, "```(.*?)```", "<pre><code class=\"language-csharp\">$1</code></pre>", RegexOptions.Singleline);
 
             // 인라인 코드 스타일 (한 줄에만 적용되도록)
             markdownText = Regex.Replace(markdownText, @"`(.*?)`", "<code>$1</code>", RegexOptions.Multiline);
 
 
             // 순서 없는 목록
-            markdownText = Regex.Replace(markdownText, "^- (.*)$", "<li>$1</li>", RegexOptions.Multiline);
+            markdownText = Regex.Replace(markdownText, "^- (.*)$", "<ul><li>$1</li></ul>", RegexOptions.Multiline);
 
             // 순서 없는 목록 2
-            markdownText = Regex.Replace(markdownText, @"^\* (.*)$", "<li>$1</li>", RegexOptions.Multiline);
+            markdownText = Regex.Replace(markdownText, @"^\* (.*)$", "<ul><li>$1</li></ul>", RegexOptions.Multiline);
 
             // 순서 없는 목록 3
-            markdownText = Regex.Replace(markdownText, @"^\+ (.*)$", "<li>$1</li>", RegexOptions.Multiline);
+            markdownText = Regex.Replace(markdownText, @"^\+ (.*)$", "<ul><li>$1</li></ul>", RegexOptions.Multiline);
 
             // 순서있는 목록 1
-            markdownText = Regex.Replace(markdownText, @"^1\. (.*)$", "<li>$1</li>", RegexOptions.Multiline);
+            markdownText = Regex.Replace(markdownText, @"^1\. (.*)$", "<ol><li>$1</li></ol>", RegexOptions.Multiline);
 
             // 순서있는 목록 2
-            markdownText = Regex.Replace(markdownText, @"^2\. (.*)$", "<li>$1</li>", RegexOptions.Multiline);
+            markdownText = Regex.Replace(markdownText, @"^2\. (.*)$", "<ol><li>$1</li></ol>", RegexOptions.Multiline);
 
             // 순서있는 목록 3
-            markdownText = Regex.Replace(markdownText, @"^3\. (.*)$", "<li>$1</li>", RegexOptions.Multiline);
+            markdownText = Regex.Replace(markdownText, @"^3\. (.*)$", "<ol><li>$1</li></ol>", RegexOptions.Multiline);
 
 
-            // 순서 없는 목록과 순서 있는 목록 항목을 리스트로 변환
-            markdownText = Regex.Replace(markdownText, @"<li>(.*?)</li>\n<li>(.*?)</li>", "<ul>\n$1\n$2\n</ul>", RegexOptions.Multiline);
+            // 이어지는 같은 종류의 목록 항목을 하나의 리스트로 합침
+            markdownText = Regex.Replace(markdownText, @"</(ul|ol)>\n<\1>", "\n");
 
             // 인용문
             markdownText = Regex.Replace(markdownText, @"^> (.*)$", "<blockquote>$1</blockquote>", RegexOptions.Multiline);

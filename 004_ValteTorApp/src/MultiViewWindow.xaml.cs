@@ -38,6 +38,7 @@ namespace ValteTor.App
             }
             catch (Exception ex)
             {
+                MessageBox.Show(this, ex.Message, "Exception", MessageBoxButton.OK, MessageBoxImage.Warning);
             }
         }
 

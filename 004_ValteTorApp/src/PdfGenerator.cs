@@ -161,7 +161,7 @@ public class PdfGenerator : IDisposable
             // 역할: XGraphics 객체를 사용하여 PDF 페이지에 배경 이미지를 그리고 텍스트를 오버레이합니다.
             // 필요성: 실제 문서의 시각적 내용을 생성하는 PdfSharp 그리기 기능 사용에 필요합니다.
             // *************************************************************
-            XGraphics gfx = XGraphics.FromPdfPage(page);
+            using XGraphics gfx = XGraphics.FromPdfPage(page);
 
             try
             {

@@ -30,7 +30,7 @@ namespace ValteTor.App
         _skillsToRemove = ["AgentSkill", "StandardSkill", "TextSkill", "UserSkill"];
         var skills = AIWorkEnv.SkillStore.Skills.Select(skill => skill.Value.Name).ToList();
         skills.RemoveAll(skill => _skillsToRemove.Contains(skill));
-        ExcludingSkillsTextBox.Text = skills.Aggregate((text, next) => text + ", " + next);
+        ExcludingSkillsTextBox.Text = string.Join(", ", skills);
       }
 
       Localize();

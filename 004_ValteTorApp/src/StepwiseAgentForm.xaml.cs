@@ -21,7 +21,7 @@ namespace ValteTor.App
             _agent.Notified += OnAgentNotified;
 
             List<string> skills = AIWorkEnv.SkillStore.Skills.Select(skill => skill.Value.Name).ToList();
-            ExcludingSkillsTextBox.Text = skills.Aggregate((text, next) => $"{text}, {next}");
+            ExcludingSkillsTextBox.Text = string.Join(", ", skills);
         }
 
         private void OnAgentNotified(object? sender, string? message)
@@ -60,7 +60,14 @@ namespace ValteTor.App
             AgentRunRequest request = new AgentRunRequest(goal, excludedSkills, llmServiceSetting, null);
 
             PlanStateTextBlock.Text = "실행 중...";
-            await _agent.FirstPlanAndRun(request);
+            try
+            {
+                await _agent.FirstPlanAndRun(request);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, ex.Message, "Problem", MessageBoxButton.OK);
+            }
             PlanStateTextBlock.Visibility = Visibility.Hidden;
         }
 

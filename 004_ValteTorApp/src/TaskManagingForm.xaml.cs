@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -91,6 +92,10 @@ namespace ValteTor.App
             {
                 task.IsCompleted = isCompleted;
                 UpdateParentTaskCompletion(task);
+                if (TaskTreeView.SelectedItem is TaskItem selectedTask)
+                {
+                    UpdateTaskDetails(selectedTask);
+                }
             }
         }
 
@@ -125,10 +130,18 @@ namespace ValteTor.App
         }
     }
 
-    public class TaskItem
+    public class TaskItem : INotifyPropertyChanged
     {
+        private bool _isCompleted;
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
         public string Name { get; set; }
-        public bool IsCompleted { get; set; }
+        public bool IsCompleted
+        {
+            get => _isCompleted;
+            set { _isCompleted = value; PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsCompleted))); }
+        }
         public DateTime CreatedDate { get; set; }
         public DateTime DueDate { get; set; }
         public TaskPriority Priority { get; set; }

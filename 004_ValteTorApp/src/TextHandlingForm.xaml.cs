@@ -97,7 +97,7 @@ namespace ValteTor.App
             catch (Exception ex)
             {
                 var message = StringResources.GeneralException_Message + " Problem: " + ex.Message;
-                this.ContentTextBox.Text = message;
+                this.ContentTextBox.Text += Environment.NewLine + message;
             }
 
             this.HandlingStateTextBlock.Visibility = Visibility.Hidden;
@@ -211,7 +211,7 @@ namespace ValteTor.App
             catch (Exception ex)
             {
                 var text = StringResources.GeneralException_Message + " Problem: " + ex.Message;
-                this.ContentTextBox.Text = text;
+                this.ContentTextBox.Text += Environment.NewLine + text;
                 this.AnswerTextBox.Text += Environment.NewLine + Environment.NewLine + "[" + vendor.ToString() + "]" + Environment.NewLine + text;
             }
         }
@@ -270,7 +270,7 @@ namespace ValteTor.App
             catch (Exception ex)
             {
                 var message = StringResources.GeneralException_Message + " Problem: " + ex.Message;
-                this.ContentTextBox.Text = message;
+                this.ContentTextBox.Text += Environment.NewLine + message;
             }
 
             this.HandlingStateTextBlock.Visibility = Visibility.Hidden;
@@ -299,7 +299,15 @@ namespace ValteTor.App
                 var content = $"{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}[ {StringResources.Summary} ]";
                 this.ContentTextBox.Text += content;
 
-                await this.RunAsync(TextHandlingTypeKind.Summary);
+                try
+                {
+                    await this.RunAsync(TextHandlingTypeKind.Summary);
+                }
+                catch (Exception ex)
+                {
+                    var message = StringResources.GeneralException_Message + " Problem: " + ex.Message;
+                    this.ContentTextBox.Text += Environment.NewLine + message;
+                }
             }
 
             this.HandlingStateTextBlock.Visibility = Visibility.Hidden;
@@ -323,7 +331,15 @@ namespace ValteTor.App
 
             var content = $"{Environment.NewLine}{Environment.NewLine}{Environment.NewLine}[ {StringResources.Note} ]";
             this.ContentTextBox.Text += content;
-            await this.RunAsync(TextHandlingTypeKind.Notegen);
+            try
+            {
+                await this.RunAsync(TextHandlingTypeKind.Notegen);
+            }
+            catch (Exception ex)
+            {
+                var message = StringResources.GeneralException_Message + " Problem: " + ex.Message;
+                this.ContentTextBox.Text += Environment.NewLine + message;
+            }
 
             this.HandlingStateTextBlock.Visibility = Visibility.Hidden;
 

@@ -169,7 +169,11 @@ public partial class TranslationForm : Window
         TranslationStateTextBlock.Visibility = Visibility.Visible;
         string translateBeginGuide = StringResources.TranslationForm_TranslateBeginGuide;
         MessageBox.Show(this, translateBeginGuide, "Translate Start", MessageBoxButton.OK);
-        await Translate(begin, end, outputFile);
+        if (!await Translate(begin, end, outputFile))
+        {
+            TranslationStateTextBlock.Visibility = Visibility.Hidden;
+            return;
+        }
 
         string improvedFile = ImprovedOutputFileTextBox.Text;
         string postPrompt = PostTextBox.Text;
@@ -186,11 +190,11 @@ public partial class TranslationForm : Window
         Close();
     }
 
-    private async Task Translate(int begin, int end, string translateFile)
+    private async Task<bool> Translate(int begin, int end, string translateFile)
     {
         if (string.IsNullOrWhiteSpace(translateFile) || _openFilePages is null)
         {
-            return;
+            return false;
         }
 
         string outputFilePath = Path.Join(_rootFolderPath, translateFile);
@@ -198,6 +202,7 @@ public partial class TranslationForm : Window
         var builder = new WorkOutputHandler(outputFilePath);
         TranslationStateTextBlock.Visibility = Visibility.Visible;
 
+        bool isTranslated = true;
         for (int number = begin; number <= end; number++)
         {
             var page = _openFilePages[number];
@@ -218,11 +223,13 @@ public partial class TranslationForm : Window
                 string message = StringResources.GeneralException_Message + " Problem: " + ex.Message;
                 MessageBox.Show(this, message, "Translation Problem", MessageBoxButton.OK);
 
+                isTranslated = false;
                 break;
             }
         }
 
         builder?.EndBuild();
+        return isTranslated;
     }
 
     private async Task ImproveTranslation(string translatedFile, string improveFile, string prompt)
@@ -239,8 +246,18 @@ public partial class TranslationForm : Window
         foreach (var page in translationPages)
         {
             string promptContent = page.Content;
-            string translateContent = await ImproveTranslationAsync(promptContent);
-            builder?.Build(translateContent, page.Number.ToString());
+            try
+            {
+                string translateContent = await ImproveTranslationAsync(promptContent);
+                builder?.Build(translateContent, page.Number.ToString());
+            }
+            catch (Exception ex)
+            {
+                string message = StringResources.GeneralException_Message + " Problem: " + ex.Message;
+                MessageBox.Show(this, message, "Translation Problem", MessageBoxButton.OK);
+
+                break;
+            }
         }
 
         builder?.EndBuild();
