@@ -55,7 +55,16 @@ namespace ValteTor.App
         private async void BreakdownActivity_Click(object sender, RoutedEventArgs e)
         {
             string activity = TaskInput.Text;
-            string[] subtaskNames = await AIService.BreakdownActivity(_instructionWorker, activity);
+            string[] subtaskNames;
+            try
+            {
+                subtaskNames = await AIService.BreakdownActivity(_instructionWorker, activity);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, ex.Message, "Problem", MessageBoxButton.OK);
+                return;
+            }
             var parentTask = new TaskItem { Name = activity };
 
             foreach (var subtaskName in subtaskNames)
@@ -71,8 +80,15 @@ namespace ValteTor.App
         {
             if (TaskTreeView.SelectedItem is TaskItem selectedTask)
             {
-                string advice = await AIService.GetAdvice(_instructionWorker, selectedTask.Name);
-                AIAdvice.Text = advice;
+                try
+                {
+                    string advice = await AIService.GetAdvice(_instructionWorker, selectedTask.Name);
+                    AIAdvice.Text = advice;
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(this, ex.Message, "Problem", MessageBoxButton.OK);
+                }
             }
         }
 
