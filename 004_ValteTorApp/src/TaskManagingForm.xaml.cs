@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -54,7 +55,16 @@ namespace ValteTor.App
         private async void BreakdownActivity_Click(object sender, RoutedEventArgs e)
         {
             string activity = TaskInput.Text;
-            string[] subtaskNames = await AIService.BreakdownActivity(_instructionWorker, activity);
+            string[] subtaskNames;
+            try
+            {
+                subtaskNames = await AIService.BreakdownActivity(_instructionWorker, activity);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, ex.Message, "Problem", MessageBoxButton.OK);
+                return;
+            }
             var parentTask = new TaskItem { Name = activity };
 
             foreach (var subtaskName in subtaskNames)
@@ -70,8 +80,15 @@ namespace ValteTor.App
         {
             if (TaskTreeView.SelectedItem is TaskItem selectedTask)
             {
-                string advice = await AIService.GetAdvice(_instructionWorker, selectedTask.Name);
-                AIAdvice.Text = advice;
+                try
+                {
+                    string advice = await AIService.GetAdvice(_instructionWorker, selectedTask.Name);
+                    AIAdvice.Text = advice;
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(this, ex.Message, "Problem", MessageBoxButton.OK);
+                }
             }
         }
 
@@ -91,6 +108,10 @@ namespace ValteTor.App
             {
                 task.IsCompleted = isCompleted;
                 UpdateParentTaskCompletion(task);
+                if (TaskTreeView.SelectedItem is TaskItem selectedTask)
+                {
+                    UpdateTaskDetails(selectedTask);
+                }
             }
         }
 
@@ -125,10 +146,18 @@ namespace ValteTor.App
         }
     }
 
-    public class TaskItem
+    public class TaskItem : INotifyPropertyChanged
     {
+        private bool _isCompleted;
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
         public string Name { get; set; }
-        public bool IsCompleted { get; set; }
+        public bool IsCompleted
+        {
+            get => _isCompleted;
+            set { _isCompleted = value; PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsCompleted))); }
+        }
         public DateTime CreatedDate { get; set; }
         public DateTime DueDate { get; set; }
         public TaskPriority Priority { get; set; }
