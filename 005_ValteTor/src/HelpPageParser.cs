@@ -40,8 +40,8 @@ public class HelpPageParser
 
 	private async Task<HelpResponse> GetResponse(string linkBaseUrl)
 	{
-		var httpClient = new HttpClient();
-		var aiResponse = await httpClient.GetAsync(linkBaseUrl);
+		using var httpClient = new HttpClient();
+		using var aiResponse = await httpClient.GetAsync(linkBaseUrl);
 		string content = aiResponse.Content.ReadAsStringAsync().Result;
 		return new HelpResponse(content);
 	}

@@ -24,9 +24,8 @@ public class WebSimpleScraper
                 foreach (var linkNode in linkNodes)
                 {
                     string? link = linkNode.GetAttributeValue("href", string.Empty);
-                    if (!string.IsNullOrEmpty(link))
+                    if (!string.IsNullOrEmpty(link) && Uri.TryCreate(new Uri(url), link, out Uri? absoluteUri))
                     {
-                        Uri absoluteUri = new Uri(new Uri(url), link);
                         string absoluteUrl = absoluteUri.AbsoluteUri;
                         await ScrapePageAsync(absoluteUrl, content);
                     }

@@ -52,7 +52,7 @@ public class WebpageScraper
     /// </summary>
     public async Task ScrapeAsync(string url, int currentDepth, ConcurrentDictionary<string, bool> visitedUrls)
     {
-        if (currentDepth > _config.MaxDepth || visitedUrls.ContainsKey(url))
+        if (currentDepth > _config.MaxDepth || !visitedUrls.TryAdd(url, true))
         {
             return;
         }
@@ -61,8 +61,6 @@ public class WebpageScraper
         {
             return; // 허가되지 않은 경우 중단
         }
-
-        visitedUrls[url] = true;
 
         try
         {
@@ -129,6 +127,8 @@ public class WebpageScraper
 
         foreach (var node in textNodes)
         {
+            if (node.Ancestors().Any(textNodes.Contains)) continue; // 이미 선택된 상위 요소에 포함된 노드는 건너뜀
+
             // 텍스트 노드만 필터링하여 텍스트 추출
             var rawText = string.Join(" ", node
                 .DescendantsAndSelf()
@@ -149,8 +149,11 @@ public class WebpageScraper
 
         if (!string.IsNullOrWhiteSpace(formattedText))
         {
-            _stringBuilder.Append(formattedText);
-            _stringBuilder.Append(Environment.NewLine); // 문서 간의 구분을 위해 줄바꿈 추가
+            lock (_stringBuilder) // 여러 페이지가 동시에 추가하므로 잠금
+            {
+                _stringBuilder.Append(formattedText);
+                _stringBuilder.Append(Environment.NewLine); // 문서 간의 구분을 위해 줄바꿈 추가
+            }
         }
     }
 
@@ -272,7 +275,6 @@ public class WebpageScraper
         var options = new ChromeOptions();
         options.AddArgument("--headless");
         options.AddArgument("--disable-gpu");
-        options.AddArgument("--no-sandbox");
         options.AddArgument($"--user-agent={_config.UserAgent}"); // User-Agent 설정
         using var driver = new ChromeDriver(options);
         driver.Manage().Timeouts().PageLoad = TimeSpan.FromSeconds(_config.ChromeTimeoutSeconds);

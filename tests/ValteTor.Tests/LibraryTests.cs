@@ -21,7 +21,7 @@ public class LibraryTests
         {
             ["/robots.txt"] = "User-agent: *\nDisallow: /private/\n",
             ["/"] = "<p>Home page has many words.</p><a href=\"/one\">1</a><a href=\"/private/secret\">s</a>",
-            ["/one"] = "<p>First page is allowed here.</p><a href=\"/two\">2</a><a href=\"/\">home</a>",
+            ["/one"] = "<article><p>First page is allowed here.</p></article><a href=\"/two\">2</a><a href=\"/\">home</a>",
             ["/two"] = "<p>Second page lies too deep.</p>",
             ["/private/secret"] = "<p>Secret page must stay hidden.</p>",
         });
@@ -31,7 +31,7 @@ public class LibraryTests
         var (_, text) = await scraper.GetScrapedTextAsync();
 
         Assert.Contains("Home page has many words.", text);
-        Assert.Contains("First page is allowed here.", text);
+        Assert.Single(Regex.Matches(text, "First page is allowed here."));
         Assert.DoesNotContain("Secret page", text);
         Assert.DoesNotContain("Second page", text);
     }

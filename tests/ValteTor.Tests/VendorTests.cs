@@ -29,6 +29,10 @@ public class VendorTests
         var pieces = await worker.GenerateStreamingAsync(new GenerationRequest(pipeline, new LlmServiceSetting(), new ChatHistory(), "Stream these four words")).ToListAsync();
         Assert.True(pieces.Count > 1);
         Assert.EndsWith("Stream these four words", string.Concat(pieces));
+
+        Setting.Instance.AIService.ServiceEndpoint = "http://127.0.0.1:1"; // the service cannot be reached
+        AIServiceProvider.UpdateTextCompletionConnector();
+        await Assert.ThrowsAnyAsync<Exception>(async () => await worker.GenerateStreamingAsync(new GenerationRequest(pipeline, new LlmServiceSetting(), new ChatHistory(), "Stream these four words")).ToListAsync());
     }
 
     [Theory]

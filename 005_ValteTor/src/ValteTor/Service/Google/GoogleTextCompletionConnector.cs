@@ -9,12 +9,9 @@ namespace ValteTor.Service.Google;
 
 public class GoogleTextCompletionConnector : TextServiceConnector
 {
-    private readonly ChatSession _chat;
-
     public GoogleTextCompletionConnector(string apiKey)
     {
         Client = new GeminiProModel(apiKey);
-        _chat = Client.StartChat(new StartChatParams());
     }
 
     private GeminiProModel Client { get; }
@@ -26,7 +23,8 @@ public class GoogleTextCompletionConnector : TextServiceConnector
         {
             Contents = ConvertToChatMessages(chatHistory)
         };
-        var generate = await _chat.SendMessageAsync(request, cancellationToken);
+        var chat = Client.StartChat(new StartChatParams());
+        var generate = await chat.SendMessageAsync(request, cancellationToken);
 
         chatHistory.AddAssistantMessage(generate.Text() ?? string.Empty);
         return chatHistory;
@@ -43,7 +41,7 @@ public class GoogleTextCompletionConnector : TextServiceConnector
         };
         var channel = Channel.CreateUnbounded<string>();
         var task = Client.StreamContentAsync(request, update => channel.Writer.TryWrite(update), cancellationToken)
-            .ContinueWith(_ => channel.Writer.Complete(), cancellationToken);
+            .ContinueWith(t => channel.Writer.Complete(t.Exception?.InnerException), cancellationToken);
 
         await foreach (var update in channel.Reader.ReadAllAsync(cancellationToken))
         {
@@ -62,6 +60,7 @@ public class GoogleTextCompletionConnector : TextServiceConnector
             switch (item.Role.Label)
             {
                 case "system":
+                case "guide":
                 case "user":
                     messages.Add(new Content
                     (

@@ -40,7 +40,7 @@ public class GoogleTextServiceConnector(string apiKey) : TextServiceConnector
 
         var chat = Client.StartChat(new StartChatParams());
         var task = chat.StreamContentAsync(request, update => channel.Writer.TryWrite(update), cancellationToken).ContinueWith(
-            _ => channel.Writer.Complete(), cancellationToken);
+            t => channel.Writer.Complete(t.Exception?.InnerException), cancellationToken);
         await foreach (var item in channel.Reader.ReadAllAsync(cancellationToken))
             yield return item;
         await task;

@@ -1,7 +1,7 @@
 /*
  * Sends a conversation to the hosted chat service and either waits for one full reply, which is
  * added to the history, or yields the reply in text fragments. Both paths copy only non-blank
- * messages into a provider history, but they map roles differently. The text model is chosen from
+ * messages into a provider history and map roles the same way. The text model is chosen from
  * settings once, when the connector is built.
  */
 using System;
@@ -75,14 +75,14 @@ public class GroqTexServiceConnector(string apiKey) : TextServiceConnector
             if (string.IsNullOrWhiteSpace(message.Content))
                 continue;
 
-            // Unlike the full-reply path, system messages become assistant turns here, and guide
-            // messages are dropped.
+            // As in the full-reply path, system and guide messages are sent as user turns.
             switch (message.Role.Label)
             {
-                case "system":
                 case "assistant":
                     history.AddAssistantMessage(message.Content);
                     break;
+                case "system":
+                case "guide":
                 case "user":
                     history.AddUserMessage(message.Content);
                     break;

@@ -25,10 +25,11 @@ public class GroqTextCompletionConnector : TextServiceConnector
             if (string.IsNullOrWhiteSpace(item.Content)) continue;
             switch (item.Role.Label)
             {
-                case "system":
                 case "assistant":
                     messages.AddAssistantMessage(item.Content);
                     break;
+                case "system":
+                case "guide":
                 case "user":
                     messages.AddUserMessage(item.Content);
                     break;
@@ -60,6 +61,8 @@ public class GroqTextCompletionConnector : TextServiceConnector
                 case "assistant":
                     messages.AddAssistantMessage(item.Content);
                     break;
+                case "system":
+                case "guide":
                 case "user":
                     messages.AddUserMessage(item.Content);
                     break;

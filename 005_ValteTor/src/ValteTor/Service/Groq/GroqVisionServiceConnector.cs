@@ -55,7 +55,7 @@ public class GroqVisionServiceConnector(string apiKey) : GroqTexServiceConnector
 
             var imageDataBase64 = EncodeImage(requestpath)!;
 
-            var httpClient = new HttpClient();
+            using var httpClient = new HttpClient();
             httpClient.DefaultRequestHeaders.Add("Authorization", "Bearer " + _apiKey);
 
             var request = new
@@ -97,7 +97,7 @@ public class GroqVisionServiceConnector(string apiKey) : GroqTexServiceConnector
                     "application/json")
                 ;
 
-            var response = await httpClient.PostAsync(
+            using var response = await httpClient.PostAsync(
                 Setting.Instance.AIService.ProvideHost("https://api.groq.com") + "/openai/v1/chat/completions",
                 content,
                 cancellationToken

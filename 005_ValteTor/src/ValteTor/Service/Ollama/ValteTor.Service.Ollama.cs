@@ -30,7 +30,7 @@ public override async IAsyncEnumerable<string> GenerateStreamingAsync(ChatHistor
 {
 Client.SelectedModel = Model; var chat = new Chat(Client); ConvertToChatMessages(chatHistory, chat);
 var responses = chat.SendAsync(chatHistory.LastContent.Content, CancellationTokenProvider.Provide()); await foreach (var answerToken in responses) { yield return answerToken; continue; } }
-protected void ConvertToChatMessages(ChatHistory chatHistory, Chat chat) { foreach (var message in chatHistory.Messages) { if (!string.IsNullOrWhiteSpace(message.Content)) { var role = message.Role.Label switch { "system" => ChatRole.System, "guide" or "user" => ChatRole.User, "assistant" => ChatRole.Assistant, _ => (ChatRole?)null }; if (role != null) { chat.Messages.Add(new Message(role, message.Content)); } } } }
+protected void ConvertToChatMessages(ChatHistory chatHistory, Chat chat) { foreach (var message in chatHistory.Messages.SkipLast(1)) { if (!string.IsNullOrWhiteSpace(message.Content)) { var role = message.Role.Label switch { "system" => ChatRole.System, "guide" or "user" => ChatRole.User, "assistant" => ChatRole.Assistant, _ => (ChatRole?)null }; if (role != null) { chat.Messages.Add(new Message(role, message.Content)); } } } }
 }
 public sealed class OllamaVisionServiceConnector : OllamaTextServiceConnector, IVisionServiceConnector
 {
@@ -41,6 +41,6 @@ public async Task<ChatHistory> AnswerForImageAsync(ImageQuestionAnswerRequest re
 private async Task<ChatHistory> AnswerAsync(ChatHistory chatHistory, LlmServiceSetting serviceSetting) { return await RunInternelAsync(chatHistory, serviceSetting); }
 public override async Task<ChatHistory> RunInternelAsync(ChatHistory chatHistory, LlmServiceSetting requestSetting)
 {
-var systemMessage = chatHistory.SystemMessage?.Content; if (chatHistory.LastContent is { Items: not null }) { var ocrMessage = chatHistory.LastContent.Items.First().Content; var filePath = chatHistory.LastContent.Items.Last().Content; var prompt = systemMessage + ' ' + ocrMessage; byte[] imageData = await File.ReadAllBytesAsync(filePath); byte[][] imagesAsBytes = new byte[][] { imageData }; ConvertToChatMessages(chatHistory, _chat); var responses = _chat.SendAsync(prompt, imagesAsBytes); string result = await responses.StreamToEndAsync(); chatHistory.AddAssistantMessage(result);
+var systemMessage = chatHistory.SystemMessage?.Content; if (chatHistory.LastContent is { Items: not null }) { var ocrMessage = chatHistory.LastContent.Items.First().Content; var filePath = chatHistory.LastContent.Items.Last().Content; var prompt = systemMessage + ' ' + ocrMessage; byte[] imageData = await File.ReadAllBytesAsync(filePath); byte[][] imagesAsBytes = new byte[][] { imageData }; _chat.Messages.Clear(); ConvertToChatMessages(chatHistory, _chat); var responses = _chat.SendAsync(prompt, imagesAsBytes); string result = await responses.StreamToEndAsync(); chatHistory.AddAssistantMessage(result);
 return chatHistory; }
 return chatHistory; } }

@@ -193,7 +193,8 @@ namespace ValteTor.Service.OpenAI
 
         /// <summary>
         /// Adds the prompt as a user message and requests a reply, and does nothing while no
-        /// session exists. It reads _cts, so ConnectAsync must have run first.
+        /// session exists. It reads _cts, so ConnectAsync must have run first. As in
+        /// ConnectInternalAsync, an exception is reported through OnSystemMessage.
         /// </summary>
         public async void SendPrompt(string prompt)
         {
@@ -207,10 +208,17 @@ namespace ValteTor.Service.OpenAI
                         prompt
                     });
 
-                await _session.AddItemAsync(userInputItem);
-                // Adding the item alone does not make the model reply. This call requests the
-                // reply, which then arrives through the update loop.
-                await _session.StartResponseAsync(_cts.Token);
+                try
+                {
+                    await _session.AddItemAsync(userInputItem);
+                    // Adding the item alone does not make the model reply. This call requests the
+                    // reply, which then arrives through the update loop.
+                    await _session.StartResponseAsync(_cts.Token);
+                }
+                catch (Exception ex)
+                {
+                    OnSystemMessage?.Invoke(this, " <<< Error: " + ex.Message);
+                }
             }
         }
     }
