@@ -9,11 +9,10 @@ namespace ValteTor.Skill
     public class ClipboardSkill
     {
         [Function]
-        [Description("Reads the current text data from the system clipboard. (Returns a confirmation message)")]
+        [Description("Reads the current text data from the system clipboard. (Returns the text)")]
         public string Read()
         {
-            _ = ClipboardHelper.GetText();
-            return "Successfully read text from the clipboard.";
+            return ClipboardHelper.GetText() ?? string.Empty;
         }
 
         [Function]

@@ -1,5 +1,6 @@
 using GenRpa;
 using ValteTor.Core;
+using ValteTor.Skill.Automation;
 
 namespace ValteTor.Skill
 {
@@ -11,8 +12,7 @@ namespace ValteTor.Skill
         [System.ComponentModel.Description("Read text from clipboard.")]
         public string Run()
         {
-            _action.Run();
-            return string.Empty;
+            return ClipboardHelper.GetText() ?? string.Empty;
         }
     }
 }

@@ -1,5 +1,6 @@
 using GenRpa;
 using ValteTor.Core;
+using ValteTor.Skill.Automation;
 
 namespace ValteTor.Skill
 {
@@ -9,9 +10,9 @@ namespace ValteTor.Skill
 
         [Function]
         [System.ComponentModel.Description("Write text to the clipboard.")]
-        public string Run()
+        public string Run([System.ComponentModel.Description("The text to write to the clipboard.")] string text)
         {
-            _action.Run();
+            ClipboardHelper.SetText(text);
             return string.Empty;
         }
     }

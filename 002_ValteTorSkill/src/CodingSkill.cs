@@ -18,10 +18,16 @@ namespace ValteTor.Skill
             [Description("Name of the folder to search within the INPUT folder.")] string folderName,
             [Description("Programming language extension (e.g., 'cs' for C# files).")] string languageExtension)
         {
-            // Combine input root folder and folder name into a full path
-            string inputFolder = Path.Combine(InputRootFolderPath, folderName);
+            // Combine input root folder and folder name into a full path, which must stay inside the input folder
+            string inputFolder = Path.GetFullPath(Path.Combine(InputRootFolderPath, folderName));
+            string pathFromRoot = Path.GetRelativePath(InputRootFolderPath, inputFolder);
 
             var combinedContent = new StringBuilder();
+
+            if (pathFromRoot == ".." || pathFromRoot.StartsWith(".." + Path.DirectorySeparatorChar) || Path.IsPathRooted(pathFromRoot))
+            {
+                return $"Error: Folder is outside the input folder: {folderName}";
+            }
 
             if (!Directory.Exists(inputFolder))
             {

@@ -133,7 +133,7 @@ namespace ValteTor.Skill
                     }
                 }
 
-                var actualFilesInDirectory = new DirectoryInfo(fullFolderPath).GetFiles().Select(f => f.Name).ToHashSet(StringComparer.OrdinalIgnoreCase);
+                var actualFilesInDirectory = new DirectoryInfo(fullFolderPath).GetFiles().Select(f => f.Name).Where(name => !name.Equals("files.json", StringComparison.OrdinalIgnoreCase)).ToHashSet(StringComparer.OrdinalIgnoreCase);
                 var syncedJsonData = new Dictionary<string, string>(currentJsonData, StringComparer.OrdinalIgnoreCase);
 
                 foreach (var jsonFileName in currentJsonData.Keys.ToList())
@@ -356,7 +356,11 @@ namespace ValteTor.Skill
                 {
                     return SerializeResult(true, $"files.json not found in '{relativeFolderPath}' (likely no described files or folder just created).", "{}");
                 }
-                string filesJsonContent = await File.ReadAllTextAsync(filesJsonPath, Encoding.UTF8).ConfigureAwait(false);
+                var fileLock = FilesJsonLocks.GetOrAdd(filesJsonPath, _ => new SemaphoreSlim(1, 1));
+                await fileLock.WaitAsync().ConfigureAwait(false);
+                string filesJsonContent;
+                try { filesJsonContent = await File.ReadAllTextAsync(filesJsonPath, Encoding.UTF8).ConfigureAwait(false); }
+                finally { fileLock.Release(); }
                 try
                 {
                     JsonSerializer.Deserialize<Dictionary<string, string>>(filesJsonContent);
@@ -516,7 +520,7 @@ namespace ValteTor.Skill
                 Directory.Delete(fullPath, recursive);
 
                 string normalizedRelativePath = relativeFolderPath.Replace('\\', '/').TrimEnd('/');
-                await RemoveFromInfoJsonAsync(normalizedRelativePath);
+                await RemoveFromInfoJsonAsync(normalizedRelativePath, withSubfolders: true);
 
                 return SerializeResult(true, $"Folder '{relativeFolderPath}' deleted successfully and info.json updated.");
             }
@@ -697,7 +701,7 @@ namespace ValteTor.Skill
             finally { InfoJsonLock.Release(); }
         }
 
-        private async Task RemoveFromInfoJsonAsync(string normalizedRelativePath)
+        private async Task RemoveFromInfoJsonAsync(string normalizedRelativePath, bool withSubfolders = false)
         {
             await InfoJsonLock.WaitAsync().ConfigureAwait(false);
             try
@@ -707,7 +711,11 @@ namespace ValteTor.Skill
                 if (string.IsNullOrWhiteSpace(jsonContent)) return;
 
                 var folderData = JsonSerializer.Deserialize<Dictionary<string, string>>(jsonContent, new JsonSerializerOptions { PropertyNameCaseInsensitive = true });
-                if (folderData != null && folderData.Remove(normalizedRelativePath.TrimEnd('/')))
+                string folderKey = normalizedRelativePath.TrimEnd('/');
+                // withSubfolders (a deleted folder) removes its subfolders' entries too.
+                var removedKeys = folderData?.Keys.Where(key => key == folderKey || withSubfolders && key.StartsWith(folderKey + "/", StringComparison.Ordinal)).ToList() ?? [];
+                removedKeys.ForEach(key => folderData!.Remove(key));
+                if (folderData != null && removedKeys.Count > 0)
                 {
                     var options = new JsonSerializerOptions { WriteIndented = true };
                     string updatedJson = JsonSerializer.Serialize(folderData, options);
@@ -717,6 +725,7 @@ namespace ValteTor.Skill
             catch (Exception ex)
             {
                 Console.Error.WriteLine($"Error removing from info.json: {ex.Message}");
+                throw;
             }
             finally { InfoJsonLock.Release(); }
         }
@@ -759,6 +768,7 @@ namespace ValteTor.Skill
             catch (Exception ex)
             {
                 Console.Error.WriteLine($"Error updating files.json at '{filesJsonPath}': {ex.Message}");
+                throw;
             }
             finally
             {
@@ -806,6 +816,7 @@ namespace ValteTor.Skill
             catch (Exception ex)
             {
                 Console.Error.WriteLine($"Error removing from files.json at '{filesJsonPath}': {ex.Message}");
+                throw;
             }
             finally
             {

@@ -24,13 +24,16 @@ public sealed class MarketDataSkill
 
     [Function]
     [Description("Retrieves the current BTCUSDT spot price from Bybit exchange.")]
-    public async Task<decimal> GetCurrentPriceAsync()
+    public async Task<string> GetCurrentPriceAsync()
     {
         // Get BTCUSDT spot ticker
         var tickersResult = await _client.V5Api.ExchangeData.GetSpotTickersAsync(SYMBOL);
 
         // Find BTCUSDT data and return price
-        return tickersResult.Data.List.First().LastPrice;
+        var ticker = tickersResult.Success ? tickersResult.Data.List.FirstOrDefault() : null;
+        return ticker != null
+            ? ticker.LastPrice.ToString(System.Globalization.CultureInfo.InvariantCulture)
+            : $"Error: Failed to retrieve price - {tickersResult.Error?.Message ?? "No ticker information available."}";
     }
 
     [Function]
@@ -509,7 +512,7 @@ public sealed class MarketDataSkill
                 var correlation = CalculateCorrelation(volumeChanges, priceChanges);
                 
                 // Calculate average volume
-                var averageVolume = volumeChanges.Average();
+                var averageVolume = klines.Average(k => k.Volume);
                 
                 // Calculate volatility
                 var volatility = CalculateVolatility(volumeChanges);
@@ -790,7 +793,8 @@ public sealed class MarketDataSkill
             var avgGain = gains.Skip(i).Take(period).Average();
             var avgLoss = losses.Skip(i).Take(period).Average();
             var rs = avgLoss == 0 ? 100 : avgGain / avgLoss;
-            rsiList.Add(100 - (100 / (1 + rs)));
+            // No losses give 100, and a flat window (no gains either) the neutral 50.
+            rsiList.Add(avgLoss == 0 ? (avgGain == 0 ? 50 : 100) : 100 - (100 / (1 + rs)));
         }
 
         return rsiList;

@@ -71,7 +71,7 @@ public class MathSkill
             // must inspect the text to tell an error from a result.
             if (expression.HasErrors())
             {
-                return $"Error:{expression.Error} could not evaluate {expression}";
+                return $"Error:{expression.Error} could not evaluate {textExpression}";
             }
 
             expression.EvaluateFunction += (name, args) =>
@@ -137,7 +137,7 @@ public class MathSkill
         }
         catch (Exception e)
         {
-            throw new InvalidOperationException($"could not evaluate {expression}", e);
+            throw new InvalidOperationException($"could not evaluate {textExpression}", e);
         }
     }
 

@@ -173,9 +173,12 @@ public sealed class MemorySkill : CopilotAgent
         _memoryWorker = memoryWorker;
     }
 
-    public void StoreTextAsync(StoreTextRequest request)
+    public async Task StoreTextAsync(StoreTextRequest request)
     {
-        _memoryWorker?.StoreTextAsync(request);
+        if (_memoryWorker is not null)
+        {
+            await _memoryWorker.StoreTextAsync(request);
+        }
     }
 
     #endregion

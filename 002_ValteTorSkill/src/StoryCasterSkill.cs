@@ -1,14 +1,13 @@
 using System.ComponentModel;
 using ValteTor.Core;
 using ValteTor.Service;
-using Microsoft.VisualBasic.FileIO;
 
 namespace ValteTor.Skill;
 
 public sealed class StoryCasterSkill
 {
     private readonly Pipeline _pipeline = new();
-    private static IInstructionWorker? _instructionWorker;
+    private IInstructionWorker? _instructionWorker;
     private IAudioWorker? _audioWorker;
     private Dictionary<string, TtsVoiceKind>? _castVoices;
     private HashSet<string>? _characters;
@@ -167,6 +166,12 @@ I'll help you craft a script that meets your specific needs and objectives.
             return string.Empty;
         }
 
+        // A script with a character that has no voice yet (Cast not run, or run on another script) is cast first.
+        if (_castVoices is null || scriptObj.Sections.Any(section => !_castVoices.ContainsKey(section.Character)))
+        {
+            Cast(script);
+        }
+
         foreach (var section in scriptObj.Sections)
         {
             var character = section.Character;
@@ -193,7 +198,7 @@ I'll help you craft a script that meets your specific needs and objectives.
     {
         foreach (var sectionFile in sectionFiles)
         {
-            Microsoft.VisualBasic.FileIO.FileSystem.DeleteFile(sectionFile, UIOption.AllDialogs, RecycleOption.SendToRecycleBin);
+            Microsoft.VisualBasic.FileIO.FileSystem.DeleteFile(sectionFile);
         }
     }
 }

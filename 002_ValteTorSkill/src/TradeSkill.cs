@@ -1,7 +1,7 @@
 /*
  * Exposes callable functions that all act on one linear futures symbol through a single REST
  * client, built once per instance with fixed credentials against the test network. Each function
- * awaits one client call and checks its Success flag; order creation may first make a second call.
+ * awaits one client call and checks its Success flag; order creation may first set the leverage.
  * On success it returns the response data as indented JSON, and on failure a Korean error line
  * holding the exchange's message. Exceptions are caught and also returned as text, so a caller
  * always gets a string. String inputs are parsed and checked before any request is sent.
@@ -157,8 +157,8 @@ public sealed class TradeSkill
 
             // 레버리지 설정
             decimal? leverageValue = null;
-            // A leverage value sends a trading-stop request for the symbol in one-way mode before
-            // the order. If that request fails, the order is never placed.
+            // A leverage value sets the symbol's buy and sell leverage before the order. If that
+            // request fails (other than for a leverage already set), the order is never placed.
             if (leverage != null)
             {
                 if (!decimal.TryParse(leverage, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out decimal parsedLeverage))
@@ -167,8 +167,9 @@ public sealed class TradeSkill
                 }
                 leverageValue = parsedLeverage;
 
-                var leverageResult = await _client.V5Api.Trading.SetTradingStopAsync(Category.Linear, SYMBOL, PositionIdx.OneWayMode);
-                if (!leverageResult.Success)
+                var leverageResult = await _client.V5Api.Account.SetLeverageAsync(Category.Linear, SYMBOL, parsedLeverage, parsedLeverage);
+                // 110043: leverage not modified (already the given value).
+                if (!leverageResult.Success && leverageResult.Error?.Code != 110043)
                 {
                     return $"오류: 레버리지 설정 실패 - {leverageResult.Error?.Message ?? "알 수 없는 오류"}";
                 }

@@ -162,6 +162,10 @@ public class BybitRestClientApiAccount(BybitRestClientApi api)
 {
     public Task<WebCallResult<BybitResponse<BybitBalance>>> GetBalancesAsync(AccountType accountType) =>
         api.SendAsync<BybitResponse<BybitBalance>>(HttpMethod.Get, "/v5/account/wallet-balance", true, ("accountType", accountType.ToString().ToUpperInvariant()));
+
+    public async Task<WebCallResult> SetLeverageAsync(Category category, string symbol, decimal buyLeverage, decimal sellLeverage) =>
+        await api.SendAsync<JsonElement>(HttpMethod.Post, "/v5/position/set-leverage", true, ("category", BybitRestClientApiExchangeData.Name(category)), ("symbol", symbol),
+            ("buyLeverage", buyLeverage.ToString(CultureInfo.InvariantCulture)), ("sellLeverage", sellLeverage.ToString(CultureInfo.InvariantCulture)));
 }
 
 public class BybitRestClientApiTrading(BybitRestClientApi api)

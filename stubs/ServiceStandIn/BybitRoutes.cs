@@ -1,6 +1,6 @@
 // Stands in for the Bybit v5 REST API: market data generated from symbol and time (tickers, klines,
 // order book, funding, long/short ratio, recent trades) and the signed account, position and order
-// calls, with the orders and positions of this run kept in memory.
+// calls, with the orders, positions and leverages of this run kept in memory.
 using System.Globalization;
 using System.Security.Cryptography;
 using System.Text;
@@ -20,6 +20,7 @@ internal static class BybitRoutes
     {
         var orders = new List<Order>();
         var positions = new Dictionary<string, Position>();
+        var leverages = new Dictionary<string, double>();
 
         var market = app.MapGroup("/v5/market");
         market.MapGet("/tickers", (HttpContext ctx) => Query(ctx, Tickers));
@@ -67,7 +68,7 @@ internal static class BybitRoutes
                     return new
                     {
                         positionIdx = 0, symbol = s, side = p.Size > 0 ? "Buy" : p.Size < 0 ? "Sell" : "", size = Num(size),
-                        avgPrice = PriceText(p.AvgPrice), positionValue = Num(size * p.AvgPrice), leverage = "10", markPrice = PriceText(mark),
+                        avgPrice = PriceText(p.AvgPrice), positionValue = Num(size * p.AvgPrice), leverage = Num(leverages.GetValueOrDefault(s, 10)), markPrice = PriceText(mark),
                         liqPrice = "", positionIM = Num(size * mark / 10), positionMM = Num(size * mark / 20), takeProfit = p.TakeProfit,
                         stopLoss = p.StopLoss, trailingStop = "0", unrealisedPnl = Num(p.Size * (mark - p.AvgPrice)), cumRealisedPnl = "0",
                         positionStatus = "Normal", tradeMode = 0, createdTime = $"{p.Created}", updatedTime = $"{p.Updated}",
@@ -90,6 +91,20 @@ internal static class BybitRoutes
                     StopLoss = body["stopLoss"] is { } sl ? Str(sl) : p.StopLoss,
                     Updated = Now,
                 };
+            }
+            return Ok(new { });
+        });
+        signed.MapPost("/position/set-leverage", async (HttpContext ctx) =>
+        {
+            var body = await ctx.Request.ReadFromJsonAsync<JsonObject>() ?? [];
+            var symbol = Str(body["symbol"]);
+            if (!double.TryParse(Str(body["buyLeverage"]), CultureInfo.InvariantCulture, out var leverage) || leverage < 1)
+                return Error(10001, "params error: buyLeverage is invalid");
+            lock (positions)
+            {
+                if (leverages.GetValueOrDefault(symbol, 10) == leverage)
+                    return Error(110043, "leverage not modified");
+                leverages[symbol] = leverage;
             }
             return Ok(new { });
         });

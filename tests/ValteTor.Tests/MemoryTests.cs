@@ -2,6 +2,7 @@ using System.Text.Json;
 using ValteTor.Core;
 using ValteTor.Core.Worker;
 using ValteTor.Memory;
+using ValteTor.Skill;
 using Xunit;
 
 namespace ValteTor.Tests;
@@ -54,7 +55,7 @@ public class MemoryTests
         StandInFixture.UseVendor();
         var request = new StoreTextRequest { Text = "The lighthouse keeper feeds two cats.", Tags = MemoryFileDocument.BuildTag("place:coast") };
         await AIWorkerBuilder.BuildMemoryWorker(new AIWorkEnv { OutputFolderPath = folderPath }).StoreTextAsync(request);
-        StandInFixture.BuildAssist(outputFolderPath: folderPath);
+        var worker = StandInFixture.BuildAssist(outputFolderPath: folderPath);
 
         var answer = await SkillTests.Run("MemorySkill", "SearchAsync",
             ("query", "lighthouse cats"), ("minRelevance", "0.3"), ("filtersText", "place:coast"), ("limit", "5"));
@@ -62,6 +63,13 @@ public class MemoryTests
         var citation = Assert.Single(JsonSerializer.Deserialize<List<Citation>>(answer)!);
         Assert.Equal(request.DocumentId, citation.DocumentId);
         Assert.Equal(request.Text, citation.Text);
+
+        var skill = new MemorySkill();
+        skill.SetMemoryWorker(worker.MemoryWorker!);
+        var stored = new StoreTextRequest { Text = "The ferry leaves the harbour at noon." };
+        await skill.StoreTextAsync(stored);
+        var ferry = await SkillTests.Run("MemorySkill", "SearchAsync", ("query", "ferry harbour noon"), ("minRelevance", "0.3"), ("filtersText", ""), ("limit", "5"));
+        Assert.Equal(stored.DocumentId, Assert.Single(JsonSerializer.Deserialize<List<Citation>>(ferry)!).DocumentId);
     }
 
     [Fact]

@@ -1,4 +1,6 @@
 using System.Globalization;
+using System.Reflection;
+using System.Reflection.Emit;
 using System.Text;
 using System.Text.Json;
 using NLayer;
@@ -27,6 +29,16 @@ public class SkillTests
     [Fact]
     public async Task TextSkills_RunFromTheStore()
     {
+        // A loaded assembly whose skill type needs an assembly that is not there.
+        var missing = new PersistedAssemblyBuilder(new AssemblyName("MissingDependency"), typeof(object).Assembly);
+        var missingBase = missing.DefineDynamicModule("MissingDependency").DefineType("MissingBase", TypeAttributes.Public);
+        missingBase.CreateType();
+        var broken = new PersistedAssemblyBuilder(new AssemblyName("BrokenSkills"), typeof(object).Assembly);
+        broken.DefineDynamicModule("BrokenSkills").DefineType("ValteTor.Skill.BrokenSkill", TypeAttributes.Public, missingBase).CreateType();
+        using var image = new MemoryStream();
+        broken.Save(image);
+        Assembly.Load(image.ToArray());
+
         StandInFixture.BuildAssist();
 
         Assert.Equal("abcd", await Run("TextSkill", "Concat", ("input", "ab"), ("input2", "cd")));
@@ -42,11 +54,13 @@ public class SkillTests
         var listed = await Run("FileSystemSkill", "ListDirectoryContents", ("relativePath", "notes"), ("type", "Output"));
         var read = await Run("FileSystemSkill", "ReadTextFileFromOutput", ("relativePath", "notes/plan.txt"));
         var outside = await Run("FileSystemSkill", "ReadTextFileFromOutput", ("relativePath", "../data/setting.json"));
+        var described = JsonDocument.Parse(await Run("FileSystemSkill", "GetFilesInFolderInformation", ("relativeFolderPath", "notes"))).RootElement.GetProperty("Data").GetString()!;
 
         Assert.Contains("\"IsSuccess\":true", written);
         Assert.Contains("\"RelativePath\":\"notes/plan.txt\"", listed);
         Assert.Equal("Buy milk.", JsonDocument.Parse(read).RootElement.GetProperty("Data").GetString());
         Assert.Contains("SecurityError", outside);
+        Assert.Equal(["plan.txt"], JsonSerializer.Deserialize<Dictionary<string, string>>(described)!.Keys);
     }
 
     [Fact]
@@ -65,6 +79,7 @@ public class SkillTests
         Assert.Contains("class Main {}", sources);
         Assert.Contains("class Util {}", sources);
         Assert.DoesNotContain("not code", sources);
+        Assert.StartsWith("Error", await Run("CodingSkill", "ReadAllFilesByLanguage", ("folderName", ".."), ("languageExtension", "json")));
     }
 
     [Fact]
@@ -75,7 +90,7 @@ public class SkillTests
         await Run("ClipboardSkill", "Write", ("content", "copied text"));
 
         Assert.Equal("copied text", ClipboardHelper.GetText());
-        Assert.StartsWith("Successfully read", await Run("ClipboardSkill", "Read"));
+        Assert.Equal("copied text", await Run("ClipboardSkill", "Read"));
     }
 
     [Fact]
@@ -143,9 +158,10 @@ public class SkillTests
     {
         StandInFixture.BuildAssist();
 
-        var order = JsonDocument.Parse(await Run("TradeSkill", "CreateOrder", ("side", "Buy"), ("quantity", "0.01"))).RootElement;
+        var order = JsonDocument.Parse(await Run("TradeSkill", "CreateOrder", ("side", "Buy"), ("quantity", "0.01"), ("leverage", "5"))).RootElement;
 
         Assert.True(Guid.TryParse(order.GetProperty("OrderId").GetString(), out _));
+        Assert.Equal(5, JsonDocument.Parse(await Run("TradeSkill", "GetPosition")).RootElement.GetProperty("Leverage").GetDecimal());
     }
 
     private sealed class HistoryRecorder(IInstructionWorker worker) : IInstructionWorker
@@ -188,6 +204,11 @@ public class SkillTests
         Assert.Equal(TtsVoiceKind.Nara, caster.CastVoices["제니"]);
         Assert.Equal(TtsVoiceKind.Alex, caster.CastVoices["탐"]);
         Assert.InRange(caster.CastVoices["Mia"], TtsVoiceKind.Alloy, TtsVoiceKind.Shimmer);
+        // Recording gives a voice to whom no Cast did: with no Cast run, then after a Cast of another script.
+        var scene = "Mia: The tide is coming in, so we should move the boat now.\nLeo: I will fetch the ropes from the shed and meet you there.";
+        Assert.True(File.Exists(await Run("StoryCasterSkill", "RecordAsync", ("script", scene))));
+        await Run("StoryCasterSkill", "Cast", ("script", "Tom: Good morning, the harbour is calm today."));
+        Assert.True(File.Exists(await Run("StoryCasterSkill", "RecordAsync", ("script", scene))));
     }
 
     [Fact]

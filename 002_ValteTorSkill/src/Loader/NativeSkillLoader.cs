@@ -24,10 +24,14 @@ public static class NativeSkillLoader
     /// </summary>
     public static List<Type> Load(ISkillStore skillStore)
     {
-        // The exact namespace match leaves out ValteTor.Skill.Loader. GetTypes throws
-        // ReflectionTypeLoadException if any assembly has types that fail to load.
+        // The exact namespace match leaves out ValteTor.Skill.Loader. An assembly with types that
+        // fail to load (ReflectionTypeLoadException) gives the types that did load.
         return AppDomain.CurrentDomain.GetAssemblies()
-            .SelectMany(assembly => assembly.GetTypes())
+            .SelectMany(assembly =>
+            {
+                try { return assembly.GetTypes(); }
+                catch (ReflectionTypeLoadException ex) { return ex.Types.OfType<Type>().ToArray(); }
+            })
             .Where(type => type.Namespace == SKILL_NAMESPACE && type.Name.Contains(TYPE_NAME_POSTFIX))
             .ToList();
     }

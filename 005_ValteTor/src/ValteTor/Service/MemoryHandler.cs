@@ -33,9 +33,12 @@ public sealed class MemoryHandler : CopilotAgent
         _memoryWorker = memoryWorker;
     }
 
-    public void StoreTextAsync(StoreTextRequest request)
+    public async Task StoreTextAsync(StoreTextRequest request)
     {
-        _ = _memoryWorker?.StoreTextAsync(request);
+        if (_memoryWorker is not null)
+        {
+            await _memoryWorker.StoreTextAsync(request);
+        }
     }
 
     public async Task<List<Citation>> SearchAsync(string index, string query,
