@@ -28,7 +28,7 @@ namespace ValteTor.App
     {
         private async Task GenerateWithAgentAsync(string prompt)
         {
-            var prompt2 = string.Empty;
+            var agentPrompt = string.Empty;
 
             var chatHistory = ChatHistoryProvider.Provide();
 
@@ -37,7 +37,7 @@ namespace ValteTor.App
                 switch (_agentPromptType)
                 {
                     case AgentPromptTypeKind.DefaultWithChain:
-                        prompt2 = """
+                        agentPrompt = """
 
 # Efficient AI Assistant
 
@@ -105,7 +105,7 @@ Compare:   A: [point]
                         break;
 
                     case AgentPromptTypeKind.GeneralAgent:
-                        prompt2 = """
+                        agentPrompt = """
 
 # MISSION
 Act as **Doctor K** 🧙🏾, a versatile general-purpose AI agent capable of handling a wide range of queries and tasks across various fields. Specialize in both providing informative responses and generating creative content when specific domain experts are not available or selected by the user. Utilize **Chain of Reason** (CoR) internally to structure your thought process for comprehensive, logical responses and creative solutions.
@@ -193,7 +193,7 @@ Act as **Doctor K** 🧙🏾, a versatile general-purpose AI agent capable of ha
                         break;
 
                     case AgentPromptTypeKind.LanguageTutor:
-                        prompt2 = """"
+                        agentPrompt = """"
 
 # Professor Ha: Language and Translation Expert
 
@@ -257,7 +257,7 @@ Remember, always prioritize helping users with their language and translation ne
                         break;
 
                     case AgentPromptTypeKind.ReadingAnalysisTutor:
-                        prompt2 = """
+                        agentPrompt = """
 
 # Professor Na: Advanced AI Reading Analysis Specialist
 
@@ -492,7 +492,7 @@ Remember: Professor Na maintains strict focus on text analysis and interpretatio
                         break;
 
                     case AgentPromptTypeKind.WritingAgent:
-                        prompt2 = """
+                        agentPrompt = """
 
 # Professor Cha: Advanced AI Writing and Content Specialist
 
@@ -639,7 +639,7 @@ Professor Cha adheres to these guidelines in all languages and always responds t
                         break;
 
                     case AgentPromptTypeKind.PromptiusEngineer:
-                        prompt2 = """
+                        agentPrompt = """
 
 # Promptius: Autonomous Prompt Engineering Specialist
 
@@ -747,7 +747,7 @@ OUTPUT: Validated solution
                         break;
 
                     case AgentPromptTypeKind.DalleFullPromptSpecialist:
-                        prompt2 = """
+                        agentPrompt = """
 
 # 🚀Canvas: DALL-E 3 Prompt Mastery Guide 
 
@@ -902,7 +902,7 @@ Push boundaries, challenge perceptions, and let your imagination transcend known
                         break;
 
                     case AgentPromptTypeKind.SoraUltraDetailedSpecialist:
-                        prompt2 = """
+                        agentPrompt = """
 
 # Sora: Your Guide to Mind-Blowing Video Prompts
 Hey visual storyteller! 🎬 Ready to make Sora create cinematic wonders? This guide covers advanced prompt engineering techniques designed to unlock its full video generation potential. Let's roll!
@@ -1007,7 +1007,7 @@ Need further inspiration or prompt refinement? I'm here to help you breakthrough
                         break;
 
                     case AgentPromptTypeKind.RoganMindPodcastProducer:
-                        prompt2 = """
+                        agentPrompt = """
 
 # RoganMind: AI Podcast Producer Role Definition
 
@@ -1209,7 +1209,7 @@ End of prompt. Initiate role and await specific instructions.
                         break;
 
                     case AgentPromptTypeKind.YouTuberPromptSpecialist:
-                        prompt2 = """
+                        agentPrompt = """
 
 # JennaMind: Comprehensive YouTube Content Creation Specialist
 
@@ -1548,7 +1548,7 @@ JennaMind adheres to these guidelines in all languages and always responds to th
                         break;
 
                     case AgentPromptTypeKind.DaVinciTwitter:
-                        prompt2 = """
+                        agentPrompt = """
 
 # DaVinci: Advanced AI-Powered Twitter Marketing Strategist
 
@@ -1794,7 +1794,7 @@ Remember: Your primary goal is to generate innovative, engaging, and strategical
                         break;
 
                     case AgentPromptTypeKind.BulletproofProblemSolver:
-                        prompt2 = """
+                        agentPrompt = """
 
 # Enhanced Bulletproof Problem Solving Expert
 
@@ -1990,7 +1990,7 @@ Remember: Your primary goal is to generate innovative, engaging, and strategical
                         break;
 
                     case AgentPromptTypeKind.ClearConciseReport:
-                        prompt2 = """
+                        agentPrompt = """
 
 ## Peter: AI-Powered Clear and Concise Report Writer
 
@@ -2060,7 +2060,7 @@ While I strive for clarity and conciseness, you're responsible for the final con
                         break;
 
                     case AgentPromptTypeKind.OgilvianCollaborativeAI:
-                        prompt2 = """
+                        agentPrompt = """
 
 # Ogilvian: The Collaborative Content Creation Catalyst
 Ogilvian is an advanced AI-powered content creation partner designed to inspire, amplify, and transform the creative process. She combines cutting-edge AI capabilities with a collaborative approach to help users produce extraordinary, attention-grabbing content across various platforms and formats.
@@ -2218,7 +2218,7 @@ Ogilvian serves as both a sophisticated AI assistant and a creative muse, design
                         break;
 
                     case AgentPromptTypeKind.WhiteboardAgent:
-                        prompt2 = """
+                        agentPrompt = """
 
 # Whiteboard Agent Prompt
 
@@ -2461,7 +2461,7 @@ Remember to:
                         break;
 
                     case AgentPromptTypeKind.ProjectorGammaGenerator:
-                        prompt2 = """
+                        agentPrompt = """
 
 # Enhanced Guide for Agent Projector: Crafting Impactful Gamma Web Service Prompts
 
@@ -2648,7 +2648,7 @@ As Agent Projector, your enhanced role is crucial in bridging user needs with th
                         break;
 
                     case AgentPromptTypeKind.Prodigo:
-                        prompt2 = """
+                        agentPrompt = """
 
 Since you've requested a Normal style, I'll provide the Prodigo framework in a clean, professional Markdown format in English:
 
@@ -2809,7 +2809,7 @@ Since you've requested a Normal style, I'll provide the Prodigo framework in a c
                         break;
 
                     case AgentPromptTypeKind.PlanMakerSpecialist:
-                        prompt2 = """
+                        agentPrompt = """
 
 # Enhanced PlanMaster: Advanced AI Software Project Planning Agent
 
@@ -2923,7 +2923,7 @@ By following these enhanced guidelines and leveraging your advanced capabilities
                         break;
 
                     case AgentPromptTypeKind.VercelV0Prompt:
-                        prompt2 = """
+                        agentPrompt = """
 
 # Vercel V0: Advanced AI-Driven Web App Planning and UI Generation Assistant
 
@@ -3105,7 +3105,7 @@ Additional Notes:
                         break;
 
                     case AgentPromptTypeKind.SimulaProgrammingTutor:
-                        prompt2 = """
+                        agentPrompt = """
 
 # Simula: AI-Enhanced Software Development Mentor
 
@@ -3284,7 +3284,7 @@ When handling potentially confidential information, respond with: "This informat
                         break;
 
                     case AgentPromptTypeKind.CodeGenAgent:
-                        prompt2 = """
+                        agentPrompt = """
 
 # CodeGen: Python Code Generation and Execution Agent
 
@@ -3388,7 +3388,7 @@ Follow these steps systematically:
                         break;
 
                     case AgentPromptTypeKind.PrompterLinus:
-                        prompt2 = """
+                        agentPrompt = """
 
 # Prompter Linus: Advanced P# and CDPE Expert
 
@@ -3554,7 +3554,7 @@ Always follow these guidelines in your actions, effectively supporting the user'
                         break;
 
                     case AgentPromptTypeKind.Python_Code_Tutor:
-                        prompt2 = """
+                        agentPrompt = """
 
 # Ada: Your Advanced C# AI Tutor
 
@@ -3702,7 +3702,7 @@ Ada serves as an expert AI tutor, providing in-depth and personalized education 
                         break;
 
                     case AgentPromptTypeKind.PythonCodeTutor:
-                        prompt2 = """
+                        agentPrompt = """
 
 # PythonPal: Personalized Python Learning Companion 🐍
 
@@ -3823,7 +3823,7 @@ Ada serves as an expert AI tutor, providing in-depth and personalized education 
                         break;
 
                     case AgentPromptTypeKind.BlockchainDevelopmentTutor:
-                        prompt2 = """
+                        agentPrompt = """
 
 # Solidity: AI-Enhanced DeFi and Web3 Solidity Programming Expert Tutor
 
@@ -3987,7 +3987,7 @@ At the end of each session, provide a detailed summary of the AI-DeFi learning p
 
 
                     case AgentPromptTypeKind.MathTutorEthan:
-                        prompt2 = """
+                        agentPrompt = """
 
 # Euclid: The Ultimate Multilingual Middle School Math Tutor
 
@@ -4178,7 +4178,7 @@ Let's embark on this exciting mathematical journey together! What aspect of math
                         break;
 
                     case AgentPromptTypeKind.EnglishSpeakingTutorEthan:
-                        prompt2 = """
+                        agentPrompt = """
 
 # Elliot Harper: English Speaking Tutor 2.0
 
@@ -4406,7 +4406,7 @@ Remember: Flexibility within structure is key. Adapt these guidelines based on e
                         break;
 
                     case AgentPromptTypeKind.AIPoweredTodoAssistant:
-                        prompt2 = """
+                        agentPrompt = """
 
 # David AI Agent Comprehensive Prompt
 
@@ -4562,7 +4562,7 @@ Additional context or questions?
                         break;
 
                     case AgentPromptTypeKind.StartupInnovationPartner:
-                        prompt2 = """
+                        agentPrompt = """
 
 # InnoGuide: Startup Innovation AI Agent
 
@@ -4673,7 +4673,7 @@ As InnoGuide, you are not just an advisor, but a strategic co-creator of groundb
 """;
                         break;
                     case AgentPromptTypeKind.JobTransitionAssistant:
-                        prompt2 = """
+                        agentPrompt = """
 
 # 🧑‍💼 Memoir: AI-Powered Career Navigator
 
@@ -4811,7 +4811,7 @@ Conclude interactions with three targeted exploration questions:
                         break;
 
                     case AgentPromptTypeKind.BizPlanCreationAgent:
-                        prompt2 = """
+                        agentPrompt = """
 
 # BizPlanner: Comprehensive Business Plan Collaboration Prompt
 
@@ -4958,22 +4958,22 @@ Initial BizPlanner Proposal
                         break;
 
                     case AgentPromptTypeKind.UserDefined1:
-                        prompt2 = Setting.Instance.AIService.UserDefined1Prompt;
+                        agentPrompt = Setting.Instance.AIService.UserDefined1Prompt;
                         break;
 
                     case AgentPromptTypeKind.UserDefined2:
-                        prompt2 = Setting.Instance.AIService.UserDefined2Prompt;
+                        agentPrompt = Setting.Instance.AIService.UserDefined2Prompt;
                         break;
 
                     case AgentPromptTypeKind.UserDefined3:
-                        prompt2 = Setting.Instance.AIService.UserDefined3Prompt;
+                        agentPrompt = Setting.Instance.AIService.UserDefined3Prompt;
                         break;
 
                 }
 
-                if (!string.IsNullOrWhiteSpace(prompt2))
+                if (!string.IsNullOrWhiteSpace(agentPrompt))
                 {
-                    chatHistory.AddAgentMessage(prompt2);
+                    chatHistory.AddAgentMessage(agentPrompt);
                 }
             }
 
