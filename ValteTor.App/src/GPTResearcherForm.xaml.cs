@@ -87,9 +87,9 @@ namespace ValteTor.App
                 string[] researchStepsArray = researchSteps.Split(separator);
                 if (researchStepsArray.Length == 2)
                 {
-                    bool bValid1 = int.TryParse(researchStepsArray[0], out int step1Int);
-                    bool bValid2 = int.TryParse(researchStepsArray[1], out int step2Int);
-                    if (bValid1 && bValid2)
+                    bool isMinStepsValid = int.TryParse(researchStepsArray[0], out int minSteps);
+                    bool isMaxStepsValid = int.TryParse(researchStepsArray[1], out int maxSteps);
+                    if (isMinStepsValid && isMaxStepsValid)
                     {
                         formattedResearchSteps = researchSteps;
                     }

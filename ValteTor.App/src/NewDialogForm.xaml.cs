@@ -39,11 +39,11 @@ namespace ValteTor.App
             };
             CloseButton.Content = accessText;
 
-            var accessText2 = new System.Windows.Controls.AccessText
+            var okAccessText = new System.Windows.Controls.AccessText
             {
                 Text = ValteTor.App.Properties.StringResources.OkButton
             };
-            OkButton.Content = accessText2;
+            OkButton.Content = okAccessText;
         }
 
         private void OnOkRequested(object sender, RoutedEventArgs e)

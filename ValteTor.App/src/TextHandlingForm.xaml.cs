@@ -235,10 +235,10 @@ namespace ValteTor.App
 
                 if (isMultiple)
                 {
-                    var s1 = $"{Environment.NewLine}{StringResources.TextHandlingForm_Target}: {Environment.NewLine}{handlingText}{Environment.NewLine}{Environment.NewLine}";
-                    var s2 = $"{StringResources.TextHandlingForm_Result}: {Environment.NewLine}{content}{Environment.NewLine}";
-                    ContentTextBox.Text += s1;
-                    ContentTextBox.Text += s2;
+                    var targetText = $"{Environment.NewLine}{StringResources.TextHandlingForm_Target}: {Environment.NewLine}{handlingText}{Environment.NewLine}{Environment.NewLine}";
+                    var resultText = $"{StringResources.TextHandlingForm_Result}: {Environment.NewLine}{content}{Environment.NewLine}";
+                    ContentTextBox.Text += targetText;
+                    ContentTextBox.Text += resultText;
                 }
                 else
                 {
