@@ -112,8 +112,8 @@ namespace ValteTor.App
             }
             catch (Exception ex)
             {
-                var isGenerating = (Keyboard.Modifiers & ModifierKeys.Control) == ModifierKeys.Control && (e.Key == Key.Enter || e.Key == Key.C || e.Key == Key.T);
-                if (!isGenerating)
+                var isShortcutKey = (Keyboard.Modifiers & ModifierKeys.Control) == ModifierKeys.Control && (e.Key == Key.Enter || e.Key == Key.C || e.Key == Key.T);
+                if (!isShortcutKey)
                 {
                     MessageBox.Show(this, ex.Message, "Exception", MessageBoxButton.OK, MessageBoxImage.Warning);
                 }

@@ -80,11 +80,11 @@ namespace ValteTor.App
 
             try
             {
-                var sttCopilot = new SentenceCopilot(_instructionWorker);
-                await sttCopilot.SegmentSentenceAsync(_content);
+                var sentenceCopilot = new SentenceCopilot(_instructionWorker);
+                await sentenceCopilot.SegmentSentenceAsync(_content);
 
                 var builder = new StringBuilder();
-                foreach (var sentenceText in sttCopilot.SegmentedSentenceTexts)
+                foreach (var sentenceText in sentenceCopilot.SegmentedSentenceTexts)
                 {
                     builder.Append(Environment.NewLine);
                     builder.AppendLine(sentenceText);
