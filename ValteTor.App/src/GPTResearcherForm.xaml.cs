@@ -248,8 +248,7 @@ namespace ValteTor.App
 
                 try
                 {
-                    var history = await _instructionWorker.AnswerToText(request);
-                    _chatHistory = history;
+                    _chatHistory = await _instructionWorker.AnswerToText(request);
                     ExecuteHistoryTextBox.Text += System.Environment.NewLine + System.Environment.NewLine + _chatHistory.LastContent.Content;
                 }
                 catch (Exception ex)

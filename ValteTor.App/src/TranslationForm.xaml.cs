@@ -267,8 +267,7 @@ public partial class TranslationForm : Window
     {
         var setting = ProvideServiceSetting();
         var request = new GenerationRequest(new Pipeline(), setting, new ChatHistory(), prompt);
-        var task = _instructionWorker.TranslateAsync(request);
-        var response = await task;
+        var response = await _instructionWorker.TranslateAsync(request);
 
         return response.LastContent.Content;
     }

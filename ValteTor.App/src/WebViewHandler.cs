@@ -101,8 +101,7 @@ namespace ValteTor.App
             _webView.Focus();
             await _webView.CoreWebView2.ExecuteScriptAsync("copyAllContentWithFormatting();");
 
-            var text = Clipboard.GetText();
-            return text;
+            return Clipboard.GetText();
         }
 
         private async Task<string> ExecuteScriptAsync(string script)
