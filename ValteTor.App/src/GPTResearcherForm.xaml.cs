@@ -87,9 +87,9 @@ namespace ValteTor.App
                 string[] researchStepsArray = researchSteps.Split(separator);
                 if (researchStepsArray.Length == 2)
                 {
-                    bool bValid1 = int.TryParse(researchStepsArray[0], out int step1Int);
-                    bool bValid2 = int.TryParse(researchStepsArray[1], out int step2Int);
-                    if (bValid1 && bValid2)
+                    bool isMinStepsValid = int.TryParse(researchStepsArray[0], out int minSteps);
+                    bool isMaxStepsValid = int.TryParse(researchStepsArray[1], out int maxSteps);
+                    if (isMinStepsValid && isMaxStepsValid)
                     {
                         formattedResearchSteps = researchSteps;
                     }
@@ -248,8 +248,7 @@ namespace ValteTor.App
 
                 try
                 {
-                    var history = await _instructionWorker.AnswerToText(request);
-                    _chatHistory = history;
+                    _chatHistory = await _instructionWorker.AnswerToText(request);
                     ExecuteHistoryTextBox.Text += System.Environment.NewLine + System.Environment.NewLine + _chatHistory.LastContent.Content;
                 }
                 catch (Exception ex)

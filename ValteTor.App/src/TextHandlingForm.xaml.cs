@@ -80,11 +80,11 @@ namespace ValteTor.App
 
             try
             {
-                var sttCopilot = new SentenceCopilot(_instructionWorker);
-                await sttCopilot.SegmentSentenceAsync(_content);
+                var sentenceCopilot = new SentenceCopilot(_instructionWorker);
+                await sentenceCopilot.SegmentSentenceAsync(_content);
 
                 var builder = new StringBuilder();
-                foreach (var sentenceText in sttCopilot.SegmentedSentenceTexts)
+                foreach (var sentenceText in sentenceCopilot.SegmentedSentenceTexts)
                 {
                     builder.Append(Environment.NewLine);
                     builder.AppendLine(sentenceText);
@@ -235,10 +235,10 @@ namespace ValteTor.App
 
                 if (isMultiple)
                 {
-                    var s1 = $"{Environment.NewLine}{StringResources.TextHandlingForm_Target}: {Environment.NewLine}{handlingText}{Environment.NewLine}{Environment.NewLine}";
-                    var s2 = $"{StringResources.TextHandlingForm_Result}: {Environment.NewLine}{content}{Environment.NewLine}";
-                    ContentTextBox.Text += s1;
-                    ContentTextBox.Text += s2;
+                    var targetText = $"{Environment.NewLine}{StringResources.TextHandlingForm_Target}: {Environment.NewLine}{handlingText}{Environment.NewLine}{Environment.NewLine}";
+                    var resultText = $"{StringResources.TextHandlingForm_Result}: {Environment.NewLine}{content}{Environment.NewLine}";
+                    ContentTextBox.Text += targetText;
+                    ContentTextBox.Text += resultText;
                 }
                 else
                 {
