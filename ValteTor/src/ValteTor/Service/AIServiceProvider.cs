@@ -99,7 +99,7 @@ public static class AIServiceProvider
                 _google = new GoogleTextServiceConnector(apiKey);
                 break;
             case AIServiceVendorKind.Groq:
-                _groq = new GroqTexServiceConnector(apiKey);
+                _groq = new GroqTextServiceConnector(apiKey);
                 break;
             case AIServiceVendorKind.Upstage:
                 _upstage = new UpstageTextServiceConnector(apiKey);

@@ -7,7 +7,7 @@ using ValteTor.Core;
 
 namespace ValteTor.Service.Groq;
 
-public class GroqVisionServiceConnector(string apiKey) : GroqTexServiceConnector(apiKey), IVisionServiceConnector
+public class GroqVisionServiceConnector(string apiKey) : GroqTextServiceConnector(apiKey), IVisionServiceConnector
 {
     #region Private Fields
     private string _apiKey = apiKey;

@@ -16,7 +16,7 @@ using GroqNet.ChatCompletions;
 
 namespace ValteTor.Service.Groq;
 
-public class GroqTexServiceConnector(string apiKey) : TextServiceConnector
+public class GroqTextServiceConnector(string apiKey) : TextServiceConnector
 {
     /// <summary>
     /// The model is fixed at construction, so later settings changes do not reach an existing
