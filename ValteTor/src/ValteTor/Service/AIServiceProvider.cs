@@ -231,7 +231,7 @@ public static class AIServiceProvider
                 connector = new GroqVisionServiceConnector(apiKey);
                 break;
             case AIServiceVendorKind.Upstage:
-                connector = new UpstageIVisionServiceConnector(apiKey);
+                connector = new UpstageVisionServiceConnector(apiKey);
                 break;
         }
 

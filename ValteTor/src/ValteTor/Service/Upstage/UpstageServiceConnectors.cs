@@ -20,7 +20,7 @@ public class UpstageTextServiceConnector(string apiKey) : OpenAITextServiceConne
     UpstageConfigProvider.ProvideModel(AIServiceTypeKind.Text, Setting.Instance.AIService.IsUseLightweightModel),
     apiKey, UpstageEndpoint.ProvideClientOptions());
 
-public class UpstageIVisionServiceConnector(string apiKey) : OpenAIVisionServiceConnector(
+public class UpstageVisionServiceConnector(string apiKey) : OpenAIVisionServiceConnector(
     UpstageConfigProvider.ProvideModel(AIServiceTypeKind.Text, Setting.Instance.AIService.IsUseLightweightModel),
     apiKey, UpstageEndpoint.ProvideClientOptions());
 
