@@ -41,8 +41,8 @@ public class HelpPageParser
 	private async Task<HelpResponse> GetResponse(string linkBaseUrl)
 	{
 		using var httpClient = new HttpClient();
-		using var aiResponse = await httpClient.GetAsync(linkBaseUrl);
-		string content = aiResponse.Content.ReadAsStringAsync().Result;
+		using var response = await httpClient.GetAsync(linkBaseUrl);
+		string content = response.Content.ReadAsStringAsync().Result;
 		return new HelpResponse(content);
 	}
 }

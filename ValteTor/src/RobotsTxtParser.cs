@@ -26,11 +26,11 @@ public class RobotsTxtParser
     public async Task<bool> IsAllowedAsync(string url)
     {
         Uri uri = new(url);
-        string domain = uri.Scheme + "://" + uri.Authority + "/robots.txt";
+        string robotsTxtUrl = uri.Scheme + "://" + uri.Authority + "/robots.txt";
 
         if (!_disallowedPaths.TryGetValue(uri.Host, out var disallowedPaths))
         {
-            disallowedPaths = await ParseRobotsTxtAsync(domain);
+            disallowedPaths = await ParseRobotsTxtAsync(robotsTxtUrl);
             _disallowedPaths[uri.Host] = disallowedPaths;
         }
 

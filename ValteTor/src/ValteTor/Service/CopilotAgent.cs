@@ -20,10 +20,10 @@ public abstract class CopilotAgent
         }
 
         var vendor = Setting.Instance.AIService.Vendor;
-        var imageToText = ModelSetting.IsUsePreviewModel;
-        var inferenceLanguage = ModelSetting.IsUseInferenceModel;
+        var isUsePreviewModel = ModelSetting.IsUsePreviewModel;
+        var isUseInferenceModel = ModelSetting.IsUseInferenceModel;
         var lightweight = ModelSetting.IsUseLightweightModel;
-        var serviceSetting = ServiceSettingProvider.ProvideServiceSetting(vendor, imageToText, lightweight, inferenceLanguage);
+        var serviceSetting = ServiceSettingProvider.ProvideServiceSetting(vendor, isUsePreviewModel, lightweight, isUseInferenceModel);
 
         var chatHistory = new ChatHistory();
         chatHistory.AddAgentMessage(GetSkillPrompt());

@@ -49,11 +49,11 @@ public class GroqVisionServiceConnector(string apiKey) : GroqTextServiceConnecto
         if (chatHistory.LastContent?.Items is not null)
         {
             var requestUserMessage = chatHistory.LastContent.Items.First().Content;
-            var requestpath = chatHistory.LastContent.Items.Last().Content;
+            var imagePath = chatHistory.LastContent.Items.Last().Content;
 
             var requestMessage = requestSystemMessage + " " + requestUserMessage;
 
-            var imageDataBase64 = EncodeImage(requestpath)!;
+            var imageDataBase64 = EncodeImage(imagePath)!;
 
             using var httpClient = new HttpClient();
             httpClient.DefaultRequestHeaders.Add("Authorization", "Bearer " + _apiKey);
