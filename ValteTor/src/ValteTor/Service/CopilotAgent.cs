@@ -33,7 +33,7 @@ public abstract class CopilotAgent
         var request = new GenerationRequest(_pipeline, serviceSetting, chatHistory, prompt);
         chatHistory = await _instructionWorker.GenerateAsync(request);
 
-        return ((MessageContent)chatHistory.LastContent!).Content;
+        return chatHistory.LastContent!.Content;
     }
 
     private static IInstructionWorker? _instructionWorker = null;
