@@ -32,10 +32,7 @@ public static class FolderFileProvider
     {
         get
         {
-            var path = ApplicationFolderPath;
-            var folderName = OUTPUT_FOLDER_NAME;
-
-            return Path.Join(path, folderName);
+            return Path.Join(ApplicationFolderPath, OUTPUT_FOLDER_NAME);
         }
     }
 

@@ -17,22 +17,17 @@ public class GroqVisionServiceConnector(string apiKey) : GroqTextServiceConnecto
     #region IVisionServiceConnector Implements
     public async Task<ChatHistory> OcrAsync(OcrRequest request, LlmServiceSetting serviceSetting, CancellationToken cancellationToken = default)
     {
-        var result = await AnswerAsync(request.ChatHistory, serviceSetting, cancellationToken);
-        return result;
+        return await AnswerAsync(request.ChatHistory, serviceSetting, cancellationToken);
     }
 
     public async Task<ChatHistory> AnswerForImageAsync(ImageQuestionAnswerRequest request, LlmServiceSetting serviceSetting, CancellationToken cancellationToken)
     {
-        var result = await AnswerAsync(request.ChatHistory, serviceSetting, cancellationToken);
-
-        return result;
+        return await AnswerAsync(request.ChatHistory, serviceSetting, cancellationToken);
     }
 
     private async Task<ChatHistory> AnswerAsync(ChatHistory chatHistory, LlmServiceSetting serviceSetting, CancellationToken cancellationToken)
     {
-        var result = await RunInternelAsync(chatHistory, serviceSetting, cancellationToken);
-
-        return result;
+        return await RunInternelAsync(chatHistory, serviceSetting, cancellationToken);
     }
     #endregion
 

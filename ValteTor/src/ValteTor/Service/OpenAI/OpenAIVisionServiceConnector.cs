@@ -29,20 +29,17 @@ namespace ValteTor.Service.OpenAI
         {
             // AnswerAsync makes the same RunInternelAsync call that AnswerForImageAsync makes
             // directly.
-            var chatHistory = await AnswerAsync(request.ChatHistory, serviceSetting, cancellationToken);
-            return chatHistory;
+            return await AnswerAsync(request.ChatHistory, serviceSetting, cancellationToken);
         }
 
         public async Task<ChatHistory> AnswerForImageAsync(ImageQuestionAnswerRequest request, LlmServiceSetting serviceSetting, CancellationToken cancellationToken = default)
         {
-            var history = await RunInternelAsync(request.ChatHistory, serviceSetting, cancellationToken);
-            return history;
+            return await RunInternelAsync(request.ChatHistory, serviceSetting, cancellationToken);
         }
 
         private async Task<ChatHistory> AnswerAsync(ChatHistory chatHistory, LlmServiceSetting serviceSetting, CancellationToken cancellationToken)
         {
-            var result = await RunInternelAsync(chatHistory,serviceSetting, cancellationToken);
-            return result;
+            return await RunInternelAsync(chatHistory,serviceSetting, cancellationToken);
         }
 
         protected override Task<IEnumerable<ChatMessage>> ConvertToChatMessages(ChatHistory chatHistory, CancellationToken cancellationToken)
