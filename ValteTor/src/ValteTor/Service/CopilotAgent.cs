@@ -20,10 +20,10 @@ public abstract class CopilotAgent
         }
 
         var vendor = Setting.Instance.AIService.Vendor;
-        var imageToText = ModelSetting.IsUsePreviewModel;
-        var inferenceLanguage = ModelSetting.IsUseInferenceModel;
+        var isUsePreviewModel = ModelSetting.IsUsePreviewModel;
+        var isUseInferenceModel = ModelSetting.IsUseInferenceModel;
         var lightweight = ModelSetting.IsUseLightweightModel;
-        var serviceSetting = ServiceSettingProvider.ProvideServiceSetting(vendor, imageToText, lightweight, inferenceLanguage);
+        var serviceSetting = ServiceSettingProvider.ProvideServiceSetting(vendor, isUsePreviewModel, lightweight, isUseInferenceModel);
 
         var chatHistory = new ChatHistory();
         chatHistory.AddAgentMessage(GetSkillPrompt());
@@ -33,7 +33,7 @@ public abstract class CopilotAgent
         var request = new GenerationRequest(_pipeline, serviceSetting, chatHistory, prompt);
         chatHistory = await _instructionWorker.GenerateAsync(request);
 
-        return ((MessageContent)chatHistory.LastContent!).Content;
+        return chatHistory.LastContent!.Content;
     }
 
     private static IInstructionWorker? _instructionWorker = null;

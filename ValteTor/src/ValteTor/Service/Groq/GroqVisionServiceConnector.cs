@@ -7,7 +7,7 @@ using ValteTor.Core;
 
 namespace ValteTor.Service.Groq;
 
-public class GroqVisionServiceConnector(string apiKey) : GroqTexServiceConnector(apiKey), IVisionServiceConnector
+public class GroqVisionServiceConnector(string apiKey) : GroqTextServiceConnector(apiKey), IVisionServiceConnector
 {
     #region Private Fields
     private string _apiKey = apiKey;
@@ -17,22 +17,17 @@ public class GroqVisionServiceConnector(string apiKey) : GroqTexServiceConnector
     #region IVisionServiceConnector Implements
     public async Task<ChatHistory> OcrAsync(OcrRequest request, LlmServiceSetting serviceSetting, CancellationToken cancellationToken = default)
     {
-        var result = await AnswerAsync(request.ChatHistory, serviceSetting, cancellationToken);
-        return result;
+        return await AnswerAsync(request.ChatHistory, serviceSetting, cancellationToken);
     }
 
     public async Task<ChatHistory> AnswerForImageAsync(ImageQuestionAnswerRequest request, LlmServiceSetting serviceSetting, CancellationToken cancellationToken)
     {
-        var result = await AnswerAsync(request.ChatHistory, serviceSetting, cancellationToken);
-
-        return result;
+        return await AnswerAsync(request.ChatHistory, serviceSetting, cancellationToken);
     }
 
     private async Task<ChatHistory> AnswerAsync(ChatHistory chatHistory, LlmServiceSetting serviceSetting, CancellationToken cancellationToken)
     {
-        var result = await RunInternelAsync(chatHistory, serviceSetting, cancellationToken);
-
-        return result;
+        return await RunInternelAsync(chatHistory, serviceSetting, cancellationToken);
     }
     #endregion
 
@@ -49,11 +44,11 @@ public class GroqVisionServiceConnector(string apiKey) : GroqTexServiceConnector
         if (chatHistory.LastContent?.Items is not null)
         {
             var requestUserMessage = chatHistory.LastContent.Items.First().Content;
-            var requestpath = chatHistory.LastContent.Items.Last().Content;
+            var imagePath = chatHistory.LastContent.Items.Last().Content;
 
             var requestMessage = requestSystemMessage + " " + requestUserMessage;
 
-            var imageDataBase64 = EncodeImage(requestpath)!;
+            var imageDataBase64 = EncodeImage(imagePath)!;
 
             using var httpClient = new HttpClient();
             httpClient.DefaultRequestHeaders.Add("Authorization", "Bearer " + _apiKey);
