@@ -28,10 +28,10 @@ public abstract class TextServiceConnector : ITextServiceConnector
 
     public Task<ChatHistory> RunAsync(ChatHistory chatHistory, LlmServiceSetting serviceSetting, CancellationToken cancellationToken = default)
     {
-        return RunInternelAsync(chatHistory, serviceSetting, cancellationToken);
+        return RunInternalAsync(chatHistory, serviceSetting, cancellationToken);
     }
 
-    public abstract Task<ChatHistory> RunInternelAsync(ChatHistory chatHistory, LlmServiceSetting serviceSetting, CancellationToken cancellationToken);
+    public abstract Task<ChatHistory> RunInternalAsync(ChatHistory chatHistory, LlmServiceSetting serviceSetting, CancellationToken cancellationToken);
 
     /// <summary>
     /// Connectors without streaming answer in one piece.
@@ -40,7 +40,7 @@ public abstract class TextServiceConnector : ITextServiceConnector
     {
         var answer = new ChatHistory();
         answer.Messages.AddRange(chatHistory.Messages);
-        await RunInternelAsync(answer, serviceSetting, cancellationToken);
+        await RunInternalAsync(answer, serviceSetting, cancellationToken);
         yield return answer.LastContent?.Content ?? string.Empty;
     }
 

@@ -4,7 +4,7 @@ namespace ValteTor.Service
 {
     public class NullVisionServiceConnector : TextServiceConnector, IVisionServiceConnector
     {
-        public override Task<ChatHistory> RunInternelAsync(ChatHistory chatHistory, LlmServiceSetting requestSetting, CancellationToken cancellationToken)
+        public override Task<ChatHistory> RunInternalAsync(ChatHistory chatHistory, LlmServiceSetting requestSetting, CancellationToken cancellationToken)
         {
             chatHistory.AddAssistantMessage("AI 서비스 공급자와  API 키 설정이 올바른지 확인 해 주세요.");
             return Task.FromResult(chatHistory);

@@ -21,7 +21,7 @@ public class AnthropicTextServiceConnector(string apiKey) : TextServiceConnector
         BaseUrl = Setting.Instance.AIService.ProvideHost(ANTHROPIC_HOST)
     });
 
-    public override async Task<ChatHistory> RunInternelAsync(ChatHistory chatHistory, LlmServiceSetting serviceSetting, CancellationToken cancellationToken)
+    public override async Task<ChatHistory> RunInternalAsync(ChatHistory chatHistory, LlmServiceSetting serviceSetting, CancellationToken cancellationToken)
     {
         var message = await Client.Messages.Create(ConvertToRequest(chatHistory), cancellationToken);
         var answer = string.Concat(message.Content.Select(block => block.TryPickText(out var text) ? text.Text : string.Empty));

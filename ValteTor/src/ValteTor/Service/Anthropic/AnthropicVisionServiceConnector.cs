@@ -10,11 +10,11 @@ public class AnthropicVisionServiceConnector(string apiKey) : AnthropicTextServi
 {
     public Task<ChatHistory> OcrAsync(OcrRequest request, LlmServiceSetting serviceSetting, CancellationToken cancellationToken = default)
     {
-        return RunInternelAsync(request.ChatHistory, serviceSetting, cancellationToken);
+        return RunInternalAsync(request.ChatHistory, serviceSetting, cancellationToken);
     }
 
     public Task<ChatHistory> AnswerForImageAsync(ImageQuestionAnswerRequest request, LlmServiceSetting serviceSetting, CancellationToken cancellationToken)
     {
-        return RunInternelAsync(request.ChatHistory, serviceSetting, cancellationToken);
+        return RunInternalAsync(request.ChatHistory, serviceSetting, cancellationToken);
     }
 }

@@ -16,7 +16,7 @@ public class GoogleTextCompletionConnector : TextServiceConnector
 
     private GeminiProModel Client { get; }
 
-    public override async Task<ChatHistory> RunInternelAsync(ChatHistory chatHistory, LlmServiceSetting requestSetting,
+    public override async Task<ChatHistory> RunInternalAsync(ChatHistory chatHistory, LlmServiceSetting requestSetting,
         CancellationToken cancellationToken)
     {
         var request = new GenerateContentRequest

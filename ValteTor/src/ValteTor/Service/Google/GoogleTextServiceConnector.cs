@@ -14,7 +14,7 @@ public class GoogleTextServiceConnector(string apiKey) : TextServiceConnector
 {
     private GenerativeModel Client { get; } = GoogleConfigProvider.ProvideModel(apiKey, AIServiceTypeKind.Text);
 
-    public override async Task<ChatHistory> RunInternelAsync(ChatHistory chatHistory, LlmServiceSetting requestSetting, CancellationToken cancellationToken)
+    public override async Task<ChatHistory> RunInternalAsync(ChatHistory chatHistory, LlmServiceSetting requestSetting, CancellationToken cancellationToken)
     {
         var request = new GenerateContentRequest
         {

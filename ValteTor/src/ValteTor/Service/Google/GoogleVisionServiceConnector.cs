@@ -29,10 +29,10 @@ public class GoogleVisionServiceConnector : GoogleTextServiceConnector, IVisionS
 
     private async Task<ChatHistory> AnswerAsync(ChatHistory chatHistory, LlmServiceSetting serviceSetting, CancellationToken cancellationToken)
     {
-        return await RunInternelAsync(chatHistory, serviceSetting, cancellationToken);
+        return await RunInternalAsync(chatHistory, serviceSetting, cancellationToken);
     }
 
-    public override async Task<ChatHistory> RunInternelAsync(ChatHistory chatHistory, LlmServiceSetting requestSetting, CancellationToken cancellationToken)
+    public override async Task<ChatHistory> RunInternalAsync(ChatHistory chatHistory, LlmServiceSetting requestSetting, CancellationToken cancellationToken)
     {
         var systemMessage = chatHistory.SystemMessage?.Content;
         var lastContent = chatHistory.LastContent;

@@ -24,7 +24,7 @@ public class GroqTexServiceConnector(string apiKey) : TextServiceConnector
     /// </summary>
     private GroqClient Client { get; } = new GroqClient(apiKey, new GroqModel(GroqConfigProvider.ProvideModel(AIServiceTypeKind.LlmText)), Setting.Instance.AIService.ServiceEndpoint);
 
-    public override async Task<ChatHistory> RunInternelAsync(ChatHistory chatHistory, LlmServiceSetting serviceSetting, CancellationToken cancellationToken)
+    public override async Task<ChatHistory> RunInternalAsync(ChatHistory chatHistory, LlmServiceSetting serviceSetting, CancellationToken cancellationToken)
     {
         var history = new GroqChatHistory();
         foreach (var message in chatHistory.Messages)

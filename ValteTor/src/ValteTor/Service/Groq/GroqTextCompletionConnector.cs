@@ -16,7 +16,7 @@ public class GroqTextCompletionConnector : TextServiceConnector
 
     private GroqClient Client { get; }
 
-    public override async Task<ChatHistory> RunInternelAsync(ChatHistory chatHistory, LlmServiceSetting serviceSetting,
+    public override async Task<ChatHistory> RunInternalAsync(ChatHistory chatHistory, LlmServiceSetting serviceSetting,
         CancellationToken cancellationToken)
     {
         var messages = new GroqChatHistory();

@@ -30,13 +30,13 @@ public class GroqVisionServiceConnector(string apiKey) : GroqTexServiceConnector
 
     private async Task<ChatHistory> AnswerAsync(ChatHistory chatHistory, LlmServiceSetting serviceSetting, CancellationToken cancellationToken)
     {
-        var result = await RunInternelAsync(chatHistory, serviceSetting, cancellationToken);
+        var result = await RunInternalAsync(chatHistory, serviceSetting, cancellationToken);
 
         return result;
     }
     #endregion
 
-    public override async Task<ChatHistory> RunInternelAsync
+    public override async Task<ChatHistory> RunInternalAsync
         (
         ChatHistory chatHistory,
         LlmServiceSetting requestSetting,

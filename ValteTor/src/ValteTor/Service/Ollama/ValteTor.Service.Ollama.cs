@@ -21,7 +21,7 @@ public class OllamaTextServiceConnector : TextServiceConnector
 {
 private OllamaApiClient Client { get; } = new OllamaApiClient(new Uri("http://localhost:11434"), ""); public OllamaTextServiceConnector() : base(string.Empty) { }
 public override string Model { get { return OllamaConfigProvider.ProvideModel(AIServiceTypeKind.Text); } }
-public override async Task<ChatHistory> RunInternelAsync(ChatHistory chatHistory, LlmServiceSetting serviceSetting)
+public override async Task<ChatHistory> RunInternalAsync(ChatHistory chatHistory, LlmServiceSetting serviceSetting)
 {
 Client.SelectedModel = Model; var chat = new Chat(Client); ConvertToChatMessages(chatHistory, chat);
 var responses = chat.SendAsync(chatHistory.LastContent.Content, CancellationToken.None); string result = await responses.StreamToEndAsync(); chatHistory.AddAssistantMessage(result);
@@ -38,8 +38,8 @@ private readonly Chat _chat; private const string OLLAMA_HOST = "http://localhos
 public OllamaVisionServiceConnector() { var httpClient = new HttpClient() { Timeout = TimeSpan.FromSeconds(300), BaseAddress = new(OLLAMA_HOST) }; var ollama = new OllamaApiClient(httpClient, ""); ollama.SelectedModel = Model; _chat = new(ollama); }
 public async Task<ChatHistory> OcrAsync(OcrRequest request, LlmServiceSetting serviceSetting) { return await AnswerAsync(request.ChatHistory, serviceSetting); }
 public async Task<ChatHistory> AnswerForImageAsync(ImageQuestionAnswerRequest request, LlmServiceSetting serviceSetting) { return await AnswerAsync(request.ChatHistory, serviceSetting); }
-private async Task<ChatHistory> AnswerAsync(ChatHistory chatHistory, LlmServiceSetting serviceSetting) { return await RunInternelAsync(chatHistory, serviceSetting); }
-public override async Task<ChatHistory> RunInternelAsync(ChatHistory chatHistory, LlmServiceSetting requestSetting)
+private async Task<ChatHistory> AnswerAsync(ChatHistory chatHistory, LlmServiceSetting serviceSetting) { return await RunInternalAsync(chatHistory, serviceSetting); }
+public override async Task<ChatHistory> RunInternalAsync(ChatHistory chatHistory, LlmServiceSetting requestSetting)
 {
 var systemMessage = chatHistory.SystemMessage?.Content; if (chatHistory.LastContent is { Items: not null }) { var ocrMessage = chatHistory.LastContent.Items.First().Content; var filePath = chatHistory.LastContent.Items.Last().Content; var prompt = systemMessage + ' ' + ocrMessage; byte[] imageData = await File.ReadAllBytesAsync(filePath); byte[][] imagesAsBytes = new byte[][] { imageData }; _chat.Messages.Clear(); ConvertToChatMessages(chatHistory, _chat); var responses = _chat.SendAsync(prompt, imagesAsBytes); string result = await responses.StreamToEndAsync(); chatHistory.AddAssistantMessage(result);
 return chatHistory; }

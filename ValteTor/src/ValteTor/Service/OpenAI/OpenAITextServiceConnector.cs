@@ -38,7 +38,7 @@ public class OpenAITextServiceConnector : TextServiceConnector
     private ChatClient Client { get; }
     private string DeploymentNameOrModelId { get; }
 
-    public override async Task<ChatHistory> RunInternelAsync(ChatHistory chatHistory, LlmServiceSetting serviceSetting, CancellationToken cancellationToken)
+    public override async Task<ChatHistory> RunInternalAsync(ChatHistory chatHistory, LlmServiceSetting serviceSetting, CancellationToken cancellationToken)
     {
         Verifier.NotNull(Client, nameof(Client));
 
@@ -65,7 +65,7 @@ public class OpenAITextServiceConnector : TextServiceConnector
         AsyncCollectionResult<StreamingChatCompletionUpdate> completionUpdates = Client.CompleteChatStreamingAsync(chatMessages, cancellationToken: cancellationToken);
 
         // Each update may carry zero or more content parts, so an update without text yields
-        // nothing; unlike RunInternelAsync, nothing is added to chatHistory here.
+        // nothing; unlike RunInternalAsync, nothing is added to chatHistory here.
         await foreach (StreamingChatCompletionUpdate completionUpdate in completionUpdates)
         {
             foreach (var contentPart in completionUpdate.ContentUpdate)

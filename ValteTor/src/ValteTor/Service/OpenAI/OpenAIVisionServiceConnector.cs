@@ -1,7 +1,7 @@
 /*
  * Extends the text connector so that a user message can carry a local picture, sent as an image
  * part together with a fixed request to describe it. OCR and image questions both run through the
- * inherited RunInternelAsync, which calls this class's ConvertToChatMessages override, so image
+ * inherited RunInternalAsync, which calls this class's ConvertToChatMessages override, so image
  * handling happens only while messages are converted.
  */
 using ValteTor.Core;
@@ -27,7 +27,7 @@ namespace ValteTor.Service.OpenAI
 
         public async Task<ChatHistory> OcrAsync(OcrRequest request, LlmServiceSetting serviceSetting, CancellationToken cancellationToken = default)
         {
-            // AnswerAsync makes the same RunInternelAsync call that AnswerForImageAsync makes
+            // AnswerAsync makes the same RunInternalAsync call that AnswerForImageAsync makes
             // directly.
             var chatHistory = await AnswerAsync(request.ChatHistory, serviceSetting, cancellationToken);
             return chatHistory;
@@ -35,13 +35,13 @@ namespace ValteTor.Service.OpenAI
 
         public async Task<ChatHistory> AnswerForImageAsync(ImageQuestionAnswerRequest request, LlmServiceSetting serviceSetting, CancellationToken cancellationToken = default)
         {
-            var history = await RunInternelAsync(request.ChatHistory, serviceSetting, cancellationToken);
+            var history = await RunInternalAsync(request.ChatHistory, serviceSetting, cancellationToken);
             return history;
         }
 
         private async Task<ChatHistory> AnswerAsync(ChatHistory chatHistory, LlmServiceSetting serviceSetting, CancellationToken cancellationToken)
         {
-            var result = await RunInternelAsync(chatHistory,serviceSetting, cancellationToken);
+            var result = await RunInternalAsync(chatHistory,serviceSetting, cancellationToken);
             return result;
         }
 
