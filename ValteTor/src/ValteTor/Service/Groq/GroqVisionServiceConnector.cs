@@ -27,11 +27,11 @@ public class GroqVisionServiceConnector(string apiKey) : GroqTextServiceConnecto
 
     private async Task<ChatHistory> AnswerAsync(ChatHistory chatHistory, LlmServiceSetting serviceSetting, CancellationToken cancellationToken)
     {
-        return await RunInternelAsync(chatHistory, serviceSetting, cancellationToken);
+        return await RunInternalAsync(chatHistory, serviceSetting, cancellationToken);
     }
     #endregion
 
-    public override async Task<ChatHistory> RunInternelAsync
+    public override async Task<ChatHistory> RunInternalAsync
         (
         ChatHistory chatHistory,
         LlmServiceSetting requestSetting,

@@ -1,7 +1,7 @@
 /*
  * Extends the text connector so that a user message can carry a local picture, sent as an image
  * part together with a fixed request to describe it. OCR and image questions both run through the
- * inherited RunInternelAsync, which calls this class's ConvertToChatMessages override, so image
+ * inherited RunInternalAsync, which calls this class's ConvertToChatMessages override, so image
  * handling happens only while messages are converted.
  */
 using ValteTor.Core;
@@ -27,19 +27,19 @@ namespace ValteTor.Service.OpenAI
 
         public async Task<ChatHistory> OcrAsync(OcrRequest request, LlmServiceSetting serviceSetting, CancellationToken cancellationToken = default)
         {
-            // AnswerAsync makes the same RunInternelAsync call that AnswerForImageAsync makes
+            // AnswerAsync makes the same RunInternalAsync call that AnswerForImageAsync makes
             // directly.
             return await AnswerAsync(request.ChatHistory, serviceSetting, cancellationToken);
         }
 
         public async Task<ChatHistory> AnswerForImageAsync(ImageQuestionAnswerRequest request, LlmServiceSetting serviceSetting, CancellationToken cancellationToken = default)
         {
-            return await RunInternelAsync(request.ChatHistory, serviceSetting, cancellationToken);
+            return await RunInternalAsync(request.ChatHistory, serviceSetting, cancellationToken);
         }
 
         private async Task<ChatHistory> AnswerAsync(ChatHistory chatHistory, LlmServiceSetting serviceSetting, CancellationToken cancellationToken)
         {
-            return await RunInternelAsync(chatHistory,serviceSetting, cancellationToken);
+            return await RunInternalAsync(chatHistory,serviceSetting, cancellationToken);
         }
 
         protected override Task<IEnumerable<ChatMessage>> ConvertToChatMessages(ChatHistory chatHistory, CancellationToken cancellationToken)
