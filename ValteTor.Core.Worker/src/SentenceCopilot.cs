@@ -15,10 +15,10 @@ public class SentenceCopilot(InstructionWorker instructionWorker)
     {
         var words = _longSttHandler.SplitToWords(text);
         var (handlingText, remainPart) = _longSttHandler.Split(words);
-        await InternelSegmentSentenceAsync(handlingText, remainPart);
+        await InternalSegmentSentenceAsync(handlingText, remainPart);
     }
 
-    private async Task InternelSegmentSentenceAsync(string handlingText, List<string> remainPart)
+    private async Task InternalSegmentSentenceAsync(string handlingText, List<string> remainPart)
     {
         var sentences = new List<string>();
         if (!string.IsNullOrEmpty(handlingText))
@@ -35,7 +35,7 @@ public class SentenceCopilot(InstructionWorker instructionWorker)
                     var (newText, newRemain) = _longSttHandler.Split(remainPart);
                     handlingText = newText;
                     remainPart = newRemain;
-                    await InternelSegmentSentenceAsync(handlingText, remainPart);
+                    await InternalSegmentSentenceAsync(handlingText, remainPart);
                 }
             }
         }
