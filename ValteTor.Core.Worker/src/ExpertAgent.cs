@@ -15,10 +15,10 @@ public abstract class ExpertAgent : Agent
     /// <summary>
     /// Initializes the agent with ChatHistory.
     /// </summary>
-    public void Initialize(string useInput, ChatHistory chatHistory)
+    public void Initialize(string userInput, ChatHistory chatHistory)
     {
         _workState = new ExpertWorkState(chatHistory);
-        _workState.AddUserInput(useInput);
+        _workState.AddUserInput(userInput);
     }
 
     /// <summary>

@@ -142,8 +142,8 @@ public class InstructionWorker(AIWorkEnv workEnv) : LlmWorker(workEnv), IInstruc
         if (!string.IsNullOrWhiteSpace(request.Input) && !string.IsNullOrWhiteSpace(key))
         {
             var se = new SearchEngine(vendor, key);
-            var offset = Setting.Instance.AIService.SearchResultNumber;
-            return await se.SearchAsync(request.Input, offset, 0, includeImages);
+            var searchResultCount = Setting.Instance.AIService.SearchResultNumber;
+            return await se.SearchAsync(request.Input, searchResultCount, 0, includeImages);
         }
 
         return string.Empty;

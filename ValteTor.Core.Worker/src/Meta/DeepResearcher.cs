@@ -51,7 +51,7 @@ namespace ValteTor.Core.Worker.Meta
         /// <returns>
         /// A tuple containing:  The generated review, and a `ResearchResult` object containing the research
         /// topic and review.</returns>
-        public async Task<(ChatHistory? chatHistory, ResearchResult? researchMethod)> Execute(
+        public async Task<(ChatHistory? chatHistory, ResearchResult? researchResult)> Execute(
             string research,
             string researchMethod,
             AgentTone tone,

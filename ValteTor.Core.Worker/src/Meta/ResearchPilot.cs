@@ -113,7 +113,7 @@ You excel at transforming detailed research summaries into clear, comprehensive,
 
     private async Task<List<string>> GenerateResearchPlan(ResearchMethodInfo researchMethod)
     {
-        var selectNextRule =
+        var subQueryRule =
 $$"""
 
 # Comprehensive Research Sub-Query Generator
@@ -159,7 +159,7 @@ This structured approach will:
 - Help structure your final paper or report
 """;
         var chatHistory = ChatHistoryProvider.Provide();
-        chatHistory.AddUserMessage(selectNextRule);
+        chatHistory.AddUserMessage(subQueryRule);
 
         var serviceSetting = new LlmServiceSetting();
         var request = new GenerationRequest(new Pipeline(), serviceSetting, chatHistory);
@@ -170,7 +170,7 @@ This structured approach will:
 
     private async Task<string> ExecuteStep(GenerationRequest request, ResearchMethodInfo researchMethod, string searchResults)
     {
-        var selectNextRule =
+        var stepWriteRule =
 $"""
 
 Information: {searchResults}
@@ -202,7 +202,7 @@ Write all used source document names at the end of the report as references, ens
 {researchMethod}
 """;
         var chatHistory = request.ChatHistory;
-        chatHistory.AddUserMessage(selectNextRule);
+        chatHistory.AddUserMessage(stepWriteRule);
 
         await AnswerToText(request);
 
