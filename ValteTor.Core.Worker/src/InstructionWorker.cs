@@ -116,7 +116,7 @@ public class InstructionWorker(AIWorkEnv workEnv) : LlmWorker(workEnv), IInstruc
         foreach (var function in request.Pipeline.SkillFunctions)
         {
             chatHistory = await RunAsync(function, request, cancellationToken);
-            AIWorkEnv.WorkerContext.Variables.UpdateInput(((MessageContent)chatHistory.LastContent).Content);
+            AIWorkEnv.WorkerContext.Variables.UpdateInput(chatHistory.LastContent.Content);
             request = new GenerationRequest(request.Pipeline, request.ServiceSetting, chatHistory) { Vendor = request.Vendor };
         }
 

@@ -50,7 +50,7 @@ public class SentenceCopilot(InstructionWorker instructionWorker)
         var request = new SegmentSentenceRequest(new Pipeline(), serviceSetting,
             new ChatHistory(), handlingText);
         var chatHistory = await _instructionWorker.SegmentSentenceAsync(request);
-        var segmentedSentence = ((MessageContent)chatHistory.LastContent).Content;
+        var segmentedSentence = chatHistory.LastContent.Content;
         return segmentedSentence;
     }
 

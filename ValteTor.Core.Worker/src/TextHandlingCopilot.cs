@@ -39,7 +39,7 @@ public class TextHandlingCopilot
                 break;
         }
 
-        var generatedText = ((MessageContent)chatHistory.LastContent).Content;
+        var generatedText = chatHistory.LastContent.Content;
         return generatedText;
     }
     private static LlmServiceSetting ProvideServiceSetting()

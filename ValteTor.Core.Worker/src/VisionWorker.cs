@@ -16,7 +16,7 @@ public class VisionWorker : AIWorker
 
     public VisionWorker(AIWorkEnv workEnv) : base(workEnv)
     {
-        ServiceConnector = (IAIServiceConnector)AIServiceProvider.ProvideVisionServiceConnector();
+        ServiceConnector = AIServiceProvider.ProvideVisionServiceConnector();
     }
 
     public async Task<ChatHistory> OcrAsync(OcrRequest request, LlmServiceSetting serviceSetting, CancellationToken cancellationToken = default)

@@ -67,8 +67,7 @@ namespace ValteTor.Core.Worker.GPTResearcher
             // The final report is built from the written sections, not from the raw search
             // results.
             ChatHistory report = await GenerateReport(research, researchMethod, stepResults, tone, format, isStepConfirmation, totalWords);
-            // The cast throws InvalidCastException if the last content is not a MessageContent.
-            string summary = ((MessageContent)report.LastContent).Content;
+            string summary = report.LastContent.Content;
 
             // For example, sections "A" and "B" give StepResults "A\nB".
             return (report, new ResearchResult(research, summary, string.Join("\n", stepResults)));
@@ -93,7 +92,7 @@ namespace ValteTor.Core.Worker.GPTResearcher
             // The returned value is not used. The reply is read back from chatHistory below.
             await instructionWorker.AnswerToText(new GenerationRequest(new Pipeline(), new LlmServiceSetting(), chatHistory, query));
 
-            return new List<string>(((MessageContent)chatHistory.LastContent).Content.Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries));
+            return new List<string>(chatHistory.LastContent.Content.Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries));
         }
 
         private async Task<string> ExecuteStep(GenerationRequest request, string researchMethod, string searchResults, AgentTone tone, string format)
@@ -140,7 +139,7 @@ namespace ValteTor.Core.Worker.GPTResearcher
             // chatHistory here.
             await instructionWorker.AnswerToText(request);
 
-            return ((MessageContent)chatHistory.LastContent).Content;
+            return chatHistory.LastContent.Content;
         }
 
         /// <summary>

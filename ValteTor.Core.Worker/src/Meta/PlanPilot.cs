@@ -62,7 +62,7 @@ public class PlanPilot : AIAgent
                 // the last message after each step is that step's answer.
                 info = await step.RunAsync((ITextServiceConnector)ServiceConnector, request.ServiceSetting, info);
             }
-            answer = ((MessageContent)info.LastContent).Content;
+            answer = info.LastContent.Content;
 
             Verifier.NotNull(step.Outputs, "step.Outputs");
             Verifier.NotNull(answer, "answer");
