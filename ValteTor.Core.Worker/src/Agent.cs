@@ -31,8 +31,7 @@ public abstract class Agent : LlmWorker
     {
         Verifier.NotNull(PlanWorker, nameof(PlanWorker));
         var planBuildRequest = new PlanBuildRequest(request);
-        var plan = await PlanWorker.RunAsync(planBuildRequest);
-        return plan;
+        return await PlanWorker.RunAsync(planBuildRequest);
     }
 
     protected void OnNotified(string message)

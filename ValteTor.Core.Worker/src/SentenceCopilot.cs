@@ -50,8 +50,7 @@ public class SentenceCopilot(InstructionWorker instructionWorker)
         var request = new SegmentSentenceRequest(new Pipeline(), serviceSetting,
             new ChatHistory(), handlingText);
         var chatHistory = await _instructionWorker.SegmentSentenceAsync(request);
-        var segmentedSentence = chatHistory.LastContent.Content;
-        return segmentedSentence;
+        return chatHistory.LastContent.Content;
     }
 
     private static LlmServiceSetting ProvideServiceSetting()
@@ -59,7 +58,6 @@ public class SentenceCopilot(InstructionWorker instructionWorker)
         var vendor = Setting.Instance.AIService.Vendor;
         var isUsePreviewModel = Setting.Instance.AIService.IsUsePreviewModel;
         var isUseLightweightModel = Setting.Instance.AIService.IsUseLightweightModel;
-        var serviceSetting = ServiceSettingProvider.ProvideServiceSetting(vendor, isUsePreviewModel, isUseLightweightModel);
-        return serviceSetting;
+        return ServiceSettingProvider.ProvideServiceSetting(vendor, isUsePreviewModel, isUseLightweightModel);
     }
 }

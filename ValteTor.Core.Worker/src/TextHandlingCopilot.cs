@@ -39,15 +39,13 @@ public class TextHandlingCopilot
                 break;
         }
 
-        var generatedText = chatHistory.LastContent.Content;
-        return generatedText;
+        return chatHistory.LastContent.Content;
     }
     private static LlmServiceSetting ProvideServiceSetting()
     {
         var vendor = Setting.Instance.AIService.Vendor;
         var isUsePreviewModel = Setting.Instance.AIService.IsUsePreviewModel;
         var isUseLightweightModel = Setting.Instance.AIService.IsUseLightweightModel;
-        var serviceSetting = ServiceSettingProvider.ProvideServiceSetting(vendor, isUsePreviewModel, isUseLightweightModel);
-        return serviceSetting;
+        return ServiceSettingProvider.ProvideServiceSetting(vendor, isUsePreviewModel, isUseLightweightModel);
     }
 }

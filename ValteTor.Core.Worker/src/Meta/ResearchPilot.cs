@@ -267,9 +267,7 @@ Write all used source document names at the end of the report as references, ens
         {
             var searchEngine = new Service.SearchEngine(searchEngineVendor, searchEngineApiKey);
             var searchResultCount = Service.Setting.Instance.AIService.SearchResultNumber;
-            var searchResults = await searchEngine.SearchAsync(request.Input, searchResultCount, 0, includeImages);
-
-            return searchResults;
+            return await searchEngine.SearchAsync(request.Input, searchResultCount, 0, includeImages);
         }
 
         return string.Empty;
@@ -277,9 +275,7 @@ Write all used source document names at the end of the report as references, ens
 
     private async Task<ChatHistory> AnswerToText(GenerationRequest request)
     {
-        var workflow = await RunAsync(Pipeline.AgentChat, request);
-
-        return workflow;
+        return await RunAsync(Pipeline.AgentChat, request);
     }
 
     private async Task<ChatHistory> RunAsync(ISkillFunction function, GenerationRequest request)
@@ -296,8 +292,6 @@ Write all used source document names at the end of the report as references, ens
             connector = (ITextServiceConnector)ServiceConnector;
         }
 
-        var workflow = await function.RunAsync(connector, request.ServiceSetting, request.ChatHistory);
-
-        return workflow;
+        return await function.RunAsync(connector, request.ServiceSetting, request.ChatHistory);
     }
 }
