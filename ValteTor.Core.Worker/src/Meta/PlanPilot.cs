@@ -78,7 +78,7 @@ public class PlanPilot : AIAgent
             if (plan.IsLastStep)
             {
                 plan.Answer = answer;
-                plan.State.Set("PLAN.RESULT", answer);
+                plan.State.Set(Plan.RESULT_KEY, answer);
                 OnFinalNotified(answer);
             }
             else
