@@ -15,10 +15,10 @@ public class SentenceCopilot(InstructionWorker instructionWorker)
     {
         var words = _longSttHandler.SplitToWords(text);
         var (handlingText, remainPart) = _longSttHandler.Split(words);
-        await InternelSegmentSentenceAsync(handlingText, remainPart);
+        await InternalSegmentSentenceAsync(handlingText, remainPart);
     }
 
-    private async Task InternelSegmentSentenceAsync(string handlingText, List<string> remainPart)
+    private async Task InternalSegmentSentenceAsync(string handlingText, List<string> remainPart)
     {
         var sentences = new List<string>();
         if (!string.IsNullOrEmpty(handlingText))
@@ -35,7 +35,7 @@ public class SentenceCopilot(InstructionWorker instructionWorker)
                     var (newText, newRemain) = _longSttHandler.Split(remainPart);
                     handlingText = newText;
                     remainPart = newRemain;
-                    await InternelSegmentSentenceAsync(handlingText, remainPart);
+                    await InternalSegmentSentenceAsync(handlingText, remainPart);
                 }
             }
         }
@@ -50,8 +50,7 @@ public class SentenceCopilot(InstructionWorker instructionWorker)
         var request = new SegmentSentenceRequest(new Pipeline(), serviceSetting,
             new ChatHistory(), handlingText);
         var chatHistory = await _instructionWorker.SegmentSentenceAsync(request);
-        var segmentedSentence = ((MessageContent)chatHistory.LastContent).Content;
-        return segmentedSentence;
+        return chatHistory.LastContent.Content;
     }
 
     private static LlmServiceSetting ProvideServiceSetting()
@@ -59,7 +58,6 @@ public class SentenceCopilot(InstructionWorker instructionWorker)
         var vendor = Setting.Instance.AIService.Vendor;
         var isUsePreviewModel = Setting.Instance.AIService.IsUsePreviewModel;
         var isUseLightweightModel = Setting.Instance.AIService.IsUseLightweightModel;
-        var serviceSetting = ServiceSettingProvider.ProvideServiceSetting(vendor, isUsePreviewModel, isUseLightweightModel);
-        return serviceSetting;
+        return ServiceSettingProvider.ProvideServiceSetting(vendor, isUsePreviewModel, isUseLightweightModel);
     }
 }

@@ -62,7 +62,7 @@ public class PlanPilot : AIAgent
                 // the last message after each step is that step's answer.
                 info = await step.RunAsync((ITextServiceConnector)ServiceConnector, request.ServiceSetting, info);
             }
-            answer = ((MessageContent)info.LastContent).Content;
+            answer = info.LastContent.Content;
 
             Verifier.NotNull(step.Outputs, "step.Outputs");
             Verifier.NotNull(answer, "answer");
@@ -78,7 +78,7 @@ public class PlanPilot : AIAgent
             if (plan.IsLastStep)
             {
                 plan.Answer = answer;
-                plan.State.Set("PLAN.RESULT", answer);
+                plan.State.Set(Plan.RESULT_KEY, answer);
                 OnFinalNotified(answer);
             }
             else

@@ -113,7 +113,7 @@ You excel at transforming detailed research summaries into clear, comprehensive,
 
     private async Task<List<string>> GenerateResearchPlan(ResearchMethodInfo researchMethod)
     {
-        var selectNextRule =
+        var subQueryRule =
 $$"""
 
 # Comprehensive Research Sub-Query Generator
@@ -159,7 +159,7 @@ This structured approach will:
 - Help structure your final paper or report
 """;
         var chatHistory = ChatHistoryProvider.Provide();
-        chatHistory.AddUserMessage(selectNextRule);
+        chatHistory.AddUserMessage(subQueryRule);
 
         var serviceSetting = new LlmServiceSetting();
         var request = new GenerationRequest(new Pipeline(), serviceSetting, chatHistory);
@@ -170,7 +170,7 @@ This structured approach will:
 
     private async Task<string> ExecuteStep(GenerationRequest request, ResearchMethodInfo researchMethod, string searchResults)
     {
-        var selectNextRule =
+        var stepWriteRule =
 $"""
 
 Information: {searchResults}
@@ -202,7 +202,7 @@ Write all used source document names at the end of the report as references, ens
 {researchMethod}
 """;
         var chatHistory = request.ChatHistory;
-        chatHistory.AddUserMessage(selectNextRule);
+        chatHistory.AddUserMessage(stepWriteRule);
 
         await AnswerToText(request);
 
@@ -267,9 +267,7 @@ Write all used source document names at the end of the report as references, ens
         {
             var searchEngine = new Service.SearchEngine(searchEngineVendor, searchEngineApiKey);
             var searchResultCount = Service.Setting.Instance.AIService.SearchResultNumber;
-            var searchResults = await searchEngine.SearchAsync(request.Input, searchResultCount, 0, includeImages);
-
-            return searchResults;
+            return await searchEngine.SearchAsync(request.Input, searchResultCount, 0, includeImages);
         }
 
         return string.Empty;
@@ -277,9 +275,7 @@ Write all used source document names at the end of the report as references, ens
 
     private async Task<ChatHistory> AnswerToText(GenerationRequest request)
     {
-        var workflow = await RunAsync(Pipeline.AgentChat, request);
-
-        return workflow;
+        return await RunAsync(Pipeline.AgentChat, request);
     }
 
     private async Task<ChatHistory> RunAsync(ISkillFunction function, GenerationRequest request)
@@ -296,8 +292,6 @@ Write all used source document names at the end of the report as references, ens
             connector = (ITextServiceConnector)ServiceConnector;
         }
 
-        var workflow = await function.RunAsync(connector, request.ServiceSetting, request.ChatHistory);
-
-        return workflow;
+        return await function.RunAsync(connector, request.ServiceSetting, request.ChatHistory);
     }
 }
