@@ -36,8 +36,8 @@ namespace ValteTor.Skill
 
             try
             {
-                string patternToLower = "*." + languageExtension;
-                string[] files = Directory.GetFiles(inputFolder, patternToLower, SearchOption.AllDirectories);
+                string searchPattern = "*." + languageExtension;
+                string[] files = Directory.GetFiles(inputFolder, searchPattern, SearchOption.AllDirectories);
 
                 combinedContent.AppendLine($"--- Found {files.Length} files in '{folderName}' with extension '.{languageExtension}' ---");
                 combinedContent.AppendLine();
