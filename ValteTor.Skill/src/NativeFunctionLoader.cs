@@ -30,7 +30,7 @@ public static class NativeFunctionLoader
         {
             // One instance is shared by all of a type's functions, and static methods receive it
             // too.
-            var sf = Activator
+            var skillInstance = Activator
                 .CreateInstance(skill);
 
             foreach (var method in skill.GetMethods(BindingFlags.Public | BindingFlags.Static | BindingFlags.Instance)) 
@@ -41,7 +41,7 @@ public static class NativeFunctionLoader
                 }
 
                 SkillFunction skillFunction = NativeFunction
-                    .FromNativeMethod(method, sf, skill.Name);
+                    .FromNativeMethod(method, skillInstance, skill.Name);
 
                 skillStore.RegisterSkillFunction(skillFunction);
             }
