@@ -88,46 +88,46 @@ public class MathSkill
                         args.Result = Gcd(firstParam, secondParam);
                         break;
                     case "LCM":
-                        var firstParam1 = Convert.ToInt32(args.Parameters[0].Evaluate());
-                        var secondParam2 = Convert.ToInt32(args.Parameters[1].Evaluate());
-                        args.Result = Lcm(firstParam1, secondParam2);
+                        var firstLcmParam = Convert.ToInt32(args.Parameters[0].Evaluate());
+                        var secondLcmParam = Convert.ToInt32(args.Parameters[1].Evaluate());
+                        args.Result = Lcm(firstLcmParam, secondLcmParam);
                         break;
                     case "MAX":
-                        var firstParam3 = Convert.ToDouble(args.Parameters[0].Evaluate());
-                        var secondParam4 = Convert.ToDouble(args.Parameters[1].Evaluate());
-                        args.Result = Math.Max(firstParam3, secondParam4);
+                        var firstMaxParam = Convert.ToDouble(args.Parameters[0].Evaluate());
+                        var secondMaxParam = Convert.ToDouble(args.Parameters[1].Evaluate());
+                        args.Result = Math.Max(firstMaxParam, secondMaxParam);
                         break;
                     case ">":
-                        var firstParam5 = Convert.ToDecimal(args.Parameters[0].Evaluate());
-                        var secondParam6 = Convert.ToDecimal(args.Parameters[1].Evaluate());
-                        args.Result = firstParam5 > secondParam6;
+                        var firstGreaterParam = Convert.ToDecimal(args.Parameters[0].Evaluate());
+                        var secondGreaterParam = Convert.ToDecimal(args.Parameters[1].Evaluate());
+                        args.Result = firstGreaterParam > secondGreaterParam;
                         break;
                     case "<":
-                        var firstParam7 = Convert.ToDecimal(args.Parameters[0].Evaluate());
-                        var secondParam8 = Convert.ToDecimal(args.Parameters[1].Evaluate());
-                        args.Result = firstParam7 < secondParam8;
+                        var firstLessParam = Convert.ToDecimal(args.Parameters[0].Evaluate());
+                        var secondLessParam = Convert.ToDecimal(args.Parameters[1].Evaluate());
+                        args.Result = firstLessParam < secondLessParam;
                         break;
                     case ">=":
-                        var firstParam9 = Convert.ToDecimal(args.Parameters[0].Evaluate());
-                        var secondParam10 = Convert.ToDecimal(args.Parameters[1].Evaluate());
-                        args.Result = firstParam9 >= secondParam10;
+                        var firstGreaterOrEqualParam = Convert.ToDecimal(args.Parameters[0].Evaluate());
+                        var secondGreaterOrEqualParam = Convert.ToDecimal(args.Parameters[1].Evaluate());
+                        args.Result = firstGreaterOrEqualParam >= secondGreaterOrEqualParam;
                         break;
                     case "<=":
-                        var firstParam11 = Convert.ToDecimal(args.Parameters[0].Evaluate());
-                        var secondParam12 = Convert.ToDecimal(args.Parameters[1].Evaluate());
-                        args.Result = firstParam11 <= secondParam12;
+                        var firstLessOrEqualParam = Convert.ToDecimal(args.Parameters[0].Evaluate());
+                        var secondLessOrEqualParam = Convert.ToDecimal(args.Parameters[1].Evaluate());
+                        args.Result = firstLessOrEqualParam <= secondLessOrEqualParam;
                         break;
                     case "==":
                     case "=":
-                        var firstParam13 = Convert.ToDecimal(args.Parameters[0].Evaluate());
-                        var secondParam14 = Convert.ToDecimal(args.Parameters[1].Evaluate());
-                        args.Result = firstParam13 == secondParam14;
+                        var firstEqualParam = Convert.ToDecimal(args.Parameters[0].Evaluate());
+                        var secondEqualParam = Convert.ToDecimal(args.Parameters[1].Evaluate());
+                        args.Result = firstEqualParam == secondEqualParam;
                         break;
                     case "<>":
                     case "!=":
-                        var firstParam15 = Convert.ToDecimal(args.Parameters[0].Evaluate());
-                        var secondParam16 = Convert.ToDecimal(args.Parameters[1].Evaluate());
-                        args.Result = firstParam15 != secondParam16;
+                        var firstNotEqualParam = Convert.ToDecimal(args.Parameters[0].Evaluate());
+                        var secondNotEqualParam = Convert.ToDecimal(args.Parameters[1].Evaluate());
+                        args.Result = firstNotEqualParam != secondNotEqualParam;
                         break;
                 }
             };
