@@ -828,9 +828,9 @@ public sealed class MarketDataSkill
 
         // Calculate MACD histogram (align MACD line with signal line)
         int signalOffset = Math.Max(0, signalPeriod - 1);
-        int minCount2 = Math.Min(macdLine.Count - signalOffset, signalLine.Count);
+        int histogramCount = Math.Min(macdLine.Count - signalOffset, signalLine.Count);
         var macdHistogram = new List<decimal>();
-        for (int i = 0; i < minCount2; i++)
+        for (int i = 0; i < histogramCount; i++)
         {
             macdHistogram.Add(macdLine[i + signalOffset] - signalLine[i]);
         }
